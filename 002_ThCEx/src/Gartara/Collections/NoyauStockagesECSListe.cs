@@ -1,0 +1,9 @@
+namespace ThCEx.Noyau
+{
+    using System.Collections.Generic;
+
+    internal class NoyauStockagesECSListe : List<NoyauStockageECS>
+    {
+
+    }
+}

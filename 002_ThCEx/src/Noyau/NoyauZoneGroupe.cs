@@ -1,0 +1,2404 @@
+using System;
+using THCEX;
+namespace ThCEx.Noyau
+{
+    internal class NoyauZone
+    {
+        private THCEX_ZONE _donnees;
+        private NoyauReseauxECSListe _reseauxECS;
+        private NoyauGroupesListe _groupes;
+        private NoyauCTAListe _ctas;
+        public double fT_Ratio_reduction_ecs;
+        public double ft_Az;
+        public int ft_NumeroZone;
+        public int fT_cle_bat;
+        public double fT_AZe;
+        public double fT_AtBat_z;
+        public double fT_AtBat_z_autre_cas;
+        public double fT_At_z;
+        public double fT_Hv_hors_permea;
+        public double fT_Hv_total;
+        public double ft_H;
+        public double ft_Ht;
+        public double ft_Ht_C_Cref;
+        public double fT_Hv_hors_permea_moyen;
+        public double ft_Hv_total_moyen;
+        public double fT_volume;
+        public int fT_duree_vacances_max_an_ecs;
+        public int fT_duree_vacances_usage_ecs;
+        private double fT_Q4pa;
+        private double fT_hbat;
+        private int fT_It;
+        private int fT_ihtt;
+        private int fI_FlagRelance_ch;
+        private int fI_FlagRelance_fr;
+        private double fI_Tcc;
+        private int fI_FlagDAC_DAV;
+        private int fT_Profil_Eclairage;
+        private int fT_Profil_ventilation;
+        private int[] fT_OCCUPATION_Fhocc;
+        private int[] fT_OCCUPATION_Fwocc;
+        private double[] fT_CONSIGNES_Tcc_semaine;
+        private double fT_CONSIGNES_Tcc_reduit;
+        private double[] fT_CONSIGNES_Tcf_semaine;
+        private double fT_CONSIGNES_Tcf_reduit;
+        private int[] fT_APPORTS_Fhappsens;
+        private int[] fT_APPORTS_Fwappsens;
+        private int[] fT_APPORTS_Fhapplat;
+        private int[] fT_APPORTS_Fwapplat;
+        private double fT_APPORTS_AppSensUnit;
+        private double fT_APPORTS_ApplatUnit;
+        private double fT_ECS_a;
+        private double[] fT_ECS_ah;
+        private double fT_Relance_Lundi_ch;
+        private double fT_Relance_Semaine_ch;
+        private double fT_Relance_Lundi_fr;
+        private double fT_Relance_Semaine_fr;
+        private int[] fT_ECLAIRAGE_FhEcl;
+        private int[] fT_ECLAIRAGE_FwEcl;
+        private double fT_PCC100;
+        private double fI_Timoyenne;
+        private double fI_Wimoyenne;
+        private double fI_pib;
+        private double fI_SmeaTot;
+        private double fI_Timoy_Gr_entree;
+        private double fI_Wimoy_Gr_entree;
+        private double fi_Qw;
+        private double fi_CECS;
+        private double fi_Qw_rec;
+        private double fI_QmaTsouffle;
+        private double fI_QmaTrepris;
+        private double[,] fI_Pe;
+        private double[,] fI_Smea;
+        private double[,] fI_Q4pait;
+        public double fI_Qmententr;
+        private double fI_Qmentextr;
+        public double fI_Qmdefentr;
+        private double fI_Qmdefextr;
+        private double fI_QmCondalg;
+        private double fI_QvcondExt;
+        private double fI_QvcondEnt;
+        public int fI_Iocc;
+        private int Hbi;
+        private double Htt;
+        private double[,] cp;
+        private double[] ch;
+        private double Ro_i;
+        private double Ro_e;
+        private double fI_Nb_occ_an;
+        private double fI_Nb_inocc_an;
+
+        public Parametres.ThCExParametresZone Parametres
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<double> TemperatureExterieur
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<double> HumiditeSpecifique
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<double> TemperatureEauVille
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<double> VitesseVent
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<int> TempsSimulation
+        {
+            get; set;
+        }
+        public Moteur.ThCExLienMoteur<int> JourDeLaSemaine
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<int> HeureLocaleSemaine
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<int> HeureLocaleDuJour
+        {
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<int> Semaine
+        {
+           
+            get; set;
+        }
+
+        public Moteur.ThCExLienMoteur<int> FlagSaisonRefroidissement
+        {
+            get; set;
+        }
+        
+        public Moteur.ThCExLienMoteur<int> FlagSaisonChauffe
+        {
+            get; set;
+        }
+
+        public NoyauReseauxECSListe ReseauxECS
+        {
+            get { return this._reseauxECS; }
+        }
+
+        public NoyauGroupesListe Groupes
+        {
+            get { return this._groupes; }
+        }
+
+        public NoyauCTAListe CTAs
+        {
+            get { return this._ctas; }
+        }
+
+        public int usage
+        {
+            get { return this._donnees.usage; }
+        }
+
+        public NoyauZone(THCEX_ZONE donnnees, Parametres.ThCExParametresZone parametres)
+        {
+            this._donnees = donnnees;
+            this.Parametres = parametres;
+            this._ctas = new NoyauCTAListe();
+            this._groupes = new NoyauGroupesListe();
+            this._reseauxECS = new NoyauReseauxECSListe();
+            this.fI_Pe = new double[2, 3];
+            this.fI_Q4pait = new double[2, 3];
+            this.fI_Smea = new double[2, 3];
+            this.fT_OCCUPATION_Fhocc = new int[168];
+            this.fT_OCCUPATION_Fwocc = new int[53];
+            this.fT_CONSIGNES_Tcc_semaine = new double[168];
+            this.fT_CONSIGNES_Tcf_semaine = new double[168];
+            this.fT_APPORTS_Fhappsens = new int[168];
+            this.fT_APPORTS_Fwappsens = new int[53];
+            this.fT_APPORTS_Fhapplat = new int[168];
+            this.fT_APPORTS_Fwapplat = new int[53];
+            this.fT_ECS_ah = new double[168];
+            this.fT_ECLAIRAGE_FhEcl = new int[168];
+            this.fT_ECLAIRAGE_FwEcl = new int[53];
+        }
+
+
+       public void m_Calcule_Tic_zone_ThE()
+        {
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_THE_Calcul_Tic_du_Groupe();
+            this.m_SAUVEGARDE_Conditions_Zone_Pour_Pas_Suivant();
+        }
+
+        private void m_Calcule_ECS()
+        {
+            double num1;
+            int num2 = this.HeureLocaleSemaine.ValeurDirecte;
+            int num3 = this.Semaine.ValeurDirecte;
+            if (this.fT_OCCUPATION_Fhocc[num2 - 1] * this.fT_OCCUPATION_Fwocc[num3 - 1] == 1)
+                num1 = this.fT_ECS_a * this.fT_ECS_ah[num2 - 1] * this._donnees.nu;
+            else
+                num1 = 0.0;
+            this.fi_Qw = NoyauConstantes.Row * NoyauConstantes.CW * num1 * (NoyauConstantes.Tuw - this.TemperatureEauVille.ValeurDirecte);
+            this.fi_CECS = num1 * NoyauConstantes.Row / 3600.0;
+            foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
+            {
+                reseauxEC.fi_Qw = this.fi_Qw * reseauxEC.ratio_ecs / 1000.0;
+                reseauxEC.m_pertes_reseau_ecs(this.fI_Iocc);
+                this.fi_Qw_rec += reseauxEC.fi_Qdw_rec;
+                bool flag = false;
+                foreach (NoyauGroupe noyauGroupe in this._groupes)
+                {
+                    foreach (NoyauEmission emission in noyauGroupe.Emissions)
+                    {
+                        if (emission.fI_PsensCHAreq > 0.0)
+                        {
+                            flag = true;
+                        }
+                    }
+                }
+                if (flag == true)
+                {
+                    NoyauSorties.InstancePartagee.Add_D_chauff_generation(reseauxEC.fi_generation_ecs.id - 1); 
+                }
+            }
+        }
+
+        public void m_Calcule_Besoin_De_la_Zone()
+        {
+           
+            this.m_GESTION_GROUPES();
+            this.m_Calcule_Temperature_moyenne_de_la_zone();
+            this.m_ventilation_fenetre();
+            this.m_ventilation_naturelle();
+            this.m_CTA_CLE_Ventilation();
+            foreach (NoyauCTA noyauCta in this._ctas)
+            {
+                switch (noyauCta.fT_TypeCta)
+                {
+                    case 0:
+                    case 1:
+                    case 2:
+                        noyauCta.m_CTA_DFH_ou_DAC();
+                        break;
+                    case 3:
+                        noyauCta.m_DAV_Calcul_Mode1();
+                        break;
+                }
+                this.m_CTA_Debit_massique_des_Groupes_et_de_la_zone();
+            }
+            this.m_Bilan_Aeraulique_zone();
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_DROITE_GROUPE();
+            
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.m_Calcule_Besoin_du_Groupe();
+                foreach (NoyauCTA NoyauCta in this._ctas)
+                    NoyauCta.fi_besoin_groupe_DAC_DAV = NoyauGroupe1.fI_EnRequis_ch - NoyauGroupe1.fI_EnRequis_fr;
+            }
+            foreach (NoyauCTA noyauCta in this._ctas)
+            {
+                if (noyauCta.fT_TypeCta == 3)
+                    this.m_DAV_DEBITS_REELS();
+            }
+            this.m_Calcule_ECS();
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.m_Calcule_bilan_hydrique_Energie_Emetteurs_du_Groupe();
+                NoyauGroupe1.m_Calcule_ECS_du_Groupe(this.fi_CECS, this.fi_Qw, this.ft_Az);
+            }
+            {
+                bool flag = false;
+                foreach (NoyauCTA noyauCta in this._ctas)
+                {
+                    if (noyauCta.fT_TypeCta == 3)
+                    {
+                        noyauCta.m_DAV_Calcul_Mode2();
+                        flag = true;
+                    }
+                }
+
+                if (flag == true)
+                {
+                    this.m_CTA_Debit_massique_des_Groupes_et_de_la_zone();
+                }
+                this.m_Affectation_CTA_Condition_Reprise();
+                if (this.Parametres.Periode == 0)
+                {
+                    foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                        NoyauGroupe1.m_Calcul_Mensuelle_Groupe();
+                    this.fI_Nb_inocc_an = this._groupes[0].fI_Nb_inocc_an;
+                    this.fI_Nb_occ_an = this._groupes[0].fI_Nb_occ_an;
+                    this.m_SAUVEGARDE_Conditions_Zone_Pour_Pas_Suivant();
+                }
+                if (this.Parametres.Periode == 0)
+                {
+                    m_Calcul_Hv();
+                }
+
+            }
+        }
+
+        private void m_Calcul_Hv()
+        {
+            double num1, num3;
+            double num2 = 0.0;
+            double num4 = 1.22;
+            double num5 = this.fI_Qmententr * 3600.0 / num4;
+            double num6 = this.fI_Qmdefentr * 3600.0 / num4;
+            num1 = 0.0;
+            foreach (NoyauCTA noyauCta in this._ctas)
+                num1 += noyauCta.fI_Qvasou;
+            num3 = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    {
+                        if (this.fI_Iocc == 1)
+                            num3 += noyauVentilation.fT_QvfenSou_occ;
+                        else
+                            num3 += noyauVentilation.fT_QvfenSou_inoc;
+                    }
+            }
+            foreach (NoyauCTA noyauCta in this._ctas)
+                num2 += noyauCta.fi_QmaAN;
+            this.fT_Hv_hors_permea = num2 * NoyauConstantes.CpAir + 0.34 * (num3 + num5);
+            this.fT_Hv_total = this.fT_Hv_hors_permea + 0.34 * num6;
+            this.fT_Hv_hors_permea_moyen += this.fT_Hv_hors_permea;
+            this.ft_Hv_total_moyen += this.fT_Hv_total;
+        }
+
+        public void m_COMPILATION_Debits_moyens_Annuel_Groupe()
+        {
+            this.fT_Hv_hors_permea = this.fT_Hv_hors_permea_moyen / 8760.0;
+            this.fT_Hv_total = this.ft_Hv_total_moyen / 8760.0;
+            this.ft_H = this.ft_Ht + this.fT_Hv_total;
+            NoyauSorties.InstancePartagee.ZoneHvsHorsPermeabilite[this.fT_cle_bat, this.ft_NumeroZone] = this.fT_Hv_hors_permea;
+            NoyauSorties.InstancePartagee.ZoneHvsTotal[this.fT_cle_bat, this.ft_NumeroZone] = this.fT_Hv_total;
+        }
+
+        public void m_SAUVEGARDE_Conditions_Zone_Pour_Pas_Suivant()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_SAUVEGARDE_Conditions_Groupe_Pour_Pas_Suivant();
+            foreach (NoyauCTA noyauCta in this._ctas)
+                noyauCta.fi_profil_ventil_prev = noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1];
+        }
+
+        public void m_Calcule_ResistanceRC_de_mes_Groupes()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.m_Calcule_ResistancesRC_Fixes();
+                NoyauGroupe1.m_calcul_pnc_pnf();
+            }
+        }
+
+        public void m_INIT_Pas_En_Cours()
+        {
+            if (this.TempsSimulation.ValeurDirecte == 0 && this.Parametres.Periode == 0)
+                this.m_Calcule_duree_hebdo_ecs();
+            this.Ro_e = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + this.HumiditeSpecifique.ValeurDirecte) / (this.TemperatureExterieur.ValeurDirecte + 273.5);
+            this.fi_Qw_rec = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.fI_pib = this.fI_pib;
+                NoyauGroupe1.m_INIT_Pas_En_Cours();
+            }
+            foreach (NoyauCTA noyauCta in this._ctas)
+                noyauCta.m_INIT_Pas_En_Cours();
+            this.m_Calcule_DEBIT_SPEC_CTA();
+            foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
+                reseauxEC.m_INIT_Pas_En_Cours();
+        }
+
+        public void m_THE_Condition_initiale()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_THE_Condition_initiale();
+        }
+
+        public void m_INIT_ZONE(double c_hbat)
+        {
+            this.fT_Ratio_reduction_ecs = 1.0 - this._donnees.Reduction_ecs / 100.0;
+            if (this.Parametres.CalculProjet == 1 || this.Parametres.CalculProjet == 2)
+            {
+                this.fT_Ratio_reduction_ecs = 1.0;
+                this._donnees.Reduction_ecs = 0;
+            }
+            this.fT_hbat = c_hbat;
+            this.fI_SmeaTot = 0.0;
+            this.fT_volume = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.fT_cle_bat = this.fT_cle_bat;
+                NoyauGroupe1.fT_cle_Zone = this.ft_NumeroZone;
+                NoyauGroupe1.ft_Az = this.ft_Az;
+                NoyauGroupe1.fT_Usage = this._donnees.usage;
+                NoyauGroupe1.ft_Hz = this._donnees.hz;
+                NoyauGroupe1.fT_Ind_TE = this._donnees.Ind_TE;
+                NoyauGroupe1.m_INIT_GROUPE();
+                this.fI_SmeaTot += NoyauGroupe1.fT_Meagr;
+                this.fT_volume += NoyauGroupe1.fT_Vol;
+            }
+            double num;
+            if (this._donnees.usage == 1 && this._donnees.nb_maison > 0)
+                num = this._donnees.nu / this._donnees.nb_maison;
+            else if (this._donnees.usage == 2 && this._donnees.nb_Logement > 0)
+                num = this._donnees.nu / this._donnees.nb_Logement;
+            else
+                num = 1.0;
+            switch (this._donnees.usage)
+            {
+                case 1:
+                case 2:
+                    if (num >= 27.0)
+                    {
+                        this.fT_ECS_a = (470.9 * Math.Log(num) - 1075.0) / num;
+                        break;
+                    }
+                    this.fT_ECS_a = 17.7;
+                    break;
+                default:
+                    this.fT_ECS_a = NoyauConstantes.Usage_type[5, this._donnees.usage];
+                    break;
+            }
+            switch (NoyauConstantes.Usage_type[11, this._donnees.usage])
+            {
+                case 0:
+                    this.fT_It = 1;
+                    break;
+                case 1:
+                    this.fT_It = 2;
+                    break;
+            }
+            if (this._donnees.usage == 2)
+            {
+                if (this._donnees.Ind_TE == 1)
+                    this.fT_It = 2;
+                else
+                    this.fT_It = 1;
+            }
+            switch (NoyauConstantes.Usage_type[12, this._donnees.usage])
+            {
+                case 0:
+                    this.fT_ihtt = 1;
+                    break;
+                case 1:
+                    this.fT_ihtt = 2;
+                    break;
+            }
+            switch (this._donnees.TypeProgrammateur_ch)
+            {
+                case 1:
+                    this.fT_Relance_Lundi_ch = NoyauConstantes.duree_relance_ch[0, 1];
+                    this.fT_Relance_Semaine_ch = NoyauConstantes.duree_relance_ch[0, 0];
+                    break;
+                case 2:
+                    this.fT_Relance_Lundi_ch = NoyauConstantes.duree_relance_ch[1, 1];
+                    this.fT_Relance_Semaine_ch = NoyauConstantes.duree_relance_ch[1, 0];
+                    break;
+                case 3:
+                    this.fT_Relance_Lundi_ch = NoyauConstantes.duree_relance_ch[2, 1];
+                    this.fT_Relance_Semaine_ch = NoyauConstantes.duree_relance_ch[2, 0];
+                    break;
+                case 4:
+                    this.fT_Relance_Lundi_ch = 0.0;
+                    this.fT_Relance_Semaine_ch = 0.0;
+                    break;
+            }
+            switch (this._donnees.TypeProgrammateur_fr)
+            {
+                case 1:
+                    this.fT_Relance_Lundi_fr = NoyauConstantes.duree_relance_fr[0, 1];
+                    this.fT_Relance_Semaine_fr = NoyauConstantes.duree_relance_fr[0, 0];
+                    break;
+                case 2:
+                    this.fT_Relance_Lundi_fr = NoyauConstantes.duree_relance_fr[1, 1];
+                    this.fT_Relance_Semaine_fr = NoyauConstantes.duree_relance_fr[1, 0];
+                    break;
+                case 3:
+                    this.fT_Relance_Lundi_fr = NoyauConstantes.duree_relance_fr[2, 1];
+                    this.fT_Relance_Semaine_fr = NoyauConstantes.duree_relance_fr[2, 0];
+                    break;
+            }
+            this.m_AFFECTATION_PROFILS();
+            this.m_init_cta();
+            this.m_INIT_Emetteur();
+            this.m_Init_Pression_Exterieure_Equivalente();
+            this.m_Init_CTA_DEBIT_SPEC();
+            switch (this._donnees.usage)
+            {
+                case 7:
+                    this.fT_duree_vacances_max_an_ecs = 2760;
+                    this.fT_duree_vacances_usage_ecs = 0;
+                    break;
+                case 8:
+                    this.fT_duree_vacances_max_an_ecs = 2760;
+                    this.fT_duree_vacances_usage_ecs = 575;
+                    break;
+                case 9:
+                    this.fT_duree_vacances_max_an_ecs = 2760;
+                    this.fT_duree_vacances_usage_ecs = 164;
+                    break;
+                case 10:
+                    this.fT_duree_vacances_max_an_ecs = 2760;
+                    this.fT_duree_vacances_usage_ecs = 329;
+                    break;
+                default:
+                    this.fT_duree_vacances_max_an_ecs = 0;
+                    this.fT_duree_vacances_usage_ecs = 0;
+                    break;
+            }
+            foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
+            {
+                reseauxEC.fT_Usage = this._donnees.usage;
+                reseauxEC.fT_duree_vacances_usage_ecs = this.fT_duree_vacances_usage_ecs;
+                reseauxEC.fT_duree_vacances_max_an_ecs = this.fT_duree_vacances_max_an_ecs;
+                reseauxEC.ft_Az = this.ft_Az;
+                reseauxEC.ft_Az_ecs = this.ft_Az * reseauxEC.ratio_ecs;
+                reseauxEC.m_Init();
+            }
+            this.fI_FlagDAC_DAV = 0;
+        }
+
+        private double m_SmeaTot_conv_nr()
+        {
+            switch (this._donnees.usage)
+            {
+                case 3:
+                case 4:
+                case 7:
+                case 8:
+                case 9:
+                case 10:
+                case 11:
+                case 14:
+                case 15:
+                case 16:
+                case 17:
+                case 18:
+                case 19:
+                case 20:
+                case 21:
+                case 22:
+                case 23:
+                case 24:
+                case 25:
+                case 31:
+                case 32:
+                case 33:
+                case 34:
+                case 35:
+                    return 2.0;
+                default:
+                    return 3.0;
+            }
+        }
+
+        public void m_init_permea_zone()
+        {
+            if (this._donnees.q4pasurf == 99.0)
+                this.fT_Q4pa = NoyauConstantes.Usage_type[10, this._donnees.usage] / 10.0;
+            else
+                this.fT_Q4pa = this._donnees.q4pasurf;
+            double num = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                num += NoyauGroupe1.fT_Q4pa_gr;
+            this.fT_Q4pa = this.fT_Q4pa * this.fT_AtBat_z_autre_cas + num;
+        }
+
+        public void m_CTA_Debit_massique_des_Groupes_et_de_la_zone()
+        {
+            this.fI_QmaTrepris = 0.0;
+            this.fI_QmaTsouffle = 0.0;
+            foreach (NoyauCTA noyauCta in this._ctas)
+            {
+                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                {
+                    NoyauGroupe1.fI_QmaSou = 0.0;
+                    NoyauGroupe1.fI_QmaRep = 0.0;
+                    double num1 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauCta.fI_Wasou) / (noyauCta.fI_Tasou + 273.15);
+                    double num2 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + NoyauGroupe1.fI_Wi) / (NoyauGroupe1.fI_Ti + 273.15);
+                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    {
+                        if (noyauVentilation.Id_CTA == noyauCta.id)
+                        {
+                            noyauVentilation.fI_QmaSou = noyauCta.fI_QmaSou * noyauVentilation.fI_clesou;
+                            noyauVentilation.fI_Qvasou = noyauVentilation.fI_QmaSou * 3600.0 / num1;
+                            noyauVentilation.fI_Tasou = noyauCta.fI_Tasou;
+                            noyauVentilation.fI_Wasou = noyauCta.fI_Wasou;
+                            noyauVentilation.fI_QmaRep = noyauCta.fI_QmaRep * noyauVentilation.fI_clerep;
+                            noyauVentilation.fI_Qvarep = noyauVentilation.fI_QmaRep * 3600.0 / num2;
+                        }
+                    }
+                }
+                this.fI_QmaTrepris += noyauCta.fI_QmaRep;
+                this.fI_QmaTsouffle += noyauCta.fI_QmaSou;
+            }
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                double num1 = 0.0;
+                double num2 = 0.0;
+                NoyauGroupe1.fi_QvaSouffle = 0.0;
+                NoyauGroupe1.fI_QmaSou = 0.0;
+                NoyauGroupe1.fi_QvaRepris = 0.0;
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                {
+
+                    NoyauGroupe1.fi_QvaSouffle += noyauVentilation.fI_Qvasou;
+                    NoyauGroupe1.fI_QmaSou += noyauVentilation.fI_QmaSou;
+                    NoyauGroupe1.fi_QvaRepris += noyauVentilation.fI_Qvarep;
+                    NoyauGroupe1.fI_QmaRep += noyauVentilation.fI_QmaRep;
+                    num1 += noyauVentilation.fI_Tasou * noyauVentilation.fI_QmaSou;
+                    num2 += noyauVentilation.fI_Wasou * noyauVentilation.fI_QmaSou;
+                }
+                if (NoyauGroupe1.fI_QmaSou <= 1.0 / 10000.0)
+                {
+                    NoyauGroupe1.fI_Tasou = -99.0;
+                    NoyauGroupe1.fI_Wasou = 0.0;
+                }
+                else
+                {
+                    NoyauGroupe1.fI_Tasou = num1 / NoyauGroupe1.fI_QmaSou;
+                    NoyauGroupe1.fI_Wasou = num2 / NoyauGroupe1.fI_QmaSou;
+                }
+            }
+        }
+
+        /// <summary>
+        ///   Routine de relance
+        /// </summary>
+        private void m_Relance(NoyauGroupe groupe)
+        {
+            if (this._donnees.TypeProgrammateur_ch == 3)
+            {
+                double start = -3.0 / (15.0 - this.Parametres.TemperatureBaseChauffage);
+                double b = -(15.0 * start);
+                this.fT_Relance_Lundi_ch = Math.Round(Math.Min(3.0, this.TemperatureExterieur.ValeurDirecte * start + b), 0);
+            }
+
+            if (this.fI_Iocc == 1)
+            {
+                this.fI_FlagRelance_ch = 0;
+                this.fI_FlagRelance_fr = 0;
+            }
+            else
+            {
+                // Pas de relance si la semaine est off (inoccupée sans relance sur l'ingénierie)
+                if (this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 1)
+                {
+                    double num1;
+                    if (1 == this.JourDeLaSemaine.ValeurDirecte)
+                    {
+                        num1 = this.fT_Relance_Lundi_ch;
+                    }
+                    else
+                    {
+                        num1 = this.fT_Relance_Semaine_ch;
+                    }
+                    int num2 = 0;
+                    bool flag = false;
+                    while (num2 + this.HeureLocaleSemaine.ValeurDirecte != 169 && !flag)
+                    {
+                        if (this.fT_OCCUPATION_Fhocc[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
+                        {
+                            flag = true;
+                        }
+                        else
+                        {
+                            ++num2;
+                        }
+                    }
+                    if (!flag)
+                    {
+                        num2 = 168;
+                    }
+                    if (num2 <= num1)
+                    {
+                        this.fI_FlagRelance_ch = 1;
+                        int index;
+                        if (num2 + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
+                        {
+                            if (fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 0)
+                            {
+                                this.fI_FlagRelance_ch = 0;
+                            }
+                            index = Semaine.ValeurDirecte + 1;
+                        }
+                        else
+                        {
+                            index = Semaine.ValeurDirecte;
+                        }
+                        if (this.fI_FlagRelance_ch == 1)
+                        {
+                            double a = this.fT_CONSIGNES_Tcc_semaine[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[index - 1];
+                            double b = this.fT_CONSIGNES_Tcc_reduit;
+                            groupe.fI_Ticc = Math.Max(a, b);
+                            groupe.fI_Tcc = groupe.fI_Ticc;
+                            this.fI_Tcc = groupe.fI_Tcc;
+                        }
+                    }
+                }
+                if (this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 1)
+                {
+                    double num1;
+                    if (1 == this.JourDeLaSemaine.ValeurDirecte)
+                    {
+                        num1 = this.fT_Relance_Lundi_fr;
+                    }
+                    else
+                    {
+                        num1 = this.fT_Relance_Semaine_fr;
+                    }
+                    int num2 = 0;
+                    bool flag = false;
+                    while (num2 + this.HeureLocaleSemaine.ValeurDirecte != 169 && !flag)
+                    {
+                        if (fT_OCCUPATION_Fhocc[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
+                        {
+                            flag = true;
+                        }
+                        else
+                        {
+                            ++num2;
+                        }
+                    }
+                    if (!flag)
+                    {
+                        num2 = 168;
+                    }
+                    if (num2 <= num1)
+                    {
+                        this.fI_FlagRelance_fr = 1;
+                        int index;
+                        if (num2 + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
+                        {
+                            if (fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 0)
+                            {
+                                this.fI_FlagRelance_fr = 0;
+                            }
+                            index = Semaine.ValeurDirecte + 1;
+                        }
+                        else
+                        {
+                            index = Semaine.ValeurDirecte;
+                        }
+                        if (this.fI_FlagRelance_fr == 1)
+                        {
+                            double a = this.fT_CONSIGNES_Tcf_semaine[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[index - 1];
+                            double b = this.fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[index - 1]);
+                            groupe.fI_Ticf = a + b;
+                            groupe.fI_Tcf = groupe.fI_Ticf;
+                        }
+                    }
+                }
+            }
+            groupe.fi_Flag_relance_ch = this.fI_FlagRelance_ch;
+        }
+
+        private void m_GESTION_GROUPES()
+        {
+            foreach (var NoyauGroupe1 in _groupes)
+            {
+               
+                NoyauGroupe1.fI_Iocc = fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1] *
+                              fT_OCCUPATION_Fhocc[HeureLocaleSemaine.ValeurDirecte - 1];
+                fI_Iocc = NoyauGroupe1.fI_Iocc;
+                NoyauGroupe1.fI_IEcl = fT_ECLAIRAGE_FwEcl[Semaine.ValeurDirecte - 1] * fT_ECLAIRAGE_FhEcl[HeureLocaleSemaine.ValeurDirecte - 1];
+
+
+                    double num1 = fT_CONSIGNES_Tcc_semaine[HeureLocaleSemaine.ValeurDirecte - 1] *
+                                  fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1];
+                    double num2 = fT_CONSIGNES_Tcc_reduit;
+                    NoyauGroupe1.fI_Ticc = Math.Max(num1, num2);
+                    NoyauGroupe1.fI_Tcc = NoyauGroupe1.fI_Ticc;
+                    fI_Tcc = NoyauGroupe1.fI_Tcc;
+
+                double num1_2 = fT_CONSIGNES_Tcf_semaine[HeureLocaleSemaine.ValeurDirecte - 1] * 
+                    fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1];
+                double num2_2 = fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1]);
+                NoyauGroupe1.fI_Ticf = num1_2 + num2_2;
+                NoyauGroupe1.fI_Tcf = NoyauGroupe1.fI_Ticf;
+
+
+
+                m_Relance(NoyauGroupe1);
+                NoyauGroupe1.m_Consigne_equivalente();
+                NoyauGroupe1.fI_AppSens = fT_APPORTS_Fhappsens[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwappsens[Semaine.ValeurDirecte - 1] * fT_APPORTS_AppSensUnit * NoyauGroupe1.AGr;
+                NoyauGroupe1.fI_Applat = fT_APPORTS_Fhapplat[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwapplat[Semaine.ValeurDirecte - 1] * fT_APPORTS_ApplatUnit * NoyauGroupe1.AGr;
+            }
+        }
+
+        private void m_Calcule_Temperature_moyenne_de_la_zone()
+        {
+            this.fI_Timoyenne = 0.0;
+            this.fI_Wimoyenne = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                this.fI_Timoyenne += NoyauGroupe1.fI_Ti * NoyauGroupe1.fT_Vol;
+                this.fI_Wimoyenne += NoyauGroupe1.fI_Wi * NoyauGroupe1.fT_Vol;
+            }
+            this.fI_Timoyenne /= this.fT_volume;
+            this.fI_Wimoyenne /= this.fT_volume;
+            this.Ro_i = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + this.fI_Wimoyenne) / (this.fI_Timoyenne + 273.5);
+        }
+
+        public void m_init_repartition_permea_entree_air_façade()
+        {
+            int num1 = 0;
+            int num2;
+            for (; num1 < 2; ++num1)
+            {
+                num2 = 0;
+                for (; num2 < 3; ++num2)
+                {
+                    fI_Q4pait[num1, num2] = 0.0;
+                    fI_Smea[num1, num2] = 0.0;
+                }
+            }
+            if (fT_It == 1)
+            {
+                num1 = 0;
+                for (; num1 < 2; ++num1)
+                {
+                    num2 = 0;
+                    for (; num2 < 2; ++num2)
+                    {
+                        fI_Q4pait[num1, num2] = this.fT_Q4pa / 4.0;
+                    }
+                }
+            }
+            else
+            {
+                num1 = 0;
+                for (; num1 < 2; ++num1)
+                {
+                    num2 = 0;
+                    for (; num2 < 3; ++num2)
+                    {
+                        fI_Q4pait[num1, num2] = this.fT_Q4pa / 6.0;
+                    }
+                }
+            }
+            if (this.fT_ihtt == 1)
+            {
+                if (this.fT_It == 1)
+                {
+                    num2 = 0;
+                    for (; num2 < 2; ++num2)
+                    {
+                        fI_Smea[0, num2] = this.fI_SmeaTot / 2.0;
+                        fI_Smea[1, num2] = 0.0;
+                    }
+                }
+                else
+                {
+                    num2 = 0;
+                    for (; num2 < 3; ++num2)
+                    {
+                        fI_Smea[0, num2] = this.fI_SmeaTot / 3.0;
+                        fI_Smea[1, num2] = 0.0;
+                    }
+                }
+            }
+            else
+            {
+                num2 = 0;
+                for (; num2 < 3; ++num2)
+                {
+                    fI_Smea[0, num2] = this.fI_SmeaTot / 6.0;
+                    fI_Smea[1, num2] = this.fI_SmeaTot / 6.0;
+                }
+            }
+        }
+
+        private void m_Debit_Permea_Entree_Air()
+        {
+            double a = -100.0;
+            double b = 100.0;
+            int maxfn = 100;
+            double eps = 0.01;
+            int nsig = 2;
+            int ier = 1;
+            ZBRENF(eps, nsig, ref a, ref b, ref maxfn, ref ier);
+            fI_pib = b;
+            f(fI_pib);
+        }
+
+        private void m_Repartition_Debits_Par_Groupe()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            {
+                NoyauGroupe1.fI_Qmdefentr = this.fI_Qmdefentr * NoyauGroupe1.ft_p_Agr_permea;
+                NoyauGroupe1.fI_Qmdefextr = this.fI_Qmdefextr * NoyauGroupe1.ft_p_Agr_permea;
+                NoyauGroupe1.fI_Qmententr = this.fI_Qmententr * NoyauGroupe1.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
+                NoyauGroupe1.fI_Qmentextr = this.fI_Qmentextr * NoyauGroupe1.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
+            }
+        }
+
+        private void m_Debit_Entre_Groupes()
+        {
+            this.fI_Timoy_Gr_entree = 0.0;
+            this.fI_Wimoy_Gr_entree = 0.0;
+            double num1 = 0.0;
+            double num2 = 0.0;
+            double num3 = 0.0;
+            double[] numArray = new double[_groupes.Count];
+            int index1 = 0;
+            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            {
+                NoyauGroupe1.fI_QmaParext = NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmententr;
+                NoyauGroupe1.fI_Qmarecu = 0.0;
+                NoyauGroupe1.fI_Tarecu = 20.0;
+                NoyauGroupe1.fI_Warecu = 0.01;
+                if (NoyauGroupe1.TypeGroupe == 1)
+                {
+                    numArray[index1] = Math.Max(0.0, NoyauGroupe1.fI_QmaSou + NoyauGroupe1.fI_QmaRep + NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmdefextr + NoyauGroupe1.fI_Qmententr + NoyauGroupe1.fI_Qmentextr);
+                    this.fI_Timoy_Gr_entree += NoyauGroupe1.fI_Ti * numArray[index1];
+                    this.fI_Wimoy_Gr_entree += NoyauGroupe1.fI_Wi * numArray[index1];
+                    num3 += numArray[index1];
+                    num1 += numArray[index1];
+                }
+                else if (NoyauGroupe1.TypeGroupe == 2)
+                {
+                  
+                    NoyauGroupe1.fI_Qmarecu = Math.Max(0.0, -(NoyauGroupe1.fI_QmaRep + NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmdefextr + NoyauGroupe1.fI_Qmententr + NoyauGroupe1.fI_Qmentextr) + NoyauGroupe1.fI_QmaSou);
+                    num2 += NoyauGroupe1.fI_Qmarecu;
+                }
+                ++index1;
+            }
+            this.fI_Timoy_Gr_entree /= Math.Max(0.0001, num3);
+            this.fI_Wimoy_Gr_entree /= Math.Max(0.0001, num3);
+            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            {
+                if (NoyauGroupe1.TypeGroupe == 2)
+                {
+                    NoyauGroupe1.fI_Tarecu = this.fI_Timoy_Gr_entree;
+                    NoyauGroupe1.fI_Warecu = this.fI_Wimoy_Gr_entree;
+                
+                }
+            }
+        }
+
+        private void m_Init_Pression_Exterieure_Equivalente()
+        {
+            int num;
+            int index1 = 0;
+            for (; index1 < 3; ++index1)
+            {
+                num = 0;
+                for (; num < 2; ++num)
+                {
+                    fI_Pe[num, index1] = 0.0;
+                }
+            }
+            if (this.fT_ihtt == 1)
+            {
+                Htt = 1.5;
+            }
+            else
+            {
+                Htt = Math.Min(this._donnees.hz, 15.0) / 2.0;
+            }
+            if (this.fT_hbat < 15.0)
+            {
+                Hbi = 0;
+            }
+            else if (this.fT_hbat >= 15.0 && this.fT_hbat <= 50.0)
+            {
+                Hbi = 1;
+            }
+            else
+            {
+                Hbi = 2;
+            }
+            ch = new double[2];
+            ch[0] = Htt;
+            ch[1] = 0.0;
+            cp = new double[3, 3];
+            if (this.fT_ihtt == 1)
+            {
+                if (this.fT_It == 1)
+                {
+                    index1 = 0;
+                    for (; index1 < 2; ++index1)
+                    {
+                        cp[Hbi, index1] = NoyauConstantes.Cplnt[Hbi, index1];
+                    }
+                }
+                else
+                {
+                    index1 = 0;
+                    for (; index1 < 3; ++index1)
+                    {
+                        cp[Hbi, index1] = NoyauConstantes.Cplt[Hbi, index1];
+                    }
+                }
+            }
+            else
+            {
+                index1 = 0;
+                for (; index1 < 3; ++index1)
+                {
+                    cp[Hbi, index1] = NoyauConstantes.Cplt[Hbi, index1];
+                }
+            }
+        }
+
+        /// <summary>
+        ///   Calcul des pressions extérieures équivalentes à l'unité sur chaque type de façade.
+        /// </summary>
+        private void m_Calcule_Pression_Exterieure_Equivalente()
+        {
+            int num;
+            if (this.fT_ihtt == 1 && this.fT_It == 1)
+            {
+                int index1 = 0;
+                for (; index1 < 2; ++index1)
+                {
+                    num = 0;
+                    for (; num < 2; ++num)
+                    {
+                        fI_Pe[num, index1] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, index1] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[num] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
+                    }
+                }
+            }
+            else
+            {
+                int index1 = 0;
+                for (; index1 < 3; ++index1)
+                {
+                    num = 0;
+                    for (; num < 2; ++num)
+                    {
+                        fI_Pe[num, index1] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, index1] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[num] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        ///   Calcul bilan aéraulique sur la zone
+        /// </summary>
+        public void m_Bilan_Aeraulique_zone()
+        {
+            this.m_Calcule_Pression_Exterieure_Equivalente();
+            this.m_Debit_Permea_Entree_Air();
+            this.m_Repartition_Debits_Par_Groupe();
+            this.m_Debit_Entre_Groupes();
+        }
+        /// <summary>
+        ///   Cette sous-routine recherche une racine d'une fonction réelle f(x) 
+        ///   dans un intervalle donné. 
+        ///   L'algorithme appliqué est la méthode de l'interpolation inverse due à Brent.
+        /// </summary>
+        private void ZBRENF(double EPS, int NSIG, ref double a, ref double b, ref int Maxfn, ref int IER)
+        {
+            double num1 = 0.0;
+            double num2;
+            double num3;
+            double num4;
+            int num5;
+            double num6;
+            double num7;
+            double num10;
+            double num11;
+            double num12;
+            double num13;
+            double num14;
+            double num15;
+            bool flag1 = false;
+            bool flag2 = false;
+            bool flag3 = false;
+            bool flag4 = false;
+            bool flag5 = false;
+            bool flag6 = false;
+            bool flag7 = false;
+            double num17;
+            double num18;
+            const double num22 = 0.0;
+            const double num23 = 0.5;
+            const double num24 = 1.0, num25 = 3.0, num26 = 10.0;
+            IER = 0;
+            num1 = 0.0;
+            double num27 = Math.Pow(num26, -NSIG);
+            num5 = 2;
+            num6 = a;
+            num3 = f(num6);
+            num6 = b;
+            num4 = f(num6);
+            if (num3 * num4 > num22)
+                flag7 = true;
+            if (!flag7)
+            {
+                do
+                {
+                    num1 = a;
+                    num2 = num3;
+                    num10 = b - num1;
+                    num18 = num10;
+                    do
+                    {
+                        //Valeur absolue
+                        if (Math.Abs(num2) < Math.Abs(num4))
+                        {
+                            a = b;
+                            b = num1;
+                            num1 = a;
+                            num3 = num4;
+                            num4 = num2;
+                            num2 = num3;
+                        }
+                        if (Math.Abs(b) > 0.1)
+                        {
+                            num17 = (int)(num27 * Math.Abs(b));
+                        }
+                        else
+                            num17 = (int)(num27 * 0.1);
+                        num12 = (num1 - b) * num23;
+                        flag5 = false;
+                        flag4 = false;
+                        flag6 = false;
+                        flag3 = false;
+                        if (Math.Abs(num4) <= EPS)
+                            flag5 = true;
+                        //Valeur absolue
+                        if (Math.Abs(num1 - b) <= num17)
+                            flag5 = true;
+                        if (num5 >= Maxfn)
+                            flag4 = true;
+                        //Valeur absolue
+                        if (Math.Abs(num18) < num17)
+                            flag6 = true;
+                        //Valeur absolue
+                        if (Math.Abs(num3) <= Math.Abs(num4))
+                            flag6 = true;
+                        if (!(flag5 || flag4 || flag6))
+                        {
+                            num6 = num4 / num3;
+                            if (a == num1)
+                            {
+                                num13 = (num1 - b) * num6;
+                                num14 = num24 - num6;
+                            }
+                            else
+                            {
+                                num14 = num3 / num2;
+                                num7 = num4 / num2;
+                                num11 = num7 - num24;
+                                num13 = num6 * ((num1 - b) * num14 * (num14 - num7) - (b - a) * num11);
+                                num14 = (num14 - num24) * num11 * (num6 - num24);
+                            }
+                            if (num13 > num22)
+                                num14 = -num14;
+                            if (num13 < num22)
+                                num13 = -num13;
+                            num6 = num18;
+                            num18 = num10;
+                            flag3 = false;
+                            if (num13 + num13 >= num25 * num12 * num14)
+                                flag6 = true;
+                            if (num13 + num13 >= Math.Abs(num6 * num14))
+                                flag6 = true;
+                            num10 = num13 / num14;
+                            flag3 = true;
+                        }
+                        if (flag6)
+                        {
+                            num18 = num12;
+                            num10 = num18;
+                        }
+                        if (flag3 || flag6)
+                        {
+                            a = b;
+                            num3 = num4;
+                            num15 = num10;
+                            //Valeur absolue
+                            if (Math.Abs(num15) <= num23 * num17)
+                            {
+                                if (num12 >= num22)
+                                    num15 = Math.Abs(num23 * num17);
+                                else
+                                    num15 = -Math.Abs(num23 * num17);
+                            }
+                            b = b + num15;
+                            num6 = b;
+                            num4 = f(num6);
+                            num5 = num5 + 1;
+                            flag2 = false;
+                            flag1 = false;
+                            if (num4 * num2 > num22)
+                            {
+                                flag1 = false;
+                                flag2 = true;
+                            }
+                        }
+                    } while (!(flag2 || flag5 || flag4));
+                } while (!(flag1 || flag5 || flag4));
+            }
+            if (flag5)
+            {
+                a = num1;
+                Maxfn = num5;
+            }
+            if (flag4)
+            {
+                IER = 129;
+                a = num1;
+                Maxfn = num5;
+            }
+            if (flag7)
+            {
+                IER = 130;
+                Maxfn = num5;
+            }
+        }
+
+        /// <summary>
+        ///   Fonction f(x) dont on cherche la racine.
+        /// </summary>
+        private double f(double X)
+        {
+            return (m_QMDEFALG(X) + m_QMENTALG(X)) + (fI_QmaTsouffle + fI_QmaTrepris) + fI_QmCondalg;
+        }
+
+        /// <summary>
+        ///   Calcul de Qmdef pour X donné
+        /// </summary>
+        private double m_QMDEFALG(double fI_pib)
+        {
+            double num1 = 0.0;
+            double num2 = 0.0;
+            double num3 = 0.0;
+            double num4 = 0.0;
+            double num5;
+            double[,] numArray = new double[2, 3];
+            double num6 = 0.0;
+            fI_Qmdefextr = 0.0;
+            fI_Qmdefentr = 0.0;
+            for (int index1 = 0; index1 < 2; ++index1)
+            {
+                for (int index2 = 0; index2 < 3; ++index2)
+                {
+                    num5 = fI_Pe[index1, index2] - fI_pib;
+                    if (num5 < 0.0)
+                    {
+                        num6 = -fI_Q4pait[index1, index2] * Math.Pow(Math.Abs(num5) / 4.0, 0.6666666666666666);
+                        num2 = num6 * Ro_i;
+                        numArray[index1, index2] = num2;
+                    }
+                    else
+                    {
+                        num6 = fI_Q4pait[index1, index2] * Math.Pow(Math.Abs(num5) / 4.0, 0.6666666666666666);
+                        num2 = num6 * Ro_e;
+                        numArray[index1, index2] = num2;
+                    }
+                    num3 = Math.Min(0.0, num2);
+                    num4 = Math.Max(0.0, num2);
+                    num1 += num2;
+                    fI_Qmdefentr += num4;
+                    fI_Qmdefextr += num3;
+                }
+            }
+            num1 /= 3600.0;
+            fI_Qmdefentr /= 3600.0;
+            fI_Qmdefextr /= 3600.0;
+            return num1;
+        }
+
+        /// <summary>
+        ///   Calcul de Qment pour X donné
+        /// </summary>
+        private double m_QMENTALG(double fI_pib)
+        {
+            double num1 = 0.0;
+            double num2 = 0.0;
+            double num3 = 0.0;
+            double num4 = 0.0;
+            double num5 = 0.0;
+            double[,] numArray = new double[2, 3];
+            fI_Qmentextr = 0.0;
+            fI_Qmententr = 0.0;
+            double num6;
+            for (int index1 = 0; index1 < 2; ++index1)
+            {
+                for (int index2 = 0; index2 < 3; ++index2)
+                {
+                    num6 = fI_Pe[index1, index2] - fI_pib;
+                    if (num6 < 0.0)
+                    {
+                        num2 = -1.1 * fI_Smea[index1, index2] * (-num6 / Math.Abs(num6)) * Math.Pow(Math.Abs(num6) / 20.0, 0.5);
+                        num3 = num2 * Math.Pow(Ro_i, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        numArray[index1, index2] = num3;
+                    }
+                    else if (num6 >= 24.78)
+                    {
+                        num2 = 0.6 * fI_Smea[index1, index2] * (num6 / 80.0) + 92.0 * fI_Smea[index1, index2] / 80.0;
+                        num3 = num2 * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        numArray[index1, index2] = num3;
+                    }
+                    else if (num6 == 0.0)
+                    {
+                        num2 = 0.0;
+                        num3 = 0.0;
+                        numArray[index1, index2] = num3;
+                    }
+                    else
+                    {
+                        num2 = 1.1 * fI_Smea[index1, index2] * (num6 / Math.Abs(num6)) * Math.Pow(Math.Abs(num6) / 20.0, 0.5);
+                        num3 = num2 * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        numArray[index1, index2] = num3;
+                    }
+                    num4 = Math.Min(0.0, num3);
+                    num5 = Math.Max(0.0, num3);
+                    numArray[index1, index2] = num3;
+                    num1 += num3;
+                    fI_Qmententr += num5;
+                    fI_Qmentextr += num4; 
+                }
+            }
+            num1 /= 3600.0;
+            fI_Qmententr /= 3600.0;
+            fI_Qmentextr /= 3600.0;
+            if (double.IsNaN(fI_Qmententr) || double.IsInfinity(fI_Qmententr))
+                Console.WriteLine("fI_Qmententr is NaN or Infinity");
+
+            return num1;
+        }
+
+        public void m_Affectation_CTA_Condition_Reprise()
+        {
+            double a, b;
+            foreach (var NoyauCTA1 in this._ctas)
+            {
+                a = 0.0;
+                b = 0.0;
+
+                foreach (var NoyauGroupe1 in _groupes )
+                foreach (var ventilation in NoyauGroupe1.Ventilations)
+                {
+                    if (NoyauCTA1.id == ventilation.Id_CTA)
+                    {
+                        if (ventilation.fI_clerep != 0)
+                        {
+                            a += NoyauGroupe1.fI_Ti * ventilation.fI_clerep;
+                            b += NoyauGroupe1.fI_Wi * ventilation.fI_clerep;
+                        }
+                        else
+                        {
+                            a = fI_Timoyenne;
+                            b = fI_Wimoyenne;
+                        }
+
+                    }
+                }
+                NoyauCTA1.fi_TaamontRep = a;
+                NoyauCTA1.fi_WaamontRep = b;
+            }
+
+
+        }
+
+        /// <summary>
+        ///   Affectatrion des profils de consigne, d'occupation, de ventilation, d'apports internes
+        ///   et d'éclairage à l'usage de la zone
+        /// </summary>
+        private void m_AFFECTATION_PROFILS()
+        {
+            int[] numArray1;
+            switch (NoyauConstantes.Usage_type[2, _donnees.usage])
+            {
+                case 3:
+                    this.fT_OCCUPATION_Fhocc = NoyauConstantes.Fhocc_occupation_long;
+                    break;
+                case 2:
+                    this.fT_OCCUPATION_Fhocc = NoyauConstantes.Fhocc_occupation_moyen;
+                    break;
+                case 1:
+                    this.fT_OCCUPATION_Fhocc = NoyauConstantes.Fhocc_occupation_court;
+                    break;
+            }
+            switch (NoyauConstantes.Usage_type[3, _donnees.usage])
+            {
+                case 0:
+                    this.fT_OCCUPATION_Fwocc = NoyauConstantes.Fwocc_occupation_hors_enseignement;
+                    break;
+                case 1:
+                    this.fT_OCCUPATION_Fwocc = NoyauConstantes.Fwocc_occupation_enseignement;
+                    break;
+            }
+            this.fT_APPORTS_Fhappsens = this.fT_OCCUPATION_Fhocc;
+            this.fT_APPORTS_Fwappsens = this.fT_OCCUPATION_Fwocc;
+            this.fT_APPORTS_AppSensUnit = NoyauConstantes.Usage_type[8, _donnees.usage];
+            this.fT_APPORTS_Fhapplat = this.fT_OCCUPATION_Fhocc;
+            this.fT_APPORTS_Fwapplat = this.fT_OCCUPATION_Fwocc;
+            this.fT_APPORTS_ApplatUnit = NoyauConstantes.Usage_type[9, _donnees.usage] / 1000.0;
+
+            switch (NoyauConstantes.Usage_type[2, _donnees.usage])
+            {
+                case 3:
+                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_long;
+                    break;
+                case 2:
+                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_moyen;
+                    break;
+                case 1:
+                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_court;
+                    break;
+                default:
+                    numArray1 = new int[169];
+                    break;
+            }
+            int index;
+            switch (NoyauConstantes.Usage_type[6, _donnees.usage])
+            {
+                case 3:
+                    if (_donnees.TypeProgrammateur_ch == 4)
+                    {
+                        for (index = 0; index < 168; ++index)
+                        {
+                            this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[1];
+                        }
+                        this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[1];
+                        break;
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[numArray1[index] - 1];
+                    }
+                    this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[2];
+                    break;
+                case 2:
+                    if (_donnees.TypeProgrammateur_ch == 4)
+                    {
+                        for (index = 0; index < 168; ++index)
+                        {
+                            this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[1];
+                        }
+                        this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[1];
+                        break;
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[numArray1[index] - 1];
+                    }
+                    this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[2];
+                    break;
+                case 1:
+                    if (_donnees.TypeProgrammateur_ch == 4)
+                    {
+                        for (index = 0; index < 168; ++index)
+                        {
+                            this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[1];
+                        }
+                        this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[1];
+                        break;
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[numArray1[index] - 1];
+                    }
+                    this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[2];
+                    break;
+            }
+            if (_donnees.TypeProgrammateur_fr == 3)
+            {
+                for (index = 0; index < 168; ++index)
+                {
+                    if (_donnees.usage == 1 || _donnees.usage == 2)
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement[1];
+                    else
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement_Autre[1];
+                }
+                this.fT_CONSIGNES_Tcf_reduit = NoyauConstantes.Consigne_conventionnelle_refroidissement[1];
+            }
+            else
+            {
+                for (index = 0; index < 168; ++index)
+                {
+                    if (_donnees.usage == 1 || _donnees.usage == 2)
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement[numArray1[index] - 1];
+                    else
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement_Autre[numArray1[index] - 1];
+                }
+                this.fT_CONSIGNES_Tcf_reduit = NoyauConstantes.Consigne_conventionnelle_refroidissement[2];
+            }
+            switch (NoyauConstantes.Usage_type[13, _donnees.usage])
+            {
+                case 1:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_Logement;
+                    break;
+                case 2:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_Etab_Sanit;
+                    break;
+                case 3:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_self_1_repas;
+                    break;
+                case 4:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_self_2_repas;
+                    break;
+                case 5:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_hotellerie;
+                    break;
+                case 6:
+                    this.fT_ECS_ah = NoyauConstantes.Fhocc_ecs_sportif;
+                    break;
+            }
+            if (_donnees.usage == 32 || _donnees.usage == 33)
+            {
+                foreach (NoyauCTA NoyauCta in this._ctas)
+                    NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen_cuisine;
+            }
+            else if (_donnees.usage == 32 || _donnees.usage == 33)
+            {
+                foreach (NoyauCTA NoyauCta in this._ctas)
+                    NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court_cuisine;
+            }
+            else
+            {
+                this.fT_Profil_ventilation = NoyauConstantes.Usage_type[2, _donnees.usage];
+                foreach (NoyauCTA NoyauCta in this._ctas)
+                {
+                    switch (this.fT_Profil_ventilation)
+                    {
+                        case 3:
+                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_long;
+                            break;
+                        case 2:
+                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen;
+                            break;
+                        case 1:
+                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court;
+                            break;
+                    }
+                    NoyauCta.fT_PROFIL_FwsouCTA = this.fT_OCCUPATION_Fwocc;
+                }
+            }
+            this.fT_Profil_Eclairage = NoyauConstantes.Usage_type[2, _donnees.usage] * NoyauConstantes.Usage_type[4, _donnees.usage];
+            int[] numArray2 = new int[168];
+            switch (this.fT_Profil_Eclairage)
+            {
+                case 3:
+                    for (index = 0; index < 168; ++index)
+                    {
+                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_long[index];
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                    }
+                    break;
+                case 2:
+                    for (index = 0; index < 168; ++index)
+                    {
+                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_moyen[index];
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                    }
+                    break;
+                case 1:
+                    for (index = 0; index < 168; ++index)
+                    {
+                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_court[index];
+                    }
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                    }
+                    break;
+                case 0:
+                    for (index = 0; index < 168; ++index)
+                    {
+                        this.fT_ECLAIRAGE_FhEcl[index] = 0;
+                    }
+                    break;
+            }
+            this.fT_ECLAIRAGE_FwEcl = this.fT_OCCUPATION_Fwocc;
+        }
+
+        /// <summary>
+        ///   Calcule la durée hebdomadaire pendant laquelle engendre l'usage engendre des besoins d'eau chaude.
+        ///   A appliquer pour chaque groupe de la zone
+        /// </summary>
+        public void m_Calcule_duree_hebdo_ecs()
+        {
+            int num1 = 0;
+            int index;
+            for (index = 0; index < 168; ++index)
+            {
+                if (fT_ECS_ah[index] > 0.0)
+                    ++num1;
+            }
+            foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
+            {
+                int[,] fTDureHebdoEcsZ1 = reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z;
+                fTDureHebdoEcsZ1[this.fT_cle_bat, this.ft_NumeroZone] = num1;
+                reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z = fTDureHebdoEcsZ1;
+                reseauxEC.fi_generation_ecs.fI_durecs = Math.Max(num1 * 52, reseauxEC.fi_generation_ecs.fI_durecs);
+
+                double[] fIDurecsBAn = reseauxEC.fi_generation_ecs.fI_durecs_b_an;
+                fIDurecsBAn[this.fT_cle_bat] = Math.Max(reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat], num1 * 52);
+                reseauxEC.fi_generation_ecs.fI_durecs_b_an = fIDurecsBAn;
+            }
+        }
+
+        private void m_init_cta()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                {
+                    foreach (NoyauCTA NoyauCta in this._ctas)
+                    {
+                        if (NoyauCta.id == noyauVentilation.Id_CTA)
+                            NoyauCta.ft_Pventilateur_conv += noyauVentilation.fT_P_ventil_conv;
+                    }
+                }
+            }
+            foreach (NoyauCTA NoyauCta in this._ctas)
+            {
+                NoyauCta.m_init_cta(this.fT_cle_bat, this.ft_NumeroZone);
+                NoyauCta.m_Calcul_Cfres();
+            }
+        }
+
+
+        private void m_Init_CTA_DEBIT_SPEC()
+        {
+            foreach (NoyauCTA NoyauCta1 in this._ctas)
+            {
+                NoyauCta1.fi_QvaSouSpec = 0.0;
+                NoyauCta1.fi_QvaRepSpec = 0.0;
+                NoyauCta1.fi_QvaSouSpec_occ = 0.0;
+                NoyauCta1.fi_QvaRepSpec_occ = 0.0;
+                NoyauCta1.fi_QvaSouSpec_inoc = 0.0;
+                NoyauCta1.fi_QvaRepSpec_inoc = 0.0;
+
+                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                {
+                    NoyauGroupe1.fi_QvaSouffle_mini = 0.0;
+                    NoyauGroupe1.fi_QvaRepris_mini = 0.0;
+                    NoyauGroupe1.fi_QvaSouffle_mini_inoc = 0.0;
+                    NoyauGroupe1.fi_QvaRepris_mini_inoc = 0.0;
+
+                    NoyauGroupe1.fi_QvaSouffle_maxi = 0.0;
+                    NoyauGroupe1.fi_QvaRepris_maxi = 0.0;
+
+                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    {
+                        if (noyauVentilation.Id_CTA == NoyauCta1.id)
+                        {
+                            if (this._donnees.usage == 1 || this._donnees.usage == 2)
+                            {
+                                if (noyauVentilation.Type_ventilation != 8)
+                                {
+                                    NoyauCta1.fi_QvaSouSpec += noyauVentilation.fT_QvaSouSpec;
+                                    NoyauCta1.ft_QvaRepSpec = NoyauCta1.fi_QvaRepSpec + noyauVentilation.ft_QvaRepSpec;
+                                    NoyauCta1.fi_QvaRepSpec = NoyauCta1.ft_QvaRepSpec;
+                                }
+                            }
+                            else
+                            {
+                                switch (NoyauCta1.fT_TypeCta)
+                                {
+                                    case 0:
+                                    case 1:
+                                    case 2:
+                                        NoyauCta1.fi_QvaSouSpec_occ += noyauVentilation.fT_QvaSouSpec_Occ;
+                                        NoyauCta1.fi_QvaRepSpec_occ += noyauVentilation.fT_QvaRepSpec_Occ;
+                                        NoyauCta1.fi_QvaSouSpec_inoc += noyauVentilation.fT_QvaSouSpec_Inoc;
+                                        NoyauCta1.fi_QvaRepSpec_inoc += noyauVentilation.fT_QvaRepSpec_Inoc;
+
+                                        break;
+                                    case 3:
+                                        NoyauCta1.fi_QvaSouSpec_mini += noyauVentilation.fT_QvasouSpec_mini;
+                                        NoyauCta1.fi_QvaRepSpec_mini += noyauVentilation.fT_QvaRepSpec_mini;
+                                        NoyauCta1.fi_QvaSouSpec_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
+                                        NoyauCta1.fi_QvaRepSpec_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
+
+                                        NoyauGroupe1.fi_QvaSouffle_mini += noyauVentilation.fT_QvasouSpec_mini;
+                                        NoyauGroupe1.fi_QvaRepris_mini += noyauVentilation.fT_QvaRepSpec_mini;
+                                        NoyauGroupe1.fi_QvaSouffle_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
+                                        NoyauGroupe1.fi_QvaRepris_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
+
+                                        NoyauGroupe1.fi_QvaSouffle_maxi += noyauVentilation.fT_QvasouSpec_maxi;
+                                        NoyauGroupe1.fi_QvaRepris_maxi += noyauVentilation.fT_QvaRepSpec_maxi;
+                                        break;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void m_Calcule_DEBIT_SPEC_CTA()
+        {
+           
+            foreach (NoyauCTA NoyauCta in this._ctas)
+            {
+                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                
+                if (this._donnees.usage == 1 || this._donnees.usage == 2)
+                    NoyauCta.fi_QvaRepSpec = NoyauCta.ft_QvaRepSpec;
+                else
+                {
+                    switch (NoyauCta.fT_TypeCta)
+                    {
+                        case 0:
+                        case 1:
+                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                            }
+                            else
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
+                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                            }
+                            break;
+                        case 2:
+                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                this.fI_FlagDAC_DAV = 0;
+                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                            }
+                            else if (NoyauCta.Gestion_DAC_DAV == 1)
+                            {
+                                if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
+                                {
+                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
+                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                }
+                                else
+                                {
+                                    NoyauCta.fi_QvaSouSpec = 0.0;
+                                    NoyauCta.fi_QvaRepSpec = 0.0;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                }
+                            }
+                            else if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
+                            {
+                                if (NoyauCta.fi_profil_ventil_prev == 1)
+                                {
+                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
+                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
+                                    this.fI_FlagDAC_DAV = 0;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                }
+                                else if (NoyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
+                                {
+                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
+                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
+                                    this.fI_FlagDAC_DAV = 0;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                }
+                                else
+                                {
+                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
+                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                    this.fI_FlagDAC_DAV = 1;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                }
+                            }
+                            else
+                            {
+                                NoyauCta.fi_QvaSouSpec = 0.0;
+                                NoyauCta.fi_QvaRepSpec = 0.0;
+                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                            }
+                            break;
+                        case 3:
+                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini;
+                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                            }
+                            else if (NoyauCta.Gestion_DAC_DAV == 1)
+                            {
+                                if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
+                                {
+                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini_inoc;
+                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini_inoc;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                }
+                                else
+                                {
+                                    NoyauCta.fi_QvaSouSpec = 0.0;
+                                    NoyauCta.fi_QvaRepSpec = 0.0;
+                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                }
+                            }
+                            else if (NoyauCta.fi_profil_ventil_prev == 1)
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini_inoc;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini_inoc;
+                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                            }
+                            else if (NoyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
+                            {
+                                NoyauCta.fi_QvaSouSpec = 0.0;
+                                NoyauCta.fi_QvaRepSpec = 0.0;
+                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                            }
+                            else
+                            {
+                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini;
+                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini;
+                                NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                            }
+                            break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///   Calcule les facteurs de ventilations des groupes pour les GDV
+        /// </summary>
+        private void m_CTA_CLE_Ventilation()
+        {
+            foreach (NoyauCTA NoyauCta in this._ctas)
+            {
+                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                {
+                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    {
+                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                        {
+                            if (this._donnees.usage == 1 || this._donnees.usage == 2)
+                            {
+                                if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                    noyauVentilation.fI_clesou = 0.0;
+                                else
+                                    noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec / NoyauCta.fi_QvaSouSpec;
+                                if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                    noyauVentilation.fI_clerep = 0.0;
+                                else
+                                    noyauVentilation.fI_clerep = noyauVentilation.ft_QvaRepSpec / NoyauCta.fi_QvaRepSpec;
+                            }
+                            else
+                            {
+                                switch (NoyauCta.fT_TypeCta)
+                                {
+                                    case 0:
+                                    case 1:
+                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        {
+                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                                noyauVentilation.fI_clesou = 0.0;
+                                            else
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
+                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clerep = 0.0;
+                                            else
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                            break;
+                                        }
+                                        if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                            noyauVentilation.fI_clesou = 0.0;
+                                        else
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / NoyauCta.fi_QvaSouSpec;
+                                        if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                            noyauVentilation.fI_clerep = 0.0;
+                                        else
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / NoyauCta.fi_QvaRepSpec;
+                                        break;
+                                    case 2:
+                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        {
+                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                                noyauVentilation.fI_clesou = 0.0;
+                                            else
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
+                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clerep = 0.0;
+                                            else
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                            break;
+                                        }
+                                        if (NoyauCta.fi_QvaSouSpec == NoyauCta.fi_QvaSouSpec_inoc)
+                                        {
+                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                                noyauVentilation.fI_clesou = 0.0;
+                                            else
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / NoyauCta.fi_QvaSouSpec;
+                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clerep = 0.0;
+                                            else
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / NoyauCta.fi_QvaRepSpec;
+                                            break;
+                                        }
+                                        if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                            noyauVentilation.fI_clesou = 0.0;
+                                        else
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
+                                        if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                            noyauVentilation.fI_clerep = 0.0;
+                                        else
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                        break;
+                                    case 3:
+                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        {
+                                            if (NoyauCta.fi_QvaSouSpec_mini == 0.0)
+                                                noyauVentilation.fI_clesou = 0.0;
+                                            else
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini / NoyauCta.fi_QvaSouSpec_mini;
+                                            if (NoyauCta.fi_QvaRepSpec_mini == 0.0)
+                                                noyauVentilation.fI_clerep = 0.0;
+                                            else
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini / NoyauCta.fi_QvaRepSpec_mini;
+                                            break;
+                                        }
+                                        if (NoyauCta.fi_QvaSouSpec_mini_inoc == 0.0)
+                                            noyauVentilation.fI_clesou = 0.0;
+                                        else
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini_inoc / NoyauCta.fi_QvaSouSpec_mini_inoc;
+                                        if (NoyauCta.fi_QvaRepSpec_mini_inoc == 0.0)
+                                            noyauVentilation.fI_clerep = 0.0;
+                                        else
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini_inoc / NoyauCta.fi_QvaRepSpec_mini_inoc;
+                                        break;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        ///   Initialisation des émetteurs de la zone.
+        /// </summary>
+        public void m_INIT_Emetteur()
+        {
+            NoyauEmission noyauEmission1, noyauEmission2;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_INIT_Emetteur(this.ft_H);
+            double num1 = 0.0;
+            int num2 = 0;
+            int num3 = 0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                if (NoyauGroupe1.TypeGroupe == 1 && NoyauGroupe1.AGr > num1)
+                {
+                    num1 = NoyauGroupe1.AGr;
+                    num2 = num3;
+                }
+                ++num3;
+            }
+            foreach (NoyauGroupe _group in this._groupes)
+            {
+                if (_group.TypeGroupe == 2)
+                {
+                    if (!_group.fT_Flag_Emetteur_froid)
+                        _group.Ind_CE1_CE2 = this._groupes[num2].Ind_CE1_CE2;
+                    if (!_group.fT_Flag_Emetteur_froid && this._groupes[num2].fT_Flag_Emetteur_froid)
+                    {
+                        foreach (NoyauEmission emission in _group.Emissions)
+                            emission.ratio_emission_fr = 0.0;
+                        _group.fT_Flag_Emetteur_froid = true;
+                        foreach (NoyauEmission emission in this._groupes[num2].Emissions)
+                        {
+                            noyauEmission1 = emission.Copy();
+                            _group.Emissions.Add(noyauEmission1);
+                            noyauEmission1.ReseauEauEmetteur.Id_Generation_ch = 0;
+                            noyauEmission1.fT_Dtvsch = 0.0;
+                            noyauEmission1.Dtvtch = 0.0;
+                            noyauEmission1.ratio_emission_ch = 0.0;
+                            noyauEmission1.Type_emetteur_ch = 0;
+                        }
+                    }
+                    if (!_group.fT_Flag_Emetteur_chaud)
+                    {
+                        foreach (NoyauEmission emission in _group.Emissions)
+                            emission.ratio_emission_ch = 0.0;
+                        _group.fT_Flag_Emetteur_chaud = true;
+                        foreach (NoyauEmission emission in this._groupes[num2].Emissions)
+                        {
+                            noyauEmission2 = emission.Copy();
+                            _group.Emissions.Add(noyauEmission2);
+                            noyauEmission2.ReseauEauEmetteur.Id_Generation_fr = 0;
+                            noyauEmission2.fT_Dtvsfr = 0.0;
+                            noyauEmission2.fT_Dtvtfr = 0.0;
+                            noyauEmission2.ratio_emission_fr = 0.0;
+                            noyauEmission2.Type_emetteur_fr = 0;
+                        }
+                    }
+                }
+            }
+        }
+       
+
+        /// <summary>
+        ///   Initialise le débit d'air réel parcourant les CTA si la zone comporte un DAV
+        /// </summary>
+        private void m_DAV_DEBITS_REELS()
+        {
+            foreach (NoyauCTA NoyauCta in this._ctas)
+            {
+                double a = 0.0;
+
+                if (NoyauCta.fT_TypeCta == 3)
+                {
+                    double num1 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + NoyauCta.fI_Wasou) / (NoyauCta.fI_Tasou + 273.15);
+                    foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                    {
+                        double num2 = 0.0;
+                        double num3 = 0.0;
+                        double num6 = 0.0;
+                        double num8 = 0.0;
+                        double num10 = 0.0;
+                        int num11 = 0;
+                        foreach (NoyauEmission emission in NoyauGroupe1.Emissions)
+                        {
+                            if (emission.id_DAV == NoyauCta.id)
+                              {
+                                emission.fI_QmarecircBatt = 0.0;
+                                ++num11;
+                                if (emission.fI_PsensCHAreq > 0.0)
+                                {
+                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    {
+                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                        {
+                                            num2 += (NoyauGroupe1.fi_QvaSouffle_maxi * noyauVentilation.fI_clesou * num1 / 3600.0);
+                                        }
+                                    }
+                                }
+                                else if (emission.fI_PsensREFreq > 0.0)
+                                {
+                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    {
+                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                            num3 += NoyauGroupe1.fI_QmaSou * noyauVentilation.fI_clesou;
+                                    }
+                                    num8 = emission.fI_PsensREFreq / 1.0 / NoyauConstantes.CpAir * (NoyauGroupe1.fI_Ti - NoyauCta.fI_Tasou) / 3600.0;
+                                    num3 += num8;
+                                }
+                                else
+                                {
+                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    {
+                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                            num6 += NoyauGroupe1.fI_QmaSou * noyauVentilation.fI_clesou;
+                                    }
+                                }
+                            }
+                            num10 += num3 + num2 + num6;
+                        }
+                        foreach (NoyauEmission emission in NoyauGroupe1.Emissions)
+                        {
+                            if (emission.id_DAV == NoyauCta.id)
+                            emission.fI_QmarecircBatt = (num10 - NoyauGroupe1.fI_QmaSou) / (double)num11;
+                        }
+                        a = num10;
+                    }
+                    NoyauCta.fi_QvaSouSpec = a * 3600.0 / num1;
+                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaSouSpec;
+                }
+            }
+        }
+
+        /// <summary>
+        ///   Gestion des ventilations naturelles des façades.
+        /// </summary>
+        private void m_ventilation_fenetre()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_Calcul_debit_fenetre();
+        }
+
+        /// <summary>
+        ///   Calcul les débits dans les ventilateurs de conduits
+        /// </summary>
+        private void m_ventilation_naturelle()
+        {
+            //Débits nuls dans conduits
+            this.fI_QmCondalg = 0.0;
+            this.fI_QvcondExt = 0.0;
+            this.fI_QvcondEnt = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                //Débits à 0 dans le groupe 
+                NoyauGroupe1.fI_QmCondalg = 0.0;
+                NoyauGroupe1.fI_Qvcondalg = 0.0;
+                NoyauGroupe1.fI_QvcondExt = 0.0;
+                NoyauGroupe1.fI_QvcondEnt = 0.0;
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                {
+                    noyauVentilation.fI_QmCondalg = 0.0;
+                    noyauVentilation.fI_Qvcondalg = 0.0;
+                    noyauVentilation.fI_QvcondEnt = 0.0;
+                    noyauVentilation.fI_QvcondExt = 0.0;
+                    switch (noyauVentilation.Type_ventilation)
+                    {
+                        //Ventilation naturelle par conduit
+                        case 7:
+                            noyauVentilation.m_Debit_conduit_Qmcondalg();
+                            NoyauGroupe1.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                            NoyauGroupe1.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
+                            this.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                            NoyauGroupe1.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                            this.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                            NoyauGroupe1.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                            this.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                            break;
+                        //Ventilation hybride
+                        case 8:
+                            bool flag = false;
+                            if (noyauVentilation.QvRep_base == noyauVentilation.QvRep_pointe)
+                            {
+                                flag = false;
+                            }
+                            else
+                            {
+                                if (this._donnees.usage == 1)
+                                {
+                                    //if horloge est entre 11h et 12h ou entre 18h 19h alors passe en rep forcée
+                                    //Pointe ajustable pour logements
+                                    if (HeureLocaleDuJour.ValeurDirecte >= 11 && HeureLocaleDuJour.ValeurDirecte <= 12)
+                                        flag = true;
+                                    if (HeureLocaleDuJour.ValeurDirecte >= 18 && HeureLocaleDuJour.ValeurDirecte <= 19)
+                                        flag = true;
+                                }
+                                else
+                                {
+                                    //if horloge est entre 11h et 13h ou entre 18h 20h alors passe en rep forcée
+                                    if (HeureLocaleDuJour.ValeurDirecte >= 11 && HeureLocaleDuJour.ValeurDirecte <= 13)
+                                        flag = true;
+                                    if (HeureLocaleDuJour.ValeurDirecte >= 18 && HeureLocaleDuJour.ValeurDirecte <= 20)
+                                        flag = true;
+                                }
+                            }
+
+                            if (!flag)
+                            {
+
+                                //Gestion Ventilation en rep base et ouvertures/Cumul ventilation par conduit
+                                if (noyauVentilation.m_Gestion_Ventilation_Hybride())
+                                {
+                                    noyauVentilation.m_Debit_conduit_Qmcondalg();
+                                    NoyauGroupe1.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                                    NoyauGroupe1.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
+                                    this.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                                    NoyauGroupe1.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                                    this.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                                    NoyauGroupe1.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                                    this.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                                    //Affectation débit base rep à cta.sous-prog==NONE
+                                    noyauVentilation.ft_QvaRepSpec = 0.0;
+                                }
+                                else
+                                {
+                                    //Affectation débit rep forcee à cta.sous-prog==NONE
+                                    noyauVentilation.ft_QvaRepSpec = noyauVentilation.fT_QvaRepSpecHybride;
+
+                                    foreach (NoyauCTA NoyauCta in this._ctas)
+                                    {
+                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                            NoyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
+                                    }
+
+                                }
+                            }
+                            else
+                            {
+                                //Affectation débit rep forcee à cta.sous-prog==NONE
+                                noyauVentilation.ft_QvaRepSpec = noyauVentilation.fT_QvaRepSpecHybride;
+                                foreach (NoyauCTA NoyauCta in this._ctas)
+                                {
+                                    if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                        NoyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
+                                }
+                            }
+                            break;
+                    }
+                }
+            }
+        }
+
+        public void Clear()
+        {
+            this.fT_Ratio_reduction_ecs = 0.0;
+            this.ft_Az = 0.0;
+            this.ft_NumeroZone = 0;
+            this.fT_cle_bat = 0;
+            this.fT_AZe = 0.0;
+            this.fT_Q4pa = 0.0;
+            this.fT_hbat = 0.0;
+            this.fT_It = 0;
+            this.fT_ihtt = 0;
+            this.fI_FlagRelance_ch = 0;
+            this.fI_FlagRelance_fr = 0;
+            this.fI_Tcc = 0.0;
+            this.fI_FlagDAC_DAV = 0;
+            this.fT_volume = 0.0;
+            this.fT_Profil_Eclairage = 0;
+            this.fT_Profil_ventilation = 0;
+            this.fT_CONSIGNES_Tcc_reduit = 0.0;
+            this.fT_CONSIGNES_Tcf_reduit = 0.0;
+            this.fT_APPORTS_AppSensUnit = 0.0;
+            this.fT_APPORTS_ApplatUnit = 0.0;
+            this.fT_ECS_a = 0.0;
+            this.fT_Relance_Lundi_ch = 0.0;
+            this.fT_Relance_Semaine_ch = 0.0;
+            this.fT_Relance_Lundi_fr = 0.0;
+            this.fT_Relance_Semaine_fr = 0.0;
+            this.fI_Timoyenne = 0.0;
+            this.fI_Wimoyenne = 0.0;
+            this.fI_pib = 0.0;
+            this.fI_SmeaTot = 0.0;
+            this.fI_Timoy_Gr_entree = 0.0;
+            this.fI_Wimoy_Gr_entree = 0.0;
+            this.fi_Qw = 0.0;
+            this.fi_CECS = 0.0;
+            this.fi_Qw_rec = 0.0;
+            this.fI_QmaTsouffle = 0.0;
+            this.fI_QmaTrepris = 0.0;
+            this.fI_Qmententr = 0.0;
+            this.fI_Qmentextr = 0.0;
+            this.fI_Qmdefentr = 0.0;
+            this.fI_Qmdefextr = 0.0;
+            this.fI_QmCondalg = 0.0;
+            this.fI_QvcondExt = 0.0;
+            this.fI_QvcondEnt = 0.0;
+            this.fI_Iocc = 0;
+            this.Hbi = 0;
+            this.Htt = 0.0;
+            this.Ro_i = 0.0;
+            this.Ro_e = 0.0;
+            this.fI_Nb_occ_an = 0.0;
+            this.fI_Nb_inocc_an = 0.0;
+            this.fI_Timoyenne = 1.0;
+            this.fI_Wimoyenne = 0.01;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.Clear();
+            foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
+                reseauxEC.Clear();
+            foreach (NoyauCTA noyauCta in this._ctas)
+                noyauCta.Clear();
+        }
+
+
+        /// <summary>
+        ///   Calcul des surfaces du bâtiment
+        /// </summary>
+        public void m_AtBat()
+        {
+            this.fT_At_z = 0.0;
+            this.fT_AtBat_z = 0.0;
+            this.fT_AtBat_z_autre_cas = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.fT_Usage = this._donnees.usage;
+                this.fT_At_z += NoyauGroupe1.m_At_Groupe();
+                this.fT_AtBat_z += NoyauGroupe1.fT_ATbat_groupe;
+            }
+            double num = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                {
+                    switch (noyauVentilation.systeme_ventilation)
+                    {
+                        case 1:
+                            num += NoyauGroupe1.fT_ATbat_groupe * noyauVentilation.Agr_v / this.ft_Az;
+                            break;
+                    }
+                }
+            }
+            this.fT_AtBat_z_autre_cas = this.fT_AtBat_z - num;
+        }
+
+        /// <summary>
+        ///   Calcul des coefficients (Ubat) pour les façades non métalliques des groupes. 
+        /// </summary>
+        public void m_init_ubat()
+        {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                NoyauGroupe1.m_init_ubat();
+            this.m_Calcul_Ht_zone();
+        }
+
+        /// <summary>
+        ///   Calcul le Ht de la zone
+        /// </summary>
+        public void m_Calcul_Ht_zone()
+        {
+            this.ft_Ht = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                this.ft_Ht += NoyauGroupe1.ft_Ht_groupe;
+            if (this.Parametres.CalculProjet == 1 || this.Parametres.CalculProjet == 2 || this.Parametres.Periode == 0)
+                this.ft_Ht_C_Cref = this.ft_Ht;
+        }
+
+        /// <summary>
+        ///   Calcul la puissance corrigée Hiver
+        /// </summary>
+        public void m_Init_PCC100()
+        {
+            double num1 = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    num1 += noyauVentilation.m_debit_Rep_hygienique();
+            }
+            double num2 = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    num2 += noyauVentilation.m_debit_Sou_hygienique();
+            }
+            double num3 = num1 - num2;
+            double num4 = 0.34 * num1;
+            double num5 = 0.0;
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    num5 += noyauVentilation.fT_Meagr_v * noyauVentilation.Agr_v;
+            }
+            double num6 = 0.0;
+            switch (NoyauConstantes.Usage_type[6, _donnees.usage])
+            {
+                case 1:
+                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[1] - this.Parametres.TemperatureBaseChauffage);
+                    break;
+                case 2:
+                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[1] - this.Parametres.TemperatureBaseChauffage);
+                    break;
+                case 3:
+                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[1] - this.Parametres.TemperatureBaseChauffage);
+                    break;
+            }
+            double num7 = fT_Q4pa + 0.45 * num5;
+            double num8 = 1.0;
+            double num9 = num8 * 3.0;
+            double num10 = 0.0146 * num7 * Math.Pow(num6 * this._donnees.hz, 0.667);
+            double num11 = 0.0769 * num7 * Math.Pow(0.75 * Math.Pow(num9 * num8, 2.0), 0.667);
+            double num12;
+            if (num7 > 0.0)
+                num12 = Math.Max(num10, num11) + 0.14 * num11 * num10 / num7;
+            else
+                num12 = Math.Max(num10, num11);
+            double num13;
+            if (num10 + num11 > 0.0)
+                num13 = -num3 * (num10 / 2.0 + 2.0 * num11 / 3.0) / (num10 + num11);
+            else
+                num13 = 0.0;
+            double num14 = Math.Max(0.0, num12 + num13);
+            double num15 = 0.34 * num14;
+            this.fT_PCC100 = (this.ft_Ht + num4 + num15) * num6 / 1000.0;
+            double fI_PCC100g = fT_PCC100;
+            foreach (NoyauCTA NoyauCta in this._ctas)
+            {
+                if (NoyauCta.TypeCTA == 1 || NoyauCta.TypeCTA == 2 )
+                {
+                    if (NoyauCta.fT_Presence_Gaz_fioul_liquide)
+                    {
+                       
+
+                        NoyauCta.ft_PCC100_partiel = num4 * num6 / 1000.0;
+                        fI_PCC100g = (ft_Ht + num15) * num6 / 1000.0;
+                    }
+                }
+            }
+            m_Repartition_PCC100(fI_PCC100g);
+        }
+
+        private void m_Repartition_PCC100(double PCC100_GROUPE)
+        {
+            double num1;
+            num1 = (this._groupes.Count);
+                
+                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                {
+                    foreach (NoyauEmission noyauEmission in NoyauGroupe1.Emissions)
+                    {
+                        noyauEmission.ReseauEauEmetteur.ft_PCC100_partiel = PCC100_GROUPE * noyauEmission.ratio_emission_ch / num1;
+                    }
+                }
+        }
+
+    }
+}

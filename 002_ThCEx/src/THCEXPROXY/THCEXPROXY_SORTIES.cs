@@ -1,0 +1,11 @@
+namespace THCEXPROXY
+{
+    class THCEXPROXY_SORTIES
+    {
+        public THCEXPROXY_SORTIES()
+        {
+
+        }
+        public string MsgALERTE { get; set; }
+    }
+}

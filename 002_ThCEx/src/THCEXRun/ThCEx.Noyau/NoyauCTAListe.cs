@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace ThCEx.Noyau
+{
+    class NoyauCTAListe : List<NoyauCTA>
+    {
+        public NoyauCTAListe()
+        {}
+    }
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+namespace ThCEx.Noyau {
+    class NoyauPVsListe : List<NoyauPV> {
+
+    }
+}

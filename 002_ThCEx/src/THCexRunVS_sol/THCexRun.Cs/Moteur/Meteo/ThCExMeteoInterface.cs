@@ -1,0 +1,7 @@
+namespace ThCEx.Moteur.Meteo
+{
+    internal abstract class ThCExDonneesMeteo
+    {
+        public double[,] MatriceMeteo { get; protected set; }
+    }
+}

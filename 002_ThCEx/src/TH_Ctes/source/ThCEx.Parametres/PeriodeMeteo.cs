@@ -1,0 +1,8 @@
+namespace ThCEx.Parametres
+{
+    internal enum PeriodeMeteo
+    {
+        An,
+        Ete
+    }
+}

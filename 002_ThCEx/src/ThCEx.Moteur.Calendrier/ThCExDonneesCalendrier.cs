@@ -1,0 +1,7 @@
+namespace ThCEx.Moteur.Calendrier
+{
+    internal class ThCExDonneesCalendrier
+    {
+        public int[,] MatriceCalendrier { get; protected set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace ThCEx.Noyau
+{
+    class NoyauVentilationsListe : List<NoyauVentilation>
+    {
+    }
+}

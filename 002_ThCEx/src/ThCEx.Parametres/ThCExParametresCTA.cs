@@ -1,0 +1,7 @@
+namespace ThCEx.Parametres
+{
+    class ThCExParametresCTA : ThCExParametres
+    {
+        public PeriodeMeteo Periode { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ThCEx.Noyau
+{
+    class NoyauEmissionsListe : System.Collections.Generic.List<NoyauEmission>
+    {
+    }
+}

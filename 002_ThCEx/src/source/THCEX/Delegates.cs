@@ -1,0 +1,5 @@
+namespace THCEX
+{
+    public delegate void CancelReportEventHandler();
+    public delegate void ProgressEventHandler(int valeur);
+}

@@ -1,0 +1,5 @@
+namespace THCEXPROXY
+{
+    public delegate void CancelReportEventHandler();
+    public delegate void ProgressEventHandler(int valeur);
+}

@@ -1,0 +1,13 @@
+namespace ThCEx.Noyau
+{
+    internal enum TypeEnergie
+    {
+        Electricite,
+        Gaz,
+        Fioul,
+        Solaire,
+        ReseauChaleur,
+        Bois,
+        Autre
+    }
+}

@@ -1,0 +1,13 @@
+namespace ThCEx.Noyau
+{
+    internal enum TypePoste
+    {
+        Chauffage,
+        Refroidissement,
+        ECS,
+        Ventilateurs,
+        Auxiliaires,
+        Eclairage,
+        Photovoltaique
+    }
+}
