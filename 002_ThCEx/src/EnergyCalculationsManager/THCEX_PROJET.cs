@@ -178,7 +178,7 @@ namespace THCEX
                 this.outfile = "Sorties_THCEX.xml";
             }
             this.Sorties = this.ConstruireSortiesProjet();
-            ThCExServicesSortiesProjet.InstancePartagee.EnregistrerSortiesEnXml(this.Sorties, this.outpath + "\\" + this.outfile);
+            ThCExServicesSortiesProjet.InstancePartagee.EnregistrerSortiesEnXml(this.Sorties, Path.Combine(this.outpath, this.outfile));
         }
 
         public void Cancel()

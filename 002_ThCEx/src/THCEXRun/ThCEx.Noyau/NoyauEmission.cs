@@ -1,5 +1,3 @@
-using ThCEx.Interfaces;
-
 namespace ThCEx.Noyau
 {
     class NoyauEmission

@@ -1,6 +1,3 @@
-using ObjetMetier.Builder;
-using ThCEx.ObjetMetier;
-
 namespace ThCEx.Parametres
 {
     class ThCExParametresReseauEauInter : ThCExParametres

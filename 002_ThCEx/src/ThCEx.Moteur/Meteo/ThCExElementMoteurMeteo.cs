@@ -1,3 +1,4 @@
+using System.Linq;
 using ThCEx.Moteur.Meteo;
 using ThCEx.Parametres;
 using ThCEx.Resultats;
@@ -11,6 +12,7 @@ namespace ThCEx.Moteur
         private ThCExDonneesMeteo _donneesMeteo;
         private double _sommeTemperaturesExterieures;
         private int _nombreDHeures;
+        private double[] _temperatures28jours;
 
         #region Constructeur
         public ThCExElementMoteurMeteo(ThCExParametresMeteo parametres):base(parametres)
@@ -23,6 +25,7 @@ namespace ThCEx.Moteur
             Psi = new ThCExLienMoteur<double>();
             Gamma = new ThCExLienMoteur<double>();
             Qer = new ThCExLienMoteur<double>();
+            TemperatureMoyenne28jours = new ThCExLienMoteur<double>();
             RayonnementDirectParoi = new ThCExLienMoteur<double[]>();
             RayonnementDiffusParoi = new ThCExLienMoteur<double[]>();
             RayonnementReflechiParoi = new ThCExLienMoteur<double[]>();
@@ -51,6 +54,7 @@ namespace ThCEx.Moteur
         public ThCExLienMoteur<double> Psi { get; private set; }
         public ThCExLienMoteur<double> Gamma { get; private set; }
         public ThCExLienMoteur<double> Qer { get; private set; }
+        public ThCExLienMoteur<double> TemperatureMoyenne28jours { get; private set; }
         public ThCExLienMoteur<double[]> RayonnementDirectParoi { get; private set; }
         public ThCExLienMoteur<double[]> RayonnementDiffusParoi { get; private set; }
         public ThCExLienMoteur<double[]> RayonnementReflechiParoi { get; private set; }
@@ -62,6 +66,7 @@ namespace ThCEx.Moteur
             _donneesMeteo = SelectionneDonneesMeteo();
             _sommeTemperaturesExterieures = 0.0;
             _nombreDHeures = 0;
+            _temperatures28jours = new double[28 * 24];
         }
 
         public override void CalculePasDeTemps(int pasDeTemps)
@@ -119,6 +124,8 @@ namespace ThCEx.Moteur
 
             _sommeTemperaturesExterieures += tpsecA;
             _nombreDHeures += 1;
+            _temperatures28jours[pasDeTemps % _temperatures28jours.Length] = tpsecA;
+            TemperatureMoyenne28jours.ValeurDirecte = _temperatures28jours.Take(_nombreDHeures).Average();
         }
 
         public override void Termine()

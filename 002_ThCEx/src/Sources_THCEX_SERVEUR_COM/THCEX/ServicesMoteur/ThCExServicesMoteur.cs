@@ -49,6 +49,9 @@ namespace ThCEx.ServicesMoteur
             calculsMensuels.TemperatureEauVille = meteo.TemperatureEauVille;
             calculsMensuels.TemperatureExterieure = meteo.TemperatureExterieure;
 
+            gestionChaudFroid.JourDeLAnnee = calendrier.JourDeLAnnee;
+            gestionChaudFroid.TemperatureMoyenne28jours = meteo.TemperatureMoyenne28jours;
+
             projet.Mois = calendrier.Mois;
             foreach (Noyau.NoyauBatiment batiment in projet.Batiments)
             {

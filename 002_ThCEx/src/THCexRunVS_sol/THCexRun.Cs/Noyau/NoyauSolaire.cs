@@ -1,5 +1,3 @@
-using ThCEx.Data.ScratchPad;
-
 namespace ThCEx.Noyau
 {
     class NoyauSolaireChauffeEau

@@ -3,6 +3,8 @@ namespace ThCEx.Parametres
     internal enum PeriodeMeteo
     {
         An,
-        Ete
+        Ete,
+        Hiver = An,
+        PERIODE_ANNEE = An
     }
 }

@@ -57,7 +57,7 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
         public double Waux_Am { get; set; }
         public int IdEcs_Seul { get; set; }
 
-        public RT_Types_Energies Id_En_Gen { get { return RT_Types_Energies.Aux; } }
+        public RT_Types_Energies Id_En_Gen { get { return RT_Types_Energies.Elec; } }
         public double Phi_Rejet { get; set; }
         public RT_Types_Fonctionnements_Generateur Id_Fou_Gen { get { return RT_Types_Fonctionnements_Generateur.Par_Fond; } }
         public double Qrest { get; private set; }

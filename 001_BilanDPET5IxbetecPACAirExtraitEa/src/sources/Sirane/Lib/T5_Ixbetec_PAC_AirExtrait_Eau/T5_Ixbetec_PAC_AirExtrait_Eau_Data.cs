@@ -268,9 +268,9 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
             get
             {
                 Double resultat = 100.0;
-                if (Lim_Theta_Ch != E_Lim_T.None)
+                if (Lim_Theta_Ch != E_Lim_T.Pas_de_limite)
                     resultat = Math.Min(resultat, Theta_Max_Av_Ch);
-                if (Lim_Theta_Ecs != E_Lim_T.None)
+                if (Lim_Theta_Ecs != E_Lim_T.Pas_de_limite)
                     resultat = Math.Min(resultat, Theta_Max_Av_Ecs);
 
                 return resultat;

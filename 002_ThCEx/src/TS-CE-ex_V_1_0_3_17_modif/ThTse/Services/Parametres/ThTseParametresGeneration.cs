@@ -5,5 +5,10 @@ namespace ThCEx.Parametres
         public double TemperatureBaseChauffage { get; set; }
 
         public PeriodeMeteo Periode { get; set; }
+
+        internal static class ModesPeriodes
+        {
+            public const PeriodeMeteo MensuelAnnuel = PeriodeMeteo.An;
+        }
     }
 }

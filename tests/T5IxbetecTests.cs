@@ -1,0 +1,112 @@
+using System;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using RT2012.Extensions;
+using RT2012.Extensions.EspaceTampon;
+using T5_Ixbetec_PAC_AirExtrait_Eau;
+using T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// PAC air extrait / eau T5 Ixbetec et sa source amont, assemblées par MEF comme le fait l'hôte.
+    /// </summary>
+    public class T5IxbetecTests
+    {
+        private const double T_Extrait = 20.0;
+        private const double Qm_Air_Extrait = 0.06;
+        private const double Rho_Int = 1.2;
+
+        private readonly Sortie_Climat m_Theta_ext = new Sortie_Climat();
+        private IMoteur_Generateur_Thermodynamique_Double_service m_Gen;
+        private IMoteur_Source_Amont_Extension m_Source;
+
+        private void Assembler(double aVal_Cop_Ch, double aVal_Pabs_Ch)
+        {
+            CompositionContainer lConteneur = new CompositionContainer(new AssemblyCatalog(typeof(T5_Ixbetec_PAC_AirExtrait_Eau_Data).Assembly));
+            IMoteur_Generateur_Extension lGen_Ext = lConteneur.GetExportedValues<IMoteur_Generateur_Extension>().Single();
+            m_Gen = (IMoteur_Generateur_Thermodynamique_Double_service)lGen_Ext;
+            m_Source = lConteneur.GetExportedValues<IMoteur_Source_Amont_Extension>().Single();
+
+            Ventilation_Mecanique lVentilation = new Ventilation_Mecanique { T_Extrait = T_Extrait, Qm_Air_Extrait = Qm_Air_Extrait };
+            lVentilation.Ventil_Specifique_Repris_Collection.Add(new Ventil_Specifique_Repris { Rho_Int = Rho_Int });
+
+            m_Source.Data = new T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur_Data { Index = 1, Id_SF_Extraction = 1, Pvent_Gaine = 60.0 };
+            m_Source.VMC_DF_SF_Extraction = lVentilation;
+            m_Source.Generateurs_Thermodynamiques_connectes.Add(m_Gen.Generateur_Thermo_Chauffage);
+            m_Source.Generateurs_Thermodynamiques_connectes.Add(m_Gen.Generateur_Thermo_ECS);
+            ((T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur.T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur)m_Source).Theta_ext = m_Theta_ext;
+
+            m_Gen.Data = new T5_Ixbetec_PAC_AirExtrait_Eau_Data { Index = 1, Name = "PAC", Rdim = 1, Val_Cop_Ch = aVal_Cop_Ch, Val_Pabs_Ch = aVal_Pabs_Ch, Val_Cop_ECS = 3.0, Val_Pabs_ECS = 0.8 };
+            m_Gen.Source_Amont = m_Source;
+            m_Gen.Theta_amb = 20.0;
+            ((T5_Ixbetec_PAC_AirExtrait_Eau.T5_Ixbetec_PAC_AirExtrait_Eau)m_Gen).Theta_ext = m_Theta_ext;
+
+            m_Source.Initialise();
+            lGen_Ext.Initialise();
+        }
+
+        private void Nouvelle_Heure(double aTheta_ext)
+        {
+            m_Theta_ext.Valeur = aTheta_ext;
+            ((IMoteur_Extension)m_Gen).Init_OnNewHour(null, EventArgs.Empty);
+            m_Source.Run_Temp_Amont();
+        }
+
+        [Fact]
+        public void Les_parts_MEF_reliees_fournissent_et_consomment_en_Elec()
+        {
+            Assembler(3.5, 1.2);
+            Nouvelle_Heure(0.0);
+
+            m_Gen.Run_Ch(3000.0, 40.0, 1.0);
+
+            Assert.True(m_Gen.Q_fou > 0.0);
+            Assert.True(m_Gen.Q_cons > 0.0);
+            Assert.Equal(m_Gen.Q_cons, m_Gen.Q_Cef_Ch[RT_Types_Energies.Elec]);
+        }
+
+        [Fact]
+        public void Theta_amont_melange_l_air_exterieur_entre_moins_5_et_10_degres_seulement()
+        {
+            Assembler(3.5, 1.2);
+            double lPq_vol = 350.0 / 3600.0 * Rho_Int;
+
+            Nouvelle_Heure(-6.0);
+            Assert.Equal(T_Extrait, m_Source.Theta_Amont_Gnr);
+            Nouvelle_Heure(11.0);
+            Assert.Equal(T_Extrait, m_Source.Theta_Amont_Gnr);
+
+            Nouvelle_Heure(4.0);
+            Assert.Equal((T_Extrait * Qm_Air_Extrait + 4.0 * (lPq_vol - Qm_Air_Extrait)) / lPq_vol, m_Source.Theta_Amont_Gnr, 9);
+            Assert.Equal(m_Source.Theta_Amont_Gnr, m_Gen.Generateur_Thermo_Chauffage.Theta_amont);
+        }
+
+        [Fact]
+        public void Une_demande_de_chauffage_au_dela_de_la_puissance_est_plafonnee()
+        {
+            Assembler(3.5, 1.2);
+            Nouvelle_Heure(15.0);
+
+            double lQ_fou_20kW = m_Gen.Run_Ch(20000.0, 35.0, 1.0);
+            double lQ_fou_50kW = m_Gen.Run_Ch(50000.0, 35.0, 1.0);
+
+            Assert.Equal(lQ_fou_20kW, lQ_fou_50kW);
+            Assert.True(m_Gen.Qrest > 0.0);
+            Assert.Equal(50000.0, m_Gen.Q_fou + m_Gen.Qrest, 6);
+        }
+
+        [Theory]
+        [InlineData(0.0, 1.2)]
+        [InlineData(3.5, 0.0)]
+        public void Un_COP_ou_une_puissance_absorbee_nul_leve_une_exception(double aVal_Cop_Ch, double aVal_Pabs_Ch)
+        {
+            Assembler(aVal_Cop_Ch, aVal_Pabs_Ch);
+            Nouvelle_Heure(15.0);
+
+            Exception lException = Assert.Throws<Exception>(() => m_Gen.Run_Ch(3000.0, 35.0, 1.0));
+            Assert.Contains("pivot", lException.Message);
+        }
+    }
+}
