@@ -119,6 +119,7 @@ namespace ThCEx.Moteur
                 index++;
             }
             NoyauSorties.InstancePartagee.Calcul_C_Cep();
+            NoyauSorties.InstancePartagee.Conversion_co2();
             NoyauSorties.InstancePartagee.Calcul_Cep_p(this.Parametres.CalculProjet);
             NoyauSorties.InstancePartagee.Calcul_Cep_max(this.Parametres.CalculProjet);
         }

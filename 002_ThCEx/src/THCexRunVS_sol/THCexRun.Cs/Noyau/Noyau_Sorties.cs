@@ -574,7 +574,7 @@ namespace ThCEx.Noyau
                 {
                     for (int poste = 0; poste <= c_Sorties.GetUpperBound(1); ++poste)
                     {
-                        c_THCEX[jb, Co2] += (c_Sorties[jb, poste, nrj] * c_co2[nrj, poste]) / c_SHON[jb];
+                        c_THCEX[jb, Co2] += (c_Sorties[jb, poste, nrj] * c_co2[poste, nrj]) / c_SHON[jb];
                     }
                 }
             }
@@ -859,7 +859,7 @@ namespace ThCEx.Noyau
 
 
         public void m_Flag_ALERTE(int i)
-        { Flag_ALERTE[i] = true; }
+        { Flag_ALERTE[i - 1] = true; }
         /// <summary>
         /// Calcul des taux de couverture, solaire
         /// </summary>

@@ -2636,7 +2636,7 @@ namespace ThCEx.Noyau
             this.fI_Qss_an = 0;
             switch (_donnees.Mode_production)
             {
-                case 1:
+                case 2:
                     this.fT_Cep_ch = 0;
                     break;
                 default:
@@ -2646,8 +2646,8 @@ namespace ThCEx.Noyau
 
             switch (_donnees.Mode_production)
             {
-                case 1:
                 case 2:
+                case 3:
                     this.fT_Cep_fr = NoyauSorties.InstancePartagee.c_CEP[_donnees.Energie_fr - 1];
                     break;
                 default:

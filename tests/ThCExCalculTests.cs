@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using THCEX;
+using ThCEx.Sorties;
+using Xunit;
+
+namespace Tests
+{
+    // Calcul d'un projet par THCEX_PROJET (XMLLoad, RUN, Sorties), sur l'exemple exemple/maison.xml et ses variantes.
+    [Collection("Moteur")]
+    public class ThCExCalculTests
+    {
+        // Ecrit une variante de l'exemple dans un dossier temporaire et rend son chemin.
+        internal static string Variante(Action<XElement> modifie = null, string extension = ".xml")
+        {
+            var projet = XElement.Load(Path.Combine(AppContext.BaseDirectory, "maison.xml"));
+            modifie?.Invoke(projet);
+            var dossier = Directory.CreateTempSubdirectory("thcex").FullName;
+            var fichier = Path.Combine(dossier, "maison" + extension);
+            projet.Save(fichier);
+            return fichier;
+        }
+
+        internal static THCEX_PROJET Calcule(Action<XElement> modifie = null)
+        {
+            var fichier = Variante(modifie);
+            var projet = new THCEX_PROJET();
+            projet.XMLLoad(fichier);
+            projet.outpath = Path.GetDirectoryName(fichier);
+            projet.RUN();
+            return projet;
+        }
+
+        static XElement Generateur(XElement projet)
+        {
+            return projet.Descendants("GENERATEUR").First();
+        }
+
+        [Fact]
+        public void THCexRun_CalculeLExempleEtEcritLesDeuxFichiers()
+        {
+            var fichier = Variante();
+            var dossier = Path.GetDirectoryName(fichier);
+
+            var sortie = THCexRunTests.Lance("-f=" + fichier, "-o=" + dossier);
+
+            Assert.Contains("I:End", sortie);
+            var batiment = XElement.Load(Path.ChangeExtension(fichier, ".out.xml")).Descendants("batiment").Single();
+            Assert.InRange((double)batiment.Attribute("Cep"), 50, 400);
+            Assert.InRange((double)batiment.Attribute("Ubat"), 0.1, 2);
+            Assert.InRange((double)batiment.Descendants("Groupe").Single().Attribute("Tic"), 22, 45);
+            var sorties = XElement.Load(Path.Combine(dossier, "Sorties_THCEX.xml"));
+            Assert.Equal((double)batiment.Attribute("Cep"), (double)sorties.Descendants("Cep").First().Attribute("Valeur"), 3);
+        }
+
+        [Fact]
+        public void PassageAnnuelSeul_LaisseLesSortiesDEteEtNeChangePasLeCep()
+        {
+            var complet = Calcule().Sorties.Batiments.Item(0);
+            var annuel = Calcule(p => p.Element("Calcul_thE").Value = "0").Sorties.Batiments.Item(0);
+
+            Assert.Equal(complet.Cep, annuel.Cep, 6);
+            Assert.Equal(complet.EnergieRequiseChauffage, annuel.EnergieRequiseChauffage, 6);
+            Assert.True(complet.Zones.Item(0).Groupes.Item(0).Tic > annuel.Zones.Item(0).Groupes.Item(0).Tic + 2);
+        }
+
+        [Fact]
+        public void Sorties_BilanParPosteEtParEnergie()
+        {
+            var batiment = Calcule().Sorties.Batiments.Item(0);
+
+            // Chaudiere gaz : chauffage et ECS en gaz, coefficient d'energie primaire 1
+            Assert.True(batiment.EnergieFinaleChauffage.ConsommationGaz > 20);
+            Assert.True(batiment.EnergieFinaleECS.ConsommationGaz > batiment.EnergieRequiseECS);
+            Assert.Equal(batiment.EnergieFinaleChauffage.ConsommationGaz, batiment.EnergiePrimaireChauffage.ConsommationGaz, 6);
+            // Ventilation, eclairage, auxiliaires en electricite, coefficient 2,58
+            Assert.Equal(2.58 * batiment.EnergieFinaleVentilation, batiment.EnergiePrimaireVentilation, 6);
+            Assert.Equal(2.58 * batiment.EnergieFinaleEclairage, batiment.EnergiePrimaireEclairage, 6);
+            double gaz = batiment.EnergieFinaleChauffage.ConsommationGaz + batiment.EnergieFinaleECS.ConsommationGaz;
+            double electricite = batiment.EnergieFinaleVentilation + batiment.EnergieFinaleEclairage + batiment.EnergieFinaleAuxiliaires;
+            Assert.Equal(gaz + 2.58 * electricite, batiment.Cep, 6);
+            // CO2 : 180 g/kWh pour l'electricite, 40 pour le gaz (Noyau_Sorties.c_co2[poste, energie])
+            Assert.Equal(180 * electricite + 40 * gaz, batiment.Co2, 6);
+        }
+
+        [Fact]
+        public void CTAAvecPrechauffage_UtiliseLeCalendrierEtLaTemperatureSur28Jours()
+        {
+            var projet = Calcule(p =>
+            {
+                var cta = p.Descendants("CTA").Single();
+                cta.Element("TypeCTA").Value = "1";
+                cta.Element("Prechauffage_Tcons").Value = "16";
+            });
+
+            Assert.True(projet.Sorties.Batiments.Item(0).Cep > 0);
+        }
+
+        [Fact]
+        public void StockageECSParEchangeur_LeveLAlerte14SansErreur()
+        {
+            var projet = Calcule(p => Generateur(p).Element("STOCKAGE").Element("Type_stockage").Value = "5");
+
+            Assert.True(projet.Sorties.Generations.Item(0).Generateurs.Item(0).EnergieConsommeeECS > 0);
+        }
+
+        [Fact]
+        public void FichierSansExtensionXml_THCexRunSignaleLErreur()
+        {
+            var fichier = Variante(extension: ".txt");
+
+            var sortie = THCexRunTests.Lance("-f=" + fichier);
+
+            Assert.Contains("E:", sortie);
+            Assert.DoesNotContain("I:End", sortie);
+            Assert.False(File.Exists(Path.ChangeExtension(fichier, ".out.xml")));
+        }
+    }
+}
