@@ -61,6 +61,8 @@ namespace THCEX
 
         private PeriodeMeteo Periode { get; set; }
 
+        private bool _annule;
+
         public void XMLLoad(string XMLFile)
         {
             var entree = ThCExFabriqueDonneesProjet.InstancePartagee.CreeEntreeProjetAPartirDe(XMLFile);
@@ -84,6 +86,7 @@ namespace THCEX
         public void RUN()
         {
             this.Sorties = null;
+            this._annule = false;
             NoyauConstantes.Initialize();
 
             this.Periode = PeriodeMeteo.An;
@@ -138,7 +141,7 @@ namespace THCEX
             ThCExCadenceur.InstancePartagee.Demarre(0, 8760);
             ThCExCadenceur.InstancePartagee.EffaceListeElementsMoteur();
 
-            if (this.Departement < 900 && this.calcul_ThE == 1)
+            if (this.Departement < 900 && this.calcul_ThE == 1 && !this._annule)
             {
                 this.Periode = PeriodeMeteo.Ete;
 
@@ -169,6 +172,10 @@ namespace THCEX
                 ThCExCadenceur.InstancePartagee.EffaceListeElementsMoteur();
             }
             ThCExCadenceur.InstancePartagee.CalculsPasDeTemps -= this.LorsDUnPasDeTemps;
+            if (this._annule)
+            {
+                return;
+            }
 
 
             if(String.IsNullOrEmpty(this.outpath)){
@@ -183,6 +190,7 @@ namespace THCEX
 
         public void Cancel()
         {
+            this._annule = true;
             ThCExCadenceur.InstancePartagee.Arrete();
             if (this.CancelReport != null)
             {
@@ -199,15 +207,15 @@ namespace THCEX
             int avancement;
             if (this.calcul_ThE == 1 && this.Periode == PeriodeMeteo.Hiver)
             {
-                avancement = (int)((e.PasDeTemps * 100) / 8928d);
+                avancement = (int)(((e.PasDeTemps + 1) * 100) / 8928d);
             }
             else if (this.calcul_ThE == 1 && this.Periode == PeriodeMeteo.Ete)
             {
-                avancement = (int)(((e.PasDeTemps + 8760) * 100) / 8928d);
+                avancement = (int)(((e.PasDeTemps + 8761) * 100) / 8928d);
             }
             else
             {
-                avancement = (int)((e.PasDeTemps * 100) / 8760d);
+                avancement = (int)(((e.PasDeTemps + 1) * 100) / 8760d);
 
             }
             if (this.Progress != null)
