@@ -9,9 +9,10 @@ namespace Tests
     [Collection("Moteur")]
     public class THCexRunTests
     {
-        internal static string Lance(params string[] args)
+        // Lance Program.Main du programme (assemblage et espace de noms de meme nom) et rend sa sortie console.
+        internal static string Lance(string programme, params string[] args)
         {
-            var main = Assembly.Load("THCexRun").GetType("THCexRun.Program")
+            var main = Assembly.Load(programme).GetType(programme + ".Program")
                 .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
             var ecrit = new StringWriter();
             var avant = Console.Out;
@@ -24,14 +25,14 @@ namespace Tests
         [Fact]
         public void Aide_AfficheLUsage()
         {
-            var sortie = Lance("-h");
+            var sortie = Lance("THCexRun", "-h");
             Assert.Contains("THCexRun -f \"xml input file\" -o \"output path\" -p", sortie);
         }
 
         [Fact]
         public void SansFichier_SignaleLErreurEtSeTermine()
         {
-            var sortie = Lance();
+            var sortie = Lance("THCexRun");
             Assert.Contains("E:Input file name not defined, use -f parameter.", sortie);
             Assert.EndsWith("." + Environment.NewLine, sortie);
         }

@@ -44,7 +44,7 @@ namespace Tests
             var fichier = Variante();
             var dossier = Path.GetDirectoryName(fichier);
 
-            var sortie = THCexRunTests.Lance("-f=" + fichier, "-o=" + dossier);
+            var sortie = THCexRunTests.Lance("THCexRun", "-f=" + fichier, "-o=" + dossier);
 
             Assert.Contains("I:End", sortie);
             var batiment = XElement.Load(Path.ChangeExtension(fichier, ".out.xml")).Descendants("batiment").Single();
@@ -111,7 +111,7 @@ namespace Tests
         {
             var fichier = Variante(extension: ".txt");
 
-            var sortie = THCexRunTests.Lance("-f=" + fichier);
+            var sortie = THCexRunTests.Lance("THCexRun", "-f=" + fichier);
 
             Assert.Contains("E:", sortie);
             Assert.DoesNotContain("I:End", sortie);

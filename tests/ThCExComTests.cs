@@ -13,6 +13,21 @@ namespace Tests
     public class ThCExComTests
     {
         [Fact]
+        public void ClientCOM_RemplitEnregistreEtCalculeUnProjetTHCEXPROXY()
+        {
+            var dossier = Directory.CreateTempSubdirectory("thcex").FullName;
+
+            var sortie = THCexRunTests.Lance("ClientCOM", dossier);
+
+            var relu = new THCEX_PROJET();
+            relu.XMLLoad(Path.Combine(dossier, "projet.xml"));
+            Assert.Equal(1, relu.BATIMENTS.Item(0).ZONES.Item(0).GROUPES.Item(0).EMISSIONS.Count);
+            var cep = XElement.Load(Path.Combine(dossier, "Sorties_THCEX.xml")).Descendants("Cep").First();
+            Assert.InRange(double.Parse((string)cep.Attribute("Valeur"), CultureInfo.InvariantCulture), 50, 400);
+            Assert.Contains((string)cep.Attribute("Valeur"), sortie);
+        }
+
+        [Fact]
         public void Save_PuisXMLLoad_RelitLeMemeProjet()
         {
             var fichier = ThCExCalculTests.Variante();

@@ -82,6 +82,7 @@ namespace THCEXPROXY
             THCEX.THCEX_PROJET projet = new THCEX.THCEX_PROJET();
             projet.XMLLoad(XMLFile);
             projet.outpath = outpath;
+            projet.outfile = outfile;
             projet.RUN();
 
         }
