@@ -86,6 +86,24 @@ namespace Tests
         }
 
         [Fact]
+        public void DateDuProjet_ChoisitLaTableDesCepMax()
+        {
+            Action<XElement> electrique = p =>
+            {
+                Generateur(p).Element("Energie_ch").Value = "1";
+                Generateur(p).Element("Type_Generateur").Value = "101";
+            };
+
+            var depuis2010 = Calcule(electrique).Sorties.Batiments.Item(0);
+            var sansDate = Calcule(p => { electrique(p); p.Element("Projet_date").Remove(); }).Sorties.Batiments.Item(0);
+
+            // Chauffage electrique en H1 : 165 depuis le 1er janvier 2010, 195 avant (Noyau_Sorties.m_Init)
+            Assert.Equal(165, depuis2010.Cep_max, 6);
+            Assert.Equal(195, sansDate.Cep_max, 6);
+            Assert.Equal(depuis2010.Cep, sansDate.Cep, 6);
+        }
+
+        [Fact]
         public void CTAAvecPrechauffage_UtiliseLeCalendrierEtLaTemperatureSur28Jours()
         {
             var projet = Calcule(p =>

@@ -42,6 +42,7 @@ namespace Tests
             relu.save(recopie);
 
             Assert.True(XNode.DeepEquals(XElement.Load(copie), XElement.Load(recopie)));
+            Assert.Equal(20261210, relu.Projet_date);
             // Chaque valeur saisie de l'exemple se retrouve a sa place dans le fichier enregistre
             var enregistre = XElement.Load(copie);
             foreach (var feuille in XElement.Load(fichier).Descendants().Where(e => !e.HasElements))

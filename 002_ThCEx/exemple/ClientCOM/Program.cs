@@ -20,7 +20,7 @@ namespace ClientCOM
 
             // Projet : maison individuelle a Trappes (78, zone H1A)
             var projet = new THCEXPROXY_PROJET { name = "Maison exemple", calcul_projet = 1, calcul_ThE = 1,
-                Departement = 78, Climat_interieur = 1, Altitude = 160, outpath = dossier };
+                Departement = 78, Projet_date = 20261210, Climat_interieur = 1, Altitude = 160, outpath = dossier };
 
             var batiment = new THCEXPROXY_BATIMENT { name = "Maison", hbat = 6, shon = 120 };
             projet.BATIMENTS.Add(batiment);

@@ -44,6 +44,7 @@ namespace ThCEx.ServicesDonnees
             projet.calcul_projet = ObtientIntAPartirDe(element, "Calcul_projet");
             projet.calcul_ThE = ObtientIntAPartirDe(element, "Calcul_thE");
             projet.Departement = ObtientIntAPartirDe(element, "Departement");
+            projet.Projet_date = ObtientIntAPartirDe(element, "Projet_date");
             projet.Climat_interieur = ObtientIntAPartirDe(element, "Climat_interieur");
             projet.Altitude = ObtientDoubleAPartirDe(element, "Altitude");
             projet.BATIMENTS = new THCEX.THCEX_BATIMENTS();
@@ -69,6 +70,7 @@ namespace ThCEx.ServicesDonnees
             element.Add(new XElement("Calcul_projet", projet.calcul_projet));
             element.Add(new XElement("Calcul_thE", projet.calcul_ThE));
             element.Add(new XElement("Departement", projet.Departement));
+            element.Add(new XElement("Projet_date", projet.Projet_date));
             element.Add(new XElement("Climat_interieur", projet.Climat_interieur));
             element.Add(new XElement("Altitude", projet.Altitude));
 

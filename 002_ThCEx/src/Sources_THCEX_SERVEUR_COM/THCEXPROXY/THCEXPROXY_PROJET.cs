@@ -50,6 +50,7 @@ namespace THCEXPROXY
             varProjet.Add(new XElement("Calcul_projet", calcul_projet));
             varProjet.Add(new XElement("Calcul_thE", calcul_ThE));
             varProjet.Add(new XElement("Departement", Departement));
+            varProjet.Add(new XElement("Projet_date", Projet_date));
             varProjet.Add(new XElement("Climat_interieur", Climat_interieur));
             varProjet.Add(new XElement("Altitude", Altitude));
             varProjet.Add(new XElement("faisabilite", faisabilite));
