@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using RT2012.Extensions;
+using RT2012.Extensions.Enums;
 using RT2012.Extensions.EspaceTampon;
 using T5_Ixbetec_PAC_AirExtrait_Eau;
 using T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur;
@@ -22,7 +23,7 @@ namespace Tests
         private IMoteur_Generateur_Thermodynamique_Double_service m_Gen;
         private IMoteur_Source_Amont_Extension m_Source;
 
-        private void Assembler(double aVal_Cop_Ch, double aVal_Pabs_Ch)
+        private void Assembler(double aVal_Cop_Ch, double aVal_Pabs_Ch, Action<T5_Ixbetec_PAC_AirExtrait_Eau_Data> aModifie = null)
         {
             CompositionContainer lConteneur = new CompositionContainer(new AssemblyCatalog(typeof(T5_Ixbetec_PAC_AirExtrait_Eau_Data).Assembly));
             IMoteur_Generateur_Extension lGen_Ext = lConteneur.GetExportedValues<IMoteur_Generateur_Extension>().Single();
@@ -39,6 +40,7 @@ namespace Tests
             ((T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur.T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur)m_Source).Theta_ext = m_Theta_ext;
 
             m_Gen.Data = new T5_Ixbetec_PAC_AirExtrait_Eau_Data { Index = 1, Name = "PAC", Rdim = 1, Val_Cop_Ch = aVal_Cop_Ch, Val_Pabs_Ch = aVal_Pabs_Ch, Val_Cop_ECS = 3.0, Val_Pabs_ECS = 0.8 };
+            aModifie?.Invoke((T5_Ixbetec_PAC_AirExtrait_Eau_Data)m_Gen.Data);
             m_Gen.Source_Amont = m_Source;
             m_Gen.Theta_amb = 20.0;
             ((T5_Ixbetec_PAC_AirExtrait_Eau.T5_Ixbetec_PAC_AirExtrait_Eau)m_Gen).Theta_ext = m_Theta_ext;
@@ -95,6 +97,28 @@ namespace Tests
             Assert.Equal(lQ_fou_20kW, lQ_fou_50kW);
             Assert.True(m_Gen.Qrest > 0.0);
             Assert.Equal(50000.0, m_Gen.Q_fou + m_Gen.Qrest, 6);
+        }
+
+        private double Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree aStatut)
+        {
+            Assembler(3.5, 1.2, lData =>
+            {
+                lData.Valeur_Declaree_Defaut_Taux_Ch = (RT_Valeur_Declaree_Defaut)1;
+                lData.Statut_Taux_Ch = aStatut;
+                lData.Taux_Ch = 0.05;
+            });
+            Nouvelle_Heure(0.0);
+            m_Gen.Run_Ch(1000.0, 40.0, 1.0);
+            return m_Gen.Q_cons;
+        }
+
+        [Fact]
+        public void Un_taux_d_auxiliaires_declare_ou_justifie_consomme_plus_que_certifie()
+        {
+            double lQ_cons_Certifie = Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree.Valeur_Certifiee);
+
+            Assert.True(Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree.Valeur_Justifiee) > lQ_cons_Certifie);
+            Assert.True(Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree.Valeur_Declaree) > lQ_cons_Certifie);
         }
 
         [Theory]

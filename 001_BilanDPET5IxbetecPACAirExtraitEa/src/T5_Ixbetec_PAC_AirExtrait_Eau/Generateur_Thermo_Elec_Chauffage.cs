@@ -140,7 +140,7 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
                      default:
                          throw new Exception("Statut_Taux_Ch non reconnu");
                  }
-                 Tx = pData.Taux_Ch * Coeff_Val_Cert_Just_Decl_Taux_Ch;
+                 Tx = pData.Taux_Ch / Coeff_Val_Cert_Just_Decl_Taux_Ch;
              }
 
 
