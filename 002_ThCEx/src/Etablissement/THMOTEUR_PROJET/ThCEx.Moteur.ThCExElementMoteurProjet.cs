@@ -312,7 +312,7 @@ namespace ThCEx.Moteur
                                 a_modifier = true;
                                 cta.fi_reseau_Humidification = generation;
 
-                                DureeCooling = generation.fI_Surface_fr;
+                                DureeCooling = generation.fI_Surface_ch;
                                 DureeCooling[index_bat, index_zone] = zone.ft_Az;
                                 generation.fI_Surface_ch = DureeCooling;
                             }
