@@ -393,7 +393,7 @@ namespace ThCEx.Noyau
             fi_TsAg = Math.Max(TemperatureExterieure.ValeurDirecte, TsEchNom);
 
             // Calcul des consommations auxiliaires de l'antigel
-            fi_PchauAg = fi_QmaAN*Math.Max(0.0, Tsout-TemperatureExterieure.ValeurDirecte)*NoyauConstantes.CpAir;
+            fi_PchauAg = fi_QmaAN*Math.Max(0.0, fi_TsAg-TemperatureExterieure.ValeurDirecte)*NoyauConstantes.CpAir;
         }
 
         private void m_CTA_SOUFFLAGE_Echangeur()
