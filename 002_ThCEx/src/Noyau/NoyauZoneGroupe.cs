@@ -1637,6 +1637,16 @@ namespace ThCEx.Noyau
 
         private void m_Init_CTA_DEBIT_SPEC()
         {
+            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            {
+                NoyauGroupe1.fi_QvaSouffle_mini = 0.0;
+                NoyauGroupe1.fi_QvaRepris_mini = 0.0;
+                NoyauGroupe1.fi_QvaSouffle_mini_inoc = 0.0;
+                NoyauGroupe1.fi_QvaRepris_mini_inoc = 0.0;
+
+                NoyauGroupe1.fi_QvaSouffle_maxi = 0.0;
+                NoyauGroupe1.fi_QvaRepris_maxi = 0.0;
+            }
             foreach (NoyauCTA NoyauCta1 in this._ctas)
             {
                 NoyauCta1.fi_QvaSouSpec = 0.0;
@@ -1648,14 +1658,6 @@ namespace ThCEx.Noyau
 
                 foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
                 {
-                    NoyauGroupe1.fi_QvaSouffle_mini = 0.0;
-                    NoyauGroupe1.fi_QvaRepris_mini = 0.0;
-                    NoyauGroupe1.fi_QvaSouffle_mini_inoc = 0.0;
-                    NoyauGroupe1.fi_QvaRepris_mini_inoc = 0.0;
-
-                    NoyauGroupe1.fi_QvaSouffle_maxi = 0.0;
-                    NoyauGroupe1.fi_QvaRepris_maxi = 0.0;
-
                     foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
                     {
                         if (noyauVentilation.Id_CTA == NoyauCta1.id)
@@ -2065,14 +2067,14 @@ namespace ThCEx.Noyau
                                     }
                                 }
                             }
-                            num10 += num3 + num2 + num6;
                         }
+                        num10 = num3 + num2 + num6;
                         foreach (NoyauEmission emission in NoyauGroupe1.Emissions)
                         {
                             if (emission.id_DAV == NoyauCta.id)
                             emission.fI_QmarecircBatt = (num10 - NoyauGroupe1.fI_QmaSou) / (double)num11;
                         }
-                        a = num10;
+                        a += num10;
                     }
                     NoyauCta.fi_QvaSouSpec = a * 3600.0 / num1;
                     NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaSouSpec;
