@@ -86,6 +86,19 @@ namespace Tests
         }
 
         [Fact]
+        public void CalculDeReference_GroupeSansBaie_DonneDesDeperditionsFinies()
+        {
+            var batiment = Calcule(p =>
+            {
+                p.Element("Calcul_projet").Value = "0";
+                p.Descendants("BAIE").Remove();
+            }).Sorties.Batiments.Item(0);
+
+            Assert.False(double.IsNaN(batiment.H));
+            Assert.True(batiment.Generation_Conso_chauffage > 0);
+        }
+
+        [Fact]
         public void DateDuProjet_ChoisitLaTableDesCepMax()
         {
             Action<XElement> electrique = p =>

@@ -606,6 +606,7 @@ namespace ThCEx.Noyau
 					l_emission.fi_Wsat = this.fI_wiprev;
 				}
 
+				l_plat = 0;
 				l_wsat = l_emission.fi_Wsat;
 				l_Qenr = l_emission.fI_QmarecircBatt;
 				double l_ratio_emission;
@@ -1088,7 +1089,8 @@ namespace ThCEx.Noyau
 							l_Usans_mur = l_Usans_mur + l_baie.Aparoi * l_baie.fT_ratio_baie_ver; ;
 						}
 					}
-					this.fT_Ubat_baie_groupe = l_AuSansMur / l_Usans_mur;
+					if (l_Usans_mur > 0)
+						this.fT_Ubat_baie_groupe = l_AuSansMur / l_Usans_mur;
 				}
 
 				if ((this.fT_Ap_ver_gr + this.fT_Ap_horiz_gr + this.fT_Ap_op_plancherbas_gr) > 0)
@@ -1487,14 +1489,14 @@ namespace ThCEx.Noyau
 							case 7:
 								if (l_simple_flux_statique_calcul_deja_affecte == false)
 								{
-									this.fT_Qnomtot = 2 * l_ventilation.Agr_v;
+									this.fT_Qnomtot = this.fT_Qnomtot + 2 * l_ventilation.Agr_v;
 									l_simple_flux_statique_calcul_deja_affecte = true;
 								}
 								break;
 							case 8:
 								if (l_simple_flux_hygro_calcul_deja_affecte == false)
 								{
-									this.fT_Qnomtot = 2 * l_ventilation.Agr_v;
+									this.fT_Qnomtot = this.fT_Qnomtot + 2 * l_ventilation.Agr_v;
 									l_simple_flux_hygro_calcul_deja_affecte = true;
 								}
 								break;
@@ -2040,6 +2042,8 @@ namespace ThCEx.Noyau
 
 		private void m_Calcule_Energie_requise_par_les_Emetteurs_avec_perte_au_dos()
 		{
+			fI_EnRequis_ch = 0;
+			fI_EnRequis_fr = 0;
 			foreach (var l_emission in this._emissions)
 			{
 				if (this.fI_Fsysc_f < 0)
@@ -2066,8 +2070,6 @@ namespace ThCEx.Noyau
 				if (l_emission.Type_emetteur_ch == 7)
 					l_emission.Xb = 0;
 
-				fI_EnRequis_ch = 0;
-				fI_EnRequis_fr = 0;
 				if (this.fI_Fsysc_f < 0)
 				{
 					if (l_emission.ratio_emission_fr != 0)
@@ -2225,7 +2227,7 @@ namespace ThCEx.Noyau
 				else
 				{
 					l_emission.fI_Pventil = 0;
-					l_conso_ventil_emetteur = 0;
+					l_conso_ventil_emetteur = fI_Pventil * NoyauConstantes.emetteur_Ratio_ventilateur;
 				}
 				this.fI_FthRecup_ventilateur = l_conso_ventil_emetteur;
 			}
