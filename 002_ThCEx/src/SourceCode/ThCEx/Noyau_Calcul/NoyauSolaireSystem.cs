@@ -619,7 +619,8 @@ namespace ThCEx.Noyau
                                 {
                                     sto.fI_Qgw_part_appoint = sto.Vn * sto.fT_Cr * 45.0 * fI_NjOcc[mois];
                                 }
-                                sto.fI_Qgw_part_appoint = sto.Vn * sto.fT_Cr * 45.0 * fI_NjOcc[mois];
+                                else
+                                    sto.fI_Qgw_part_appoint = sto.Vn * sto.fT_Cr * 45.0 * fI_NjOcc[mois];
                                 break;
                             case 3:  // « Réseau de chauffage urbain bouclé »
                             case 4:  // « Réseau de chauffage urbain non bouclé »
