@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace THCEXPROXY
 {
-    [ProgId("THCEXPROXY_BAIE_PROJET")]
+    [ProgId("THCEXPROXY_BAIES_PROJET")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
     public class THCEXPROXY_BAIES_PROJET
     {

@@ -109,7 +109,7 @@ namespace THCEX
 		}
 	}
 
-	[ClassInterface(ClassInterfaceType.AutoDual), ProgId("THCEX_BAIE_PROJET")]
+	[ClassInterface(ClassInterfaceType.AutoDual), ProgId("THCEX_BAIES_PROJET")]
 	public class THCEX_BAIES_PROJET
 	{
 		private List<THCEX_BAIE_PROJET> _baies_projet;
