@@ -169,10 +169,6 @@ namespace ThCEx.Moteur
                                     {
                                         cta.fT_Presence_Gaz_fioul_liquide = true;
                                     }
-                                    else
-                                    {
-                                        cta.fT_Presence_Gaz_fioul_liquide = false;
-                                    }
                                 }
                                 else
                                 {
