@@ -86,6 +86,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ProductionPhotovoltaique_EstDeduiteDuCepEtDuCO2()
+        {
+            var sansPV = Calcule().Sorties.Batiments.Item(0);
+            var avecPV = Calcule(p => p.Element("BATIMENT").Add(new XElement("PHOTOVOLTAIQUE",
+                new XElement("Name", "PV"), new XElement("Rs", 0.75), new XElement("Rp", 0.8), new XElement("S", 20),
+                new XElement("P0", 3), new XElement("Orientation", 1), new XElement("Inclinaison", 30)))).Sorties.Batiments.Item(0);
+
+            Assert.True(avecPV.EnergieFinalePhotovoltaique > 0);
+            Assert.Equal(sansPV.Cep - 2.58 * avecPV.EnergieFinalePhotovoltaique, avecPV.Cep, 6);
+            Assert.Equal(sansPV.Co2 - 180 * avecPV.EnergieFinalePhotovoltaique, avecPV.Co2, 6);
+        }
+
+        [Fact]
         public void CalculDeReference_GroupeSansBaie_DonneDesDeperditionsFinies()
         {
             var batiment = Calcule(p =>

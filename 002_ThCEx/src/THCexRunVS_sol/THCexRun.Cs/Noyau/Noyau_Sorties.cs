@@ -574,7 +574,7 @@ namespace ThCEx.Noyau
                 {
                     for (int poste = 0; poste <= c_Sorties.GetUpperBound(1); ++poste)
                     {
-                        c_THCEX[jb, Co2] += (c_Sorties[jb, poste, nrj] * c_co2[poste, nrj]) / c_SHON[jb];
+                        c_THCEX[jb, Co2] += (poste != 6 ? 1.0 : -1.0) * (c_Sorties[jb, poste, nrj] * c_co2[poste, nrj]) / c_SHON[jb];
                     }
                 }
             }
