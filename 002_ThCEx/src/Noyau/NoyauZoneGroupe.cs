@@ -2252,6 +2252,8 @@ namespace ThCEx.Noyau
             this.Ro_e = 0.0;
             this.fI_Nb_occ_an = 0.0;
             this.fI_Nb_inocc_an = 0.0;
+            this.fT_Hv_hors_permea_moyen = 0.0;
+            this.ft_Hv_total_moyen = 0.0;
             this.fI_Timoyenne = 1.0;
             this.fI_Wimoyenne = 0.01;
             foreach (NoyauGroupe NoyauGroupe1 in this._groupes)

@@ -516,6 +516,8 @@ namespace ThCEx.Noyau
             ft_Ubat_max = 0;
             fT_Ubat_Cep_Ref = 0;
             fT_Ubat = 0;
+            fT_Hv_hors_permea_moyen = 0;
+            ft_Hv_total_moyen = 0;
 
             foreach (var _pv in _PVs)
                 _pv.Clear();
