@@ -271,9 +271,9 @@ namespace ThCEx.Noyau
 						switch (_donnees.Gestion_Dis_ch)
 						{
 							case 1:
-								double lam = 50 * Math.Pow((fI_En_Requis_ch) / fI_P50, 1 / fi_Coef_n_ch);
+								double lam = (fI_P50 == 0 || fi_Coef_n_ch == 0) ? 0 : 50 * Math.Pow((fI_En_Requis_ch) / fI_P50, 1 / fi_Coef_n_ch);
 								fi_Cd = (fI_En_Requis_ch) / (1.163 * fi_Qvnom_ch);
-								fi_d_Moy_Tc_ch = fi_Cd * Math.Exp(fi_Cd / Math.Max(0.00001, lam)) / Math.Max(0.00001, (Math.Exp(fi_Cd / Math.Max(0.00001, lam)) - 1)) ;//Remplace fi_Coef_Amortissement_Distrib V28
+								fi_d_Moy_Tc_ch = lam > 0 ? fi_Cd * Math.Exp(fi_Cd / Math.Max(0.00001, lam)) / Math.Max(0.00001, (Math.Exp(fi_Cd / Math.Max(0.00001, lam)) - 1)) : fi_Cd;//Remplace fi_Coef_Amortissement_Distrib V28
 								//*************** Prise en compte des températures pour calcul de Uint distribution **************
 								fi_TetaD_ch = 20 + fi_d_Moy_Tc_ch;
 								fi_TetaR_ch = fi_TetaD_ch - fi_Cd;
