@@ -408,7 +408,7 @@ namespace ThCEx.Noyau
             this.ft_flag_reseau_ch = false;
             foreach (NoyauGenerateur gen in _generateurs)
             {
-                if (gen.fT_Type_generateur == e_Type_Generateur.reseau_chaleur_froid || gen.fT_is_CH || gen.fT_is_ECS)
+                if (gen.fT_Type_generateur == e_Type_Generateur.reseau_chaleur_froid && (gen.fT_is_CH || gen.fT_is_ECS))
                 {
                     this.ft_flag_reseau_ch = true;
                 }
@@ -966,7 +966,7 @@ namespace ThCEx.Noyau
                                     }
                                     else
                                     {
-                                        _generateurs[i].fT_ratio_Pnom = (double)((_generateurs[i].fT_Pn * _generateurs[i].Nb_identique) / (fT_Pnom_totale_ch - _generateurs[0].fT_Pn * _generateurs[i].Nb_identique));
+                                        _generateurs[i].fT_ratio_Pnom = (double)((_generateurs[i].fT_Pn * _generateurs[i].Nb_identique) / (fT_Pnom_totale_ch - _generateurs[0].fT_Pn * _generateurs[0].Nb_identique));
                                     }
                                 }
 
@@ -1745,7 +1745,7 @@ namespace ThCEx.Noyau
 
                 foreach (NoyauGenerateur gen in _generateurs)
                 {
-                    if (gen != _generateurs[0] && _generateurs[0].fT_is_PACBE)
+                    if (gen != _generateurs[0] && gen == _generateurs[1] && _generateurs[0].fT_is_PACBE)
                     {
                         m_PACBE_ASSIGNATION_PUISSANCE();
                     }
@@ -1990,7 +1990,7 @@ namespace ThCEx.Noyau
                                 NoyauSorties.InstancePartagee.Add_Energies_requises(i, j, 2, gen.fI_puis_a_fournir_ecs_z[i, j]);
 
 
-                                NoyauSorties.InstancePartagee.Add_Generation_EF_CH_KiloWatt(i, 2, gen.Energie_ch, NoyauAides.SommeMatrice(gen.fI_puis_a_fournir_ecs_z));
+                                NoyauSorties.InstancePartagee.Add_Generation_EF_CH_KiloWatt(i, 2, gen.Energie_ch, gen.fI_puis_a_fournir_ecs_z[i, j]);
                             }
                         }
                     }
