@@ -704,7 +704,7 @@ namespace ThCEx.Noyau
                                 }
                             }
 
-                            this.fi_puis_a_fournir_DRV_fr_z = this.fI_puis_a_fournir_fr_z;
+                            Array.Copy(this.fI_puis_a_fournir_fr_z, this.fi_puis_a_fournir_DRV_fr_z, this.fI_puis_a_fournir_fr_z.Length);
 
                             this.m_Consommation_Thermodyn(2);
                             this.m_Consommation_auxiliaire_Thermodyn(cle_bat_ch, cle_bat_fr, n_fournie - reste_CH);
@@ -745,7 +745,7 @@ namespace ThCEx.Noyau
                                 }
                             }
 
-                            this.fi_puis_a_fournir_DRV_ch_z = this.fi_puis_a_fournir_ch_z;
+                            Array.Copy(this.fi_puis_a_fournir_ch_z, this.fi_puis_a_fournir_DRV_ch_z, this.fi_puis_a_fournir_ch_z.Length);
                             this.m_Consommation_Thermodyn(2);
                             this.m_Consommation_auxiliaire_Thermodyn(cle_bat_ch, cle_bat_fr, fI_puis_a_fournir_ch - n_fournie);
                         }
