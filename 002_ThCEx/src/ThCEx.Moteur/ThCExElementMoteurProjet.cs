@@ -178,9 +178,6 @@ namespace ThCEx.Moteur
                 index_generation++;
             }
 
-            double[,] DureeCooling = new double[0, 0];
-            int[,] DureeVacancesUsage_Zone = new int[0, 0];
-
             int index_bat = 0;
 
             #endregion
@@ -202,16 +199,12 @@ namespace ThCEx.Moteur
                                 reseau_ecs.fT_cle_bat = index_bat;
                                 reseau_ecs.fT_cle_Zone = index_zone;
 
-                                DureeCooling = generation.fI_ECS_Surf_z;
-                                DureeCooling[index_bat, index_zone] = zone.ft_Az * reseau_ecs.ratio_ecs;
-                                generation.fI_ECS_Surf_z = DureeCooling;
+                                generation.fI_ECS_Surf_z[index_bat, index_zone] = zone.ft_Az * reseau_ecs.ratio_ecs;
 
                                 Shon_Bâtiments_ECS[index_bat] = batiment.shon;
 
                                 //Durée vacance
-                                DureeVacancesUsage_Zone = reseau_ecs.fi_generation_ecs.fT_duree_vacances_usage_z;
-                                DureeVacancesUsage_Zone[index_bat, index_zone] = reseau_ecs.fT_duree_vacances_usage_ecs;
-                                reseau_ecs.fi_generation_ecs.fT_duree_vacances_usage_z = DureeVacancesUsage_Zone;
+                                reseau_ecs.fi_generation_ecs.fT_duree_vacances_usage_z[index_bat, index_zone] = reseau_ecs.fT_duree_vacances_usage_ecs;
                                 reseau_ecs.fi_generation_ecs.fT_duree_vacances_max_an = Math.Min(reseau_ecs.fi_generation_ecs.fT_duree_vacances_max_an, reseau_ecs.fT_duree_vacances_max_an_ecs);
                                 reseau_ecs.fi_generation_ecs.fT_duree_vacances_usage = Math.Min(reseau_ecs.fi_generation_ecs.fT_duree_vacances_usage, reseau_ecs.fT_duree_vacances_usage_ecs);
 
@@ -237,18 +230,14 @@ namespace ThCEx.Moteur
                                         ems.ReseauEauEmetteur.ft_Num_BAT = index_bat;
                                         ems.ReseauEauEmetteur.ft_Num_zone = index_zone;
 
-                                        DureeCooling = generation.fI_Surface_ch;
-                                        DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                        generation.fI_Surface_ch = DureeCooling;
+                                        generation.fI_Surface_ch[index_bat, index_zone] = zone.ft_Az;
 
                                         Shon_Bâtiments_CH[index_bat] = batiment.shon;
 
                                         Surface_Usage[index_generation, NoyauConstantes.Usage_type[2, zone.usage]] += zone.ft_Az;
 
                                         // Ajoute la surface d'emission pour l'agrégation
-                                        DureeCooling = generation.fi_PCC100_partiel;
-                                        DureeCooling[index_bat, index_zone] += ems.ReseauEauEmetteur.ft_PCC100_partiel;
-                                        generation.fi_PCC100_partiel = DureeCooling;
+                                        generation.fi_PCC100_partiel[index_bat, index_zone] += ems.ReseauEauEmetteur.ft_PCC100_partiel;
                                     }
 
 
@@ -258,9 +247,7 @@ namespace ThCEx.Moteur
                                         ems.ReseauEauEmetteur.ft_Num_BAT = index_bat;
                                         ems.ReseauEauEmetteur.ft_Num_zone = index_zone;
 
-                                        DureeCooling = generation.fI_Surface_fr;
-                                        DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                        generation.fI_Surface_fr = DureeCooling;
+                                        generation.fI_Surface_fr[index_bat, index_zone] = zone.ft_Az;
 
                                         Shon_Bâtiments_FR[index_bat] = batiment.shon;
                                     }
@@ -283,18 +270,14 @@ namespace ThCEx.Moteur
                                 a_modifier = true;
                                 cta.fi_reseau_Antigel = generation;
 
-                                DureeCooling = generation.fI_Surface_ch;
-                                DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                generation.fI_Surface_ch = DureeCooling;
+                                generation.fI_Surface_ch[index_bat, index_zone] = zone.ft_Az;
                             }
                             if (cta.Id_reseau_Prechauffage == generation.id)
                             {
                                 a_modifier = true;
                                 cta.fi_reseau_Prechauffage = generation;
 
-                                DureeCooling = generation.fI_Surface_ch;
-                                DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                generation.fI_Surface_ch = DureeCooling;
+                                generation.fI_Surface_ch[index_bat, index_zone] = zone.ft_Az;
 
                             }
                             if (cta.Id_reseau_Refroidissement == generation.id)
@@ -302,9 +285,7 @@ namespace ThCEx.Moteur
                                 a_modifier = true;
                                 cta.fi_reseau_Refroidissement = generation;
 
-                                DureeCooling = generation.fI_Surface_fr;
-                                DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                generation.fI_Surface_fr = DureeCooling;
+                                generation.fI_Surface_fr[index_bat, index_zone] = zone.ft_Az;
 
                             }
                             if (cta.Id_reseau_Humidification == generation.id)
@@ -312,16 +293,12 @@ namespace ThCEx.Moteur
                                 a_modifier = true;
                                 cta.fi_reseau_Humidification = generation;
 
-                                DureeCooling = generation.fI_Surface_ch;
-                                DureeCooling[index_bat, index_zone] = zone.ft_Az;
-                                generation.fI_Surface_ch = DureeCooling;
+                                generation.fI_Surface_ch[index_bat, index_zone] = zone.ft_Az;
                             }
 
                             if (a_modifier)
                             {
-                                DureeCooling = generation.fi_PCC100_partiel;
-                                DureeCooling[index_bat, index_zone] += cta.ft_PCC100_partiel;
-                                generation.fi_PCC100_partiel = DureeCooling;
+                                generation.fi_PCC100_partiel[index_bat, index_zone] += cta.ft_PCC100_partiel;
                             }
                         }
                     }//cta
@@ -338,19 +315,17 @@ namespace ThCEx.Moteur
                 {
                     generation.fT_duree_vacances_max_an = 0; // durée max des vacances annuelles
                     generation.fT_duree_vacances_usage = 0;
-                    DureeVacancesUsage_Zone = generation.fT_duree_vacances_usage_z;
                     index_bat = 0;
                     foreach (NoyauBatiment batiment in this.Batiments)
                     {
                         int index_zone = 0;
                         foreach (NoyauZone zone in batiment.Zones)
                         {
-                            DureeVacancesUsage_Zone[index_bat, index_zone] = 0;
+                            generation.fT_duree_vacances_usage_z[index_bat, index_zone] = 0;
                             index_zone++;
                         }
                         index_bat++;
                     }
-                    generation.fT_duree_vacances_usage_z = DureeVacancesUsage_Zone;
                 }
 
                 generation.fT_Shon_ch = Shon_Bâtiments_CH.Sum(); // ok, synchronisé avec MATLAB le 05/09/2013

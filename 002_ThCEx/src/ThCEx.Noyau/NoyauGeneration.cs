@@ -440,15 +440,11 @@ namespace ThCEx.Noyau
                     double Qreq4 = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_ch_z_an, i4);
                     if (Qreq4 > 0)
                     {
-                        double[] arrayTemp = gen.fi_R_recuperes_ch_B_an;
-                        arrayTemp[i4] = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_ch_z_an, i4) - fI_Qg_recuperees_B_ch_an[i4] / Qreq4;
-                        gen.fi_R_recuperes_ch_B_an = arrayTemp;
+                        gen.fi_R_recuperes_ch_B_an[i4] = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_ch_z_an, i4) - fI_Qg_recuperees_B_ch_an[i4] / Qreq4;
                     }
                     else
                     {
-                        double[] arrayTemp = gen.fi_R_recuperes_ch_B_an;
-                        arrayTemp[i4] = 1;
-                        gen.fi_R_recuperes_ch_B_an = arrayTemp;
+                        gen.fi_R_recuperes_ch_B_an[i4] = 1;
                     }
                 }
             }
@@ -460,15 +456,11 @@ namespace ThCEx.Noyau
                     double Qreq5 = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_fr_z_an, i5);
                     if (Qreq5 > 0)
                     {
-                        double[] arrayTemp = gen.fi_R_recuperes_fr_B_an;
-                        arrayTemp[i5] = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_fr_z_an, i5) - fI_Qg_recuperees_B_fr_an[i5] / NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_fr_z_an, i5);
-                        gen.fi_R_recuperes_fr_B_an = arrayTemp;
+                        gen.fi_R_recuperes_fr_B_an[i5] = NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_fr_z_an, i5) - fI_Qg_recuperees_B_fr_an[i5] / NoyauAides.SommeMatriceRang(gen.fI_puis_a_fournir_fr_z_an, i5);
                     }
                     else
                     {
-                        double[] arrayTemp = gen.fi_R_recuperes_fr_B_an;
-                        arrayTemp[i5] = 1;
-                        gen.fi_R_recuperes_fr_B_an = arrayTemp;
+                        gen.fi_R_recuperes_fr_B_an[i5] = 1;
                     }
                 }
             }
@@ -532,17 +524,11 @@ namespace ThCEx.Noyau
                             {
                                 Rep = fI_ECS_Cle_surf_generation_z[i0, i1];
                             }
-                            double[,] arrayTemp = gen.fi_Qgw_ecs_Z_an;
-                            arrayTemp[i0, i1] = gen.fi_Qgw_ecs_an * Rep;
-                            gen.fi_Qgw_ecs_Z_an = arrayTemp;
+                            gen.fi_Qgw_ecs_Z_an[i0, i1] = gen.fi_Qgw_ecs_an * Rep;
 
-                            arrayTemp = gen.fI_Qgw_rec_Z_an;
-                            arrayTemp[i0, i1] = gen.fI_Qgw_rec_an * Rep;
-                            gen.fI_Qgw_rec_Z_an = arrayTemp;
+                            gen.fI_Qgw_rec_Z_an[i0, i1] = gen.fI_Qgw_rec_an * Rep;
 
-                            arrayTemp = gen.fI_Qgw_recupere_Z_an;
-                            arrayTemp[i0, i1] = gen.fi_Qgw_recupere_an * Rep;
-                            gen.fI_Qgw_recupere_Z_an = arrayTemp;
+                            gen.fI_Qgw_recupere_Z_an[i0, i1] = gen.fi_Qgw_recupere_an * Rep;
                         }
                     }
                 }
@@ -654,7 +640,6 @@ namespace ThCEx.Noyau
             double energieFournie;
             double consomationTotale;
             //' variables temporaires
-            double[,] arrayTemp;
 
             foreach (NoyauGenerateur gen in _generateurs)
             {
@@ -689,9 +674,7 @@ namespace ThCEx.Noyau
                                 {
                                     for (int nb2 = 0; nb2 <= nb2max; nb2++)
                                     {
-                                        arrayTemp = gen.fI_consommation_ch_z_an;
-                                        arrayTemp[nb1, nb2] = arrayTemp[nb1, nb2] * gen.fi_R_recuperes_ch_B_an[nb1];
-                                        gen.fI_consommation_ch_z_an = arrayTemp;
+                                        gen.fI_consommation_ch_z_an[nb1, nb2] = gen.fI_consommation_ch_z_an[nb1, nb2] * gen.fi_R_recuperes_ch_B_an[nb1];
 
                                         consomationTotale += gen.fI_consommation_ch_z_an[nb1, nb2] + gen.fI_Consommation_Qcirg_z_an[nb1, nb2];
                                         energieFournie += gen.fI_puis_a_fournir_ch_z_an[nb1, nb2];
@@ -771,9 +754,7 @@ namespace ThCEx.Noyau
             {
                 for (int i5 = 0; i5 < ft_Nbzone[i4]; i5++)
                 {
-                    double[,] fI_puis_a_fournir_fr_zTemp = _generateurs[0].fI_puis_a_fournir_ch_z_an;
-                    fI_puis_a_fournir_fr_zTemp[i4, i5] += fI_En_a_fournir_ch[i4, i5];
-                    _generateurs[0].fI_puis_a_fournir_ch_z_an = fI_puis_a_fournir_fr_zTemp;
+                    _generateurs[0].fI_puis_a_fournir_ch_z_an[i4, i5] += fI_En_a_fournir_ch[i4, i5];
 
                     if (Parametres.Periode == ThCExParametresGeneration.ModesPeriodes.MensuelAnnuel)
                     {
@@ -1878,16 +1859,12 @@ namespace ThCEx.Noyau
                         if (gen.fT_is_CH == true)
                         {
                             gen.fI_puis_a_fournir_ch += fI_puis_a_fournir_Total_z_ch[i, j] * gen.fT_Part_Global_totale_ch;
-                            double[,] arrayTemp = gen.fi_puis_a_fournir_ch_z;
-                            arrayTemp[i, j] = fI_puis_a_fournir_Total_z_ch[i, j] * gen.fT_Part_Global_totale_ch;
-                            gen.fi_puis_a_fournir_ch_z = arrayTemp;
+                            gen.fi_puis_a_fournir_ch_z[i, j] = fI_puis_a_fournir_Total_z_ch[i, j] * gen.fT_Part_Global_totale_ch;
 
                             if (Parametres.Periode == ThCExParametresGeneration.ModesPeriodes.MensuelAnnuel)
                             {
 
-                                arrayTemp = gen.fI_puis_a_fournir_ch_z_an;
-                                arrayTemp[i, j] += gen.fi_puis_a_fournir_ch_z[i, j];
-                                gen.fI_puis_a_fournir_ch_z_an = arrayTemp;
+                                gen.fI_puis_a_fournir_ch_z_an[i, j] += gen.fi_puis_a_fournir_ch_z[i, j];
 
                                 NoyauSorties.InstancePartagee.Add_Energies_requises(i, j, 0, gen.fi_puis_a_fournir_ch_z[i, j]);
                             }
@@ -1925,17 +1902,13 @@ namespace ThCEx.Noyau
                         if (gen.Mode_production == 2 || gen.Mode_production == 3)
                         {
                             gen.fI_puis_a_fournir_fr += fI_puis_a_fournir_Total_z_fr[i, j] * gen.fT_Part_Global_totale_fr;
-                            double[,] arrayTemp = gen.fI_puis_a_fournir_fr_z;
-                            arrayTemp[i, j] = fI_puis_a_fournir_Total_z_fr[i, j] * gen.fT_Part_Global_totale_fr;
-                            gen.fI_puis_a_fournir_fr_z = arrayTemp;
+                            gen.fI_puis_a_fournir_fr_z[i, j] = fI_puis_a_fournir_Total_z_fr[i, j] * gen.fT_Part_Global_totale_fr;
 
 
                             if (Parametres.Periode == ThCExParametresGeneration.ModesPeriodes.MensuelAnnuel)
                             {
 
-                                arrayTemp = gen.fI_puis_a_fournir_fr_z_an;
-                                arrayTemp[i, j] += gen.fI_puis_a_fournir_fr_z[i, j];
-                                gen.fI_puis_a_fournir_fr_z_an = arrayTemp;
+                                gen.fI_puis_a_fournir_fr_z_an[i, j] += gen.fI_puis_a_fournir_fr_z[i, j];
 
                                 NoyauSorties.InstancePartagee.Add_Energies_requises(i, j, 1, gen.fI_puis_a_fournir_fr_z[i, j]);
                             }
@@ -1976,16 +1949,12 @@ namespace ThCEx.Noyau
                         if (gen.fT_is_ECS == true)
                         {
                             gen.fI_puis_a_fournir_ecs = gen.fI_puis_a_fournir_ecs + (fI_ECS_Puiss_generation_z_an[i, j] * gen.fT_Part_Global_totale_ecs);
-                            double[,] arrayTemp = gen.fI_puis_a_fournir_ecs_z;
-                            arrayTemp[i, j] = (fI_ECS_Puiss_generation_z_an[i, j] * gen.fT_Part_Global_totale_ecs);
-                            gen.fI_puis_a_fournir_ecs_z = arrayTemp;
+                            gen.fI_puis_a_fournir_ecs_z[i, j] = (fI_ECS_Puiss_generation_z_an[i, j] * gen.fT_Part_Global_totale_ecs);
 
                             if (Parametres.Periode == ThCExParametresGeneration.ModesPeriodes.MensuelAnnuel)
                             {
 
-                                arrayTemp = gen.fI_puis_a_fournir_ecs_z_an;
-                                arrayTemp[i, j] += gen.fI_puis_a_fournir_ecs_z[i, j];
-                                gen.fI_puis_a_fournir_ecs_z_an = arrayTemp;
+                                gen.fI_puis_a_fournir_ecs_z_an[i, j] += gen.fI_puis_a_fournir_ecs_z[i, j];
 
                                 NoyauSorties.InstancePartagee.Add_Energies_requises(i, j, 2, gen.fI_puis_a_fournir_ecs_z[i, j]);
 
@@ -2113,7 +2082,6 @@ namespace ThCEx.Noyau
 
         private void m_PACBE_CUMUL_ENERGIE_REQUISE()
         {
-            double[,] tempforsetter;
             for (int i = 0; i < fT_NB_Bat; i++)
             {
                 for (int j = 0; j < ft_Nbzone[i]; j++)
@@ -2178,23 +2146,15 @@ namespace ThCEx.Noyau
                 {
                     if (_generateurs[0].fT_is_CH == true)
                     {
-                        tempforsetter = _generateurs[0].fi_puis_a_fournir_ch_z;
-                        tempforsetter[i, j] = _generateurs[0].fI_puis_a_fournir_ch * fI_Cle_Bat_ch[i, j];
-                        _generateurs[0].fi_puis_a_fournir_ch_z = tempforsetter;
+                        _generateurs[0].fi_puis_a_fournir_ch_z[i, j] = _generateurs[0].fI_puis_a_fournir_ch * fI_Cle_Bat_ch[i, j];
 
-                        tempforsetter = _generateurs[0].fI_puis_a_fournir_ch_z_an;
-                        tempforsetter[i, j] += _generateurs[0].fi_puis_a_fournir_ch_z[i, j];
-                        _generateurs[0].fI_puis_a_fournir_ch_z_an = tempforsetter;
+                        _generateurs[0].fI_puis_a_fournir_ch_z_an[i, j] += _generateurs[0].fi_puis_a_fournir_ch_z[i, j];
                     }
                     if (_generateurs[0].fT_is_FR == true)
                     {
-                        tempforsetter = _generateurs[0].fI_puis_a_fournir_fr_z;
-                        tempforsetter[i, j] = _generateurs[0].fI_puis_a_fournir_fr * fI_Cle_Bat_fr[i, j];
-                        _generateurs[0].fI_puis_a_fournir_fr_z = tempforsetter;
+                        _generateurs[0].fI_puis_a_fournir_fr_z[i, j] = _generateurs[0].fI_puis_a_fournir_fr * fI_Cle_Bat_fr[i, j];
 
-                        tempforsetter = _generateurs[0].fI_puis_a_fournir_fr_z_an;
-                        tempforsetter[i, j] += _generateurs[0].fI_puis_a_fournir_fr_z[i, j];
-                        _generateurs[0].fI_puis_a_fournir_fr_z_an = tempforsetter;
+                        _generateurs[0].fI_puis_a_fournir_fr_z_an[i, j] += _generateurs[0].fI_puis_a_fournir_fr_z[i, j];
                     }
                 }
             }
@@ -2204,7 +2164,6 @@ namespace ThCEx.Noyau
         {
             double restant_ch = _generateurs[0].fi_PACBE_reste_fournir_ch + _generateurs[0].fi_Puiss_ecrete_PACBE_ch;
             double restant_fr = _generateurs[0].fi_PACBE_reste_fournir_fr;
-            double[,] tempforsetter;
             double pnom_ch = 0;
             double pnom_fr = 0;
             for (int i = 0; i < _generateurs.Count; i++)
@@ -2309,24 +2268,16 @@ namespace ThCEx.Noyau
                     {
                         if (_generateurs[k].fT_is_CH == true)
                         {
-                            tempforsetter = _generateurs[k].fi_puis_a_fournir_ch_z;
-                            tempforsetter[i, j] = _generateurs[k].fI_puis_a_fournir_ch * fI_Cle_Bat_ch[i, j];
-                            _generateurs[k].fi_puis_a_fournir_ch_z = tempforsetter;
+                            _generateurs[k].fi_puis_a_fournir_ch_z[i, j] = _generateurs[k].fI_puis_a_fournir_ch * fI_Cle_Bat_ch[i, j];
 
-                            tempforsetter = _generateurs[k].fI_puis_a_fournir_ch_z_an;
-                            tempforsetter[i, j] += _generateurs[k].fi_puis_a_fournir_ch_z[i, j];
-                            _generateurs[k].fI_puis_a_fournir_ch_z_an = tempforsetter;
+                            _generateurs[k].fI_puis_a_fournir_ch_z_an[i, j] += _generateurs[k].fi_puis_a_fournir_ch_z[i, j];
 
                         }
                         if (_generateurs[k].fT_is_FR == true)
                         {
-                            tempforsetter = _generateurs[k].fI_puis_a_fournir_fr_z;
-                            tempforsetter[i, j] = _generateurs[k].fI_puis_a_fournir_fr * fI_Cle_Bat_fr[i, j];
-                            _generateurs[k].fI_puis_a_fournir_fr_z = tempforsetter;
+                            _generateurs[k].fI_puis_a_fournir_fr_z[i, j] = _generateurs[k].fI_puis_a_fournir_fr * fI_Cle_Bat_fr[i, j];
 
-                            tempforsetter = _generateurs[k].fI_puis_a_fournir_fr_z_an;
-                            tempforsetter[i, j] += _generateurs[k].fI_puis_a_fournir_fr_z[i, j];
-                            _generateurs[k].fI_puis_a_fournir_fr_z_an = tempforsetter;
+                            _generateurs[k].fI_puis_a_fournir_fr_z_an[i, j] += _generateurs[k].fI_puis_a_fournir_fr_z[i, j];
                         }
                     }
                 }

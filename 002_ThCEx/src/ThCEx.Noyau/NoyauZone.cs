@@ -1603,14 +1603,10 @@ namespace ThCEx.Noyau
             }
             foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
             {
-                int[,] fTDureHebdoEcsZ1 = reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z;
-                fTDureHebdoEcsZ1[this.fT_cle_bat, this.ft_NumeroZone] = num1;
-                reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z = fTDureHebdoEcsZ1;
+                reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z[this.fT_cle_bat, this.ft_NumeroZone] = num1;
                 reseauxEC.fi_generation_ecs.fI_durecs = Math.Max(num1 * 52, reseauxEC.fi_generation_ecs.fI_durecs);
 
-                double[] fIDurecsBAn = reseauxEC.fi_generation_ecs.fI_durecs_b_an;
-                fIDurecsBAn[this.fT_cle_bat] = Math.Max(reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat], num1 * 52);
-                reseauxEC.fi_generation_ecs.fI_durecs_b_an = fIDurecsBAn;
+                reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat] = Math.Max(reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat], num1 * 52);
             }
         }
 
