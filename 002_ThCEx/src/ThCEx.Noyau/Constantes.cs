@@ -1,6 +1,6 @@
 namespace ThCEx.Noyau
 {
-    // Codes THCEX_CTA.TypeCTA (NoyauZoneGroupe : 0 a 2 -> DFH/DAC, 3 -> DAV ; 0 = extraction seule)
+    // Codes THCEX_CTA.TypeCTA (NoyauZone : 0 a 2 -> DFH/DAC, 3 -> DAV ; 0 = extraction seule)
     internal static class Constantes
     {
         public const int c_CTA_SIMPLE_FLUX = 0;
