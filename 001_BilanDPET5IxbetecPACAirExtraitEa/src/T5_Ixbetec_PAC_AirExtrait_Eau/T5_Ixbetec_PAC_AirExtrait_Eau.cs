@@ -42,8 +42,8 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
         public double Q_fou { get; private set; }
         public double Eta_eff { get; private set; }
         public double Rat_Fonct_ECS { get; private set; }
-        public RT2012.Extensions.IMoteur_Generateur_Thermodynamique Generateur_Thermo_Chauffage { get { return m_Generateur_Thermo_Chauffage as IMoteur_Generateur_Thermodynamique; } }
-        public RT2012.Extensions.IMoteur_Generateur_Thermodynamique Generateur_Thermo_ECS { get { return m_Generateur_Thermo_ECS as IMoteur_Generateur_Thermodynamique; } }
+        public RT2012.Extensions.IMoteur_Generateur_Thermodynamique Generateur_Thermo_Chauffage { get { return m_Generateur_Thermo_Chauffage; } }
+        public RT2012.Extensions.IMoteur_Generateur_Thermodynamique Generateur_Thermo_ECS { get { return m_Generateur_Thermo_ECS; } }
         #endregion
 
         #region IMoteur_Generateur_Thermodynamique Membres
@@ -133,7 +133,7 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
             Q_Cef_Ecs[Id_En_Gen] = m_Generateur_Thermo_ECS.Q_Cef_Ecs[Id_En_Gen]; 
             Rat_Fonct_ECS = m_Generateur_Thermo_ECS.R_fonctecs;
             Taux_Charge += m_Generateur_Thermo_ECS.Taux_Charge;
-            m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_ECS as Generateur_Thermo_Elec_MonoPoste;
+            m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_ECS;
 
 
             Calcul_Final_Donnees_Sortie();
@@ -158,7 +158,7 @@ namespace T5_Ixbetec_PAC_AirExtrait_Eau
 
             Taux_Charge += aRat_puiDispo * m_Generateur_Thermo_Chauffage.Taux_Charge;
 
-            m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_Chauffage as Generateur_Thermo_Elec_MonoPoste;
+            m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_Chauffage;
 
             Calcul_Final_Donnees_Sortie();
             return Q_fou;

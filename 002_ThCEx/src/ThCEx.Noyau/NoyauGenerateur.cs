@@ -2556,7 +2556,7 @@ namespace ThCEx.Noyau
             this.fT_Part_Global_totale_ecs = 1;
             this.fT_Part_Global_totale_ch = 1;
 
-            this.fT_Type_generateur = (e_Type_Generateur)(int)(_donnees.Type_generateur / 100);
+            this.fT_Type_generateur = (e_Type_Generateur)(_donnees.Type_generateur / 100);
             if (_donnees.Type_generateur > 999)
             {
                 fT_Spe_Type_Generateur = _donnees.Type_generateur % 1000;

@@ -300,15 +300,15 @@ namespace ThCEx.Noyau
             {
                 if (gen.fT_is_CH == true)
                 {
-                    this.fT_Pnom_totale_ch += (double)gen.fT_Pn * (double)gen.Nb_identique;
+                    this.fT_Pnom_totale_ch += gen.fT_Pn * gen.Nb_identique;
                 };
                 if (gen.fT_is_FR == true)
                 {
-                    this.fT_Pnom_totale_fr += (double)gen.fT_Pn_fr * (double)gen.Nb_identique;
+                    this.fT_Pnom_totale_fr += gen.fT_Pn_fr * gen.Nb_identique;
                 };
                 if (gen.fT_is_ECS == true)
                 {
-                    this.fT_ECS_Pnom_generation += (double)gen.fT_Pn * (double)gen.Nb_identique;
+                    this.fT_ECS_Pnom_generation += gen.fT_Pn * gen.Nb_identique;
                 };
             }
 
@@ -947,7 +947,7 @@ namespace ThCEx.Noyau
                                     }
                                     else
                                     {
-                                        _generateurs[i].fT_ratio_Pnom = (double)((_generateurs[i].fT_Pn * _generateurs[i].Nb_identique) / (fT_Pnom_totale_ch - _generateurs[0].fT_Pn * _generateurs[0].Nb_identique));
+                                        _generateurs[i].fT_ratio_Pnom = (_generateurs[i].fT_Pn * _generateurs[i].Nb_identique) / (fT_Pnom_totale_ch - _generateurs[0].fT_Pn * _generateurs[0].Nb_identique);
                                     }
                                 }
 
@@ -1032,7 +1032,7 @@ namespace ThCEx.Noyau
                         {
                             if (refpart[j] > 0)
                             {
-                                part_fourni[j] = (double)_generateurs[i].fT_Part_Global_ch[j] / refpart[j];
+                                part_fourni[j] = _generateurs[i].fT_Part_Global_ch[j] / refpart[j];
                             }
                             else
                             {
@@ -1045,7 +1045,7 @@ namespace ThCEx.Noyau
                         E_gen = new double[10];
                         for (int j = 0; j < 10; j++)
                         {
-                            E_gen[j] = (double)_generateurs[i].fT_Part_Fourni_ch[j] * (double)_generateurs[i].fT_coef_pond_ch[j];
+                            E_gen[j] = _generateurs[i].fT_Part_Fourni_ch[j] * _generateurs[i].fT_coef_pond_ch[j];
                             _generateurs[i].fT_Part_Global_totale_ch += E_gen[j];
                         }
                         _generateurs[i].fT_Epartiel_ch = E_gen;
@@ -1122,7 +1122,7 @@ namespace ThCEx.Noyau
                 {
                     if (fT_surf_ch_tot > 0)
                     {
-                        fI_Cle_Zone_Surf_ch[i, j] = (double)fI_Surface_ch[i, j] / fT_surf_ch_tot;
+                        fI_Cle_Zone_Surf_ch[i, j] = fI_Surface_ch[i, j] / fT_surf_ch_tot;
                     }
                     else
                     {
@@ -1131,7 +1131,7 @@ namespace ThCEx.Noyau
 
                     if (fT_ECS_Surf_tot > 0)
                     {
-                        fI_ECS_Cle_surf_generation_z[i, j] = (double)fI_ECS_Surf_z[i, j] / fT_ECS_Surf_tot;
+                        fI_ECS_Cle_surf_generation_z[i, j] = fI_ECS_Surf_z[i, j] / fT_ECS_Surf_tot;
                     }
                     else
                     {
@@ -1140,7 +1140,7 @@ namespace ThCEx.Noyau
 
                     if (fT_surf_fr_tot > 0)
                     {
-                        fI_Cle_Zone_Surf_fr[i, j] = (double)fI_Surface_fr[i, j] / fT_surf_fr_tot;
+                        fI_Cle_Zone_Surf_fr[i, j] = fI_Surface_fr[i, j] / fT_surf_fr_tot;
                     }
                     else
                     {
@@ -1272,7 +1272,7 @@ namespace ThCEx.Noyau
                     case e_Mode_Production.chauff:
                     case e_Mode_Production.chauff_refroid:
                     case e_Mode_Production.chauff_ecs_cont:
-                        fT_Pnom_totale_ch += (double)gen.fT_Pn * (double)gen.Nb_identique;
+                        fT_Pnom_totale_ch += gen.fT_Pn * gen.Nb_identique;
                         break;
                 }
             }
@@ -1383,7 +1383,7 @@ namespace ThCEx.Noyau
             }
 
             int nbmois = Mois.ValeurDirecte;
-            fI_TOcc_mois[nbmois - 1] += (double)fI_Occ / 24.0;
+            fI_TOcc_mois[nbmois - 1] += fI_Occ / 24.0;
 
             for (int i = 0; i < fT_NB_Bat; i++)
             {
@@ -1412,7 +1412,7 @@ namespace ThCEx.Noyau
                     if (fI_puis_a_fournir_Total_ch > 0)
                     {
                         fI_Flag_bat_ch = 1;
-                        fI_Cle_Bat_ch[i, j] = (double)fI_En_a_fournir_ch[i, j] / fI_puis_a_fournir_Total_ch;
+                        fI_Cle_Bat_ch[i, j] = fI_En_a_fournir_ch[i, j] / fI_puis_a_fournir_Total_ch;
                     }
                     else
                     {

@@ -76,7 +76,7 @@ namespace ThCEx.Noyau
         #region Méthodes
         public void m_conversion_radian()
         {
-            fT_Rad_ALF = ((double)fI_ori_Degre * NoyauConstantes.Pi / 180.0);
+            fT_Rad_ALF = (fI_ori_Degre * NoyauConstantes.Pi / 180.0);
             fT_Rad_BET = (fT_Inc * NoyauConstantes.Pi / 180.0);
             fT_Anglemph = Anglemph * NoyauConstantes.Pi / 180.0;
             fT_Angleml = Angleml * NoyauConstantes.Pi / 180.0;
