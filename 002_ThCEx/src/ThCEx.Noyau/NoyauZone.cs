@@ -201,32 +201,32 @@ namespace ThCEx.Noyau
 
         private void m_Calcule_ECS()
         {
-            double num1;
-            int num2 = this.HeureLocaleSemaine.ValeurDirecte;
-            int num3 = this.Semaine.ValeurDirecte;
-            if (this.fT_OCCUPATION_Fhocc[num2 - 1] * this.fT_OCCUPATION_Fwocc[num3 - 1] == 1)
-                num1 = this.fT_ECS_a * this.fT_ECS_ah[num2 - 1] * this._donnees.nu;
+            double volumeEcs;
+            int heure = this.HeureLocaleSemaine.ValeurDirecte;
+            int semaine = this.Semaine.ValeurDirecte;
+            if (this.fT_OCCUPATION_Fhocc[heure - 1] * this.fT_OCCUPATION_Fwocc[semaine - 1] == 1)
+                volumeEcs = this.fT_ECS_a * this.fT_ECS_ah[heure - 1] * this._donnees.nu;
             else
-                num1 = 0.0;
-            this.fi_Qw = NoyauConstantes.Row * NoyauConstantes.CW * num1 * (NoyauConstantes.Tuw - this.TemperatureEauVille.ValeurDirecte);
-            this.fi_CECS = num1 * NoyauConstantes.Row / 3600.0;
+                volumeEcs = 0.0;
+            this.fi_Qw = NoyauConstantes.Row * NoyauConstantes.CW * volumeEcs * (NoyauConstantes.Tuw - this.TemperatureEauVille.ValeurDirecte);
+            this.fi_CECS = volumeEcs * NoyauConstantes.Row / 3600.0;
             foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
             {
                 reseauxEC.fi_Qw = this.fi_Qw * reseauxEC.ratio_ecs / 1000.0;
                 reseauxEC.m_pertes_reseau_ecs(this.fI_Iocc);
                 this.fi_Qw_rec += reseauxEC.fi_Qdw_rec;
-                bool flag = false;
+                bool demandeChauffage = false;
                 foreach (NoyauGroupe noyauGroupe in this._groupes)
                 {
                     foreach (NoyauEmission emission in noyauGroupe.Emissions)
                     {
                         if (emission.fI_PsensCHAreq > 0.0)
                         {
-                            flag = true;
+                            demandeChauffage = true;
                         }
                     }
                 }
-                if (flag == true)
+                if (demandeChauffage == true)
                 {
                     NoyauSorties.InstancePartagee.Add_D_chauff_generation(reseauxEC.fi_generation_ecs.id - 1); 
                 }
@@ -257,14 +257,14 @@ namespace ThCEx.Noyau
                 this.m_CTA_Debit_massique_des_Groupes_et_de_la_zone();
             }
             this.m_Bilan_Aeraulique_zone();
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_DROITE_GROUPE();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_DROITE_GROUPE();
             
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.m_Calcule_Besoin_du_Groupe();
-                foreach (NoyauCTA NoyauCta in this._ctas)
-                    NoyauCta.fi_besoin_groupe_DAC_DAV = NoyauGroupe1.fI_EnRequis_ch - NoyauGroupe1.fI_EnRequis_fr;
+                noyauGroupe.m_Calcule_Besoin_du_Groupe();
+                foreach (NoyauCTA noyauCta in this._ctas)
+                    noyauCta.fi_besoin_groupe_DAC_DAV = noyauGroupe.fI_EnRequis_ch - noyauGroupe.fI_EnRequis_fr;
             }
             foreach (NoyauCTA noyauCta in this._ctas)
             {
@@ -272,31 +272,31 @@ namespace ThCEx.Noyau
                     this.m_DAV_DEBITS_REELS();
             }
             this.m_Calcule_ECS();
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.m_Calcule_bilan_hydrique_Energie_Emetteurs_du_Groupe();
-                NoyauGroupe1.m_Calcule_ECS_du_Groupe(this.fi_CECS, this.fi_Qw, this.ft_Az);
+                noyauGroupe.m_Calcule_bilan_hydrique_Energie_Emetteurs_du_Groupe();
+                noyauGroupe.m_Calcule_ECS_du_Groupe(this.fi_CECS, this.fi_Qw, this.ft_Az);
             }
             {
-                bool flag = false;
+                bool presenceDav = false;
                 foreach (NoyauCTA noyauCta in this._ctas)
                 {
                     if (noyauCta.fT_TypeCta == 3)
                     {
                         noyauCta.m_DAV_Calcul_Mode2();
-                        flag = true;
+                        presenceDav = true;
                     }
                 }
 
-                if (flag == true)
+                if (presenceDav == true)
                 {
                     this.m_CTA_Debit_massique_des_Groupes_et_de_la_zone();
                 }
                 this.m_Affectation_CTA_Condition_Reprise();
                 if (this.Parametres.Periode == 0)
                 {
-                    foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                        NoyauGroupe1.m_Calcul_Mensuelle_Groupe();
+                    foreach (NoyauGroupe noyauGroupe in this._groupes)
+                        noyauGroupe.m_Calcul_Mensuelle_Groupe();
                     this.fI_Nb_inocc_an = this._groupes[0].fI_Nb_inocc_an;
                     this.fI_Nb_occ_an = this._groupes[0].fI_Nb_occ_an;
                     this.m_SAUVEGARDE_Conditions_Zone_Pour_Pas_Suivant();
@@ -311,29 +311,29 @@ namespace ThCEx.Noyau
 
         private void m_Calcul_Hv()
         {
-            double num1, num3;
-            double num2 = 0.0;
-            double num4 = 1.22;
-            double num5 = this.fI_Qmententr * 3600.0 / num4;
-            double num6 = this.fI_Qmdefentr * 3600.0 / num4;
-            num1 = 0.0;
+            double debitSoufflageCtas, debitFenetres;
+            double debitAirNeufCtas = 0.0;
+            double roAir = 1.22;
+            double debitEntreesAir = this.fI_Qmententr * 3600.0 / roAir;
+            double debitPermea = this.fI_Qmdefentr * 3600.0 / roAir;
+            debitSoufflageCtas = 0.0;
             foreach (NoyauCTA noyauCta in this._ctas)
-                num1 += noyauCta.fI_Qvasou;
-            num3 = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                debitSoufflageCtas += noyauCta.fI_Qvasou;
+            debitFenetres = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                     {
                         if (this.fI_Iocc == 1)
-                            num3 += noyauVentilation.fT_QvfenSou_occ;
+                            debitFenetres += noyauVentilation.fT_QvfenSou_occ;
                         else
-                            num3 += noyauVentilation.fT_QvfenSou_inoc;
+                            debitFenetres += noyauVentilation.fT_QvfenSou_inoc;
                     }
             }
             foreach (NoyauCTA noyauCta in this._ctas)
-                num2 += noyauCta.fi_QmaAN;
-            this.fT_Hv_hors_permea = num2 * NoyauConstantes.CpAir + 0.34 * (num3 + num5);
-            this.fT_Hv_total = this.fT_Hv_hors_permea + 0.34 * num6;
+                debitAirNeufCtas += noyauCta.fi_QmaAN;
+            this.fT_Hv_hors_permea = debitAirNeufCtas * NoyauConstantes.CpAir + 0.34 * (debitFenetres + debitEntreesAir);
+            this.fT_Hv_total = this.fT_Hv_hors_permea + 0.34 * debitPermea;
             this.fT_Hv_hors_permea_moyen += this.fT_Hv_hors_permea;
             this.ft_Hv_total_moyen += this.fT_Hv_total;
         }
@@ -349,18 +349,18 @@ namespace ThCEx.Noyau
 
         public void m_SAUVEGARDE_Conditions_Zone_Pour_Pas_Suivant()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_SAUVEGARDE_Conditions_Groupe_Pour_Pas_Suivant();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_SAUVEGARDE_Conditions_Groupe_Pour_Pas_Suivant();
             foreach (NoyauCTA noyauCta in this._ctas)
                 noyauCta.fi_profil_ventil_prev = noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1];
         }
 
         public void m_Calcule_ResistanceRC_de_mes_Groupes()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.m_Calcule_ResistancesRC_Fixes();
-                NoyauGroupe1.m_calcul_pnc_pnf();
+                noyauGroupe.m_Calcule_ResistancesRC_Fixes();
+                noyauGroupe.m_calcul_pnc_pnf();
             }
         }
 
@@ -370,10 +370,10 @@ namespace ThCEx.Noyau
                 this.m_Calcule_duree_hebdo_ecs();
             this.Ro_e = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + this.HumiditeSpecifique.ValeurDirecte) / (this.TemperatureExterieur.ValeurDirecte + 273.5);
             this.fi_Qw_rec = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.fI_pib = this.fI_pib;
-                NoyauGroupe1.m_INIT_Pas_En_Cours();
+                noyauGroupe.fI_pib = this.fI_pib;
+                noyauGroupe.m_INIT_Pas_En_Cours();
             }
             foreach (NoyauCTA noyauCta in this._ctas)
                 noyauCta.m_INIT_Pas_En_Cours();
@@ -384,8 +384,8 @@ namespace ThCEx.Noyau
 
         public void m_THE_Condition_initiale()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_THE_Condition_initiale();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_THE_Condition_initiale();
         }
 
         public void m_INIT_ZONE(double c_hbat)
@@ -399,32 +399,32 @@ namespace ThCEx.Noyau
             this.fT_hbat = c_hbat;
             this.fI_SmeaTot = 0.0;
             this.fT_volume = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.fT_cle_bat = this.fT_cle_bat;
-                NoyauGroupe1.fT_cle_Zone = this.ft_NumeroZone;
-                NoyauGroupe1.ft_Az = this.ft_Az;
-                NoyauGroupe1.fT_Usage = this._donnees.usage;
-                NoyauGroupe1.ft_Hz = this._donnees.hz;
-                NoyauGroupe1.fT_Ind_TE = this._donnees.Ind_TE;
-                NoyauGroupe1.m_INIT_GROUPE();
-                this.fI_SmeaTot += NoyauGroupe1.fT_Meagr;
-                this.fT_volume += NoyauGroupe1.fT_Vol;
+                noyauGroupe.fT_cle_bat = this.fT_cle_bat;
+                noyauGroupe.fT_cle_Zone = this.ft_NumeroZone;
+                noyauGroupe.ft_Az = this.ft_Az;
+                noyauGroupe.fT_Usage = this._donnees.usage;
+                noyauGroupe.ft_Hz = this._donnees.hz;
+                noyauGroupe.fT_Ind_TE = this._donnees.Ind_TE;
+                noyauGroupe.m_INIT_GROUPE();
+                this.fI_SmeaTot += noyauGroupe.fT_Meagr;
+                this.fT_volume += noyauGroupe.fT_Vol;
             }
-            double num;
+            double nuParLogement;
             if (this._donnees.usage == 1 && this._donnees.nb_maison > 0)
-                num = this._donnees.nu / this._donnees.nb_maison;
+                nuParLogement = this._donnees.nu / this._donnees.nb_maison;
             else if (this._donnees.usage == 2 && this._donnees.nb_Logement > 0)
-                num = this._donnees.nu / this._donnees.nb_Logement;
+                nuParLogement = this._donnees.nu / this._donnees.nb_Logement;
             else
-                num = 1.0;
+                nuParLogement = 1.0;
             switch (this._donnees.usage)
             {
                 case 1:
                 case 2:
-                    if (num >= 27.0)
+                    if (nuParLogement >= 27.0)
                     {
-                        this.fT_ECS_a = (470.9 * Math.Log(num) - 1075.0) / num;
+                        this.fT_ECS_a = (470.9 * Math.Log(nuParLogement) - 1075.0) / nuParLogement;
                         break;
                     }
                     this.fT_ECS_a = 17.7;
@@ -572,10 +572,10 @@ namespace ThCEx.Noyau
                 this.fT_Q4pa = NoyauConstantes.Usage_type[10, this._donnees.usage] / 10.0;
             else
                 this.fT_Q4pa = this._donnees.q4pasurf;
-            double num = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                num += NoyauGroupe1.fT_Q4pa_gr;
-            this.fT_Q4pa = this.fT_Q4pa * this.fT_AtBat_z_autre_cas + num;
+            double q4paGroupes = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                q4paGroupes += noyauGroupe.fT_Q4pa_gr;
+            this.fT_Q4pa = this.fT_Q4pa * this.fT_AtBat_z_autre_cas + q4paGroupes;
         }
 
         public void m_CTA_Debit_massique_des_Groupes_et_de_la_zone()
@@ -584,54 +584,54 @@ namespace ThCEx.Noyau
             this.fI_QmaTsouffle = 0.0;
             foreach (NoyauCTA noyauCta in this._ctas)
             {
-                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                foreach (NoyauGroupe noyauGroupe in this._groupes)
                 {
-                    NoyauGroupe1.fI_QmaSou = 0.0;
-                    NoyauGroupe1.fI_QmaRep = 0.0;
-                    double num1 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauCta.fI_Wasou) / (noyauCta.fI_Tasou + 273.15);
-                    double num2 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + NoyauGroupe1.fI_Wi) / (NoyauGroupe1.fI_Ti + 273.15);
-                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    noyauGroupe.fI_QmaSou = 0.0;
+                    noyauGroupe.fI_QmaRep = 0.0;
+                    double roSoufflage = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauCta.fI_Wasou) / (noyauCta.fI_Tasou + 273.15);
+                    double roReprise = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauGroupe.fI_Wi) / (noyauGroupe.fI_Ti + 273.15);
+                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                     {
                         if (noyauVentilation.Id_CTA == noyauCta.id)
                         {
                             noyauVentilation.fI_QmaSou = noyauCta.fI_QmaSou * noyauVentilation.fI_clesou;
-                            noyauVentilation.fI_Qvasou = noyauVentilation.fI_QmaSou * 3600.0 / num1;
+                            noyauVentilation.fI_Qvasou = noyauVentilation.fI_QmaSou * 3600.0 / roSoufflage;
                             noyauVentilation.fI_Tasou = noyauCta.fI_Tasou;
                             noyauVentilation.fI_Wasou = noyauCta.fI_Wasou;
                             noyauVentilation.fI_QmaRep = noyauCta.fI_QmaRep * noyauVentilation.fI_clerep;
-                            noyauVentilation.fI_Qvarep = noyauVentilation.fI_QmaRep * 3600.0 / num2;
+                            noyauVentilation.fI_Qvarep = noyauVentilation.fI_QmaRep * 3600.0 / roReprise;
                         }
                     }
                 }
                 this.fI_QmaTrepris += noyauCta.fI_QmaRep;
                 this.fI_QmaTsouffle += noyauCta.fI_QmaSou;
             }
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                double num1 = 0.0;
-                double num2 = 0.0;
-                NoyauGroupe1.fi_QvaSouffle = 0.0;
-                NoyauGroupe1.fI_QmaSou = 0.0;
-                NoyauGroupe1.fi_QvaRepris = 0.0;
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                double sommeTasouQm = 0.0;
+                double sommeWasouQm = 0.0;
+                noyauGroupe.fi_QvaSouffle = 0.0;
+                noyauGroupe.fI_QmaSou = 0.0;
+                noyauGroupe.fi_QvaRepris = 0.0;
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                 {
 
-                    NoyauGroupe1.fi_QvaSouffle += noyauVentilation.fI_Qvasou;
-                    NoyauGroupe1.fI_QmaSou += noyauVentilation.fI_QmaSou;
-                    NoyauGroupe1.fi_QvaRepris += noyauVentilation.fI_Qvarep;
-                    NoyauGroupe1.fI_QmaRep += noyauVentilation.fI_QmaRep;
-                    num1 += noyauVentilation.fI_Tasou * noyauVentilation.fI_QmaSou;
-                    num2 += noyauVentilation.fI_Wasou * noyauVentilation.fI_QmaSou;
+                    noyauGroupe.fi_QvaSouffle += noyauVentilation.fI_Qvasou;
+                    noyauGroupe.fI_QmaSou += noyauVentilation.fI_QmaSou;
+                    noyauGroupe.fi_QvaRepris += noyauVentilation.fI_Qvarep;
+                    noyauGroupe.fI_QmaRep += noyauVentilation.fI_QmaRep;
+                    sommeTasouQm += noyauVentilation.fI_Tasou * noyauVentilation.fI_QmaSou;
+                    sommeWasouQm += noyauVentilation.fI_Wasou * noyauVentilation.fI_QmaSou;
                 }
-                if (NoyauGroupe1.fI_QmaSou <= 1.0 / 10000.0)
+                if (noyauGroupe.fI_QmaSou <= 1.0 / 10000.0)
                 {
-                    NoyauGroupe1.fI_Tasou = -99.0;
-                    NoyauGroupe1.fI_Wasou = 0.0;
+                    noyauGroupe.fI_Tasou = -99.0;
+                    noyauGroupe.fI_Wasou = 0.0;
                 }
                 else
                 {
-                    NoyauGroupe1.fI_Tasou = num1 / NoyauGroupe1.fI_QmaSou;
-                    NoyauGroupe1.fI_Wasou = num2 / NoyauGroupe1.fI_QmaSou;
+                    noyauGroupe.fI_Tasou = sommeTasouQm / noyauGroupe.fI_QmaSou;
+                    noyauGroupe.fI_Wasou = sommeWasouQm / noyauGroupe.fI_QmaSou;
                 }
             }
         }
@@ -658,51 +658,51 @@ namespace ThCEx.Noyau
                 // Pas de relance si la semaine est off (inoccupée sans relance sur l'ingénierie)
                 if (this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 1)
                 {
-                    double num1;
+                    double dureeRelance;
                     if (1 == this.JourDeLaSemaine.ValeurDirecte)
                     {
-                        num1 = this.fT_Relance_Lundi_ch;
+                        dureeRelance = this.fT_Relance_Lundi_ch;
                     }
                     else
                     {
-                        num1 = this.fT_Relance_Semaine_ch;
+                        dureeRelance = this.fT_Relance_Semaine_ch;
                     }
-                    int num2 = 0;
-                    bool flag = false;
-                    while (num2 + this.HeureLocaleSemaine.ValeurDirecte != 169 && !flag)
+                    int heuresAvantOccupation = 0;
+                    bool occupationTrouvee = false;
+                    while (heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte != 169 && !occupationTrouvee)
                     {
-                        if (this.fT_OCCUPATION_Fhocc[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
+                        if (this.fT_OCCUPATION_Fhocc[heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
                         {
-                            flag = true;
+                            occupationTrouvee = true;
                         }
                         else
                         {
-                            ++num2;
+                            ++heuresAvantOccupation;
                         }
                     }
-                    if (!flag)
+                    if (!occupationTrouvee)
                     {
-                        num2 = 168;
+                        heuresAvantOccupation = 168;
                     }
-                    if (num2 <= num1)
+                    if (heuresAvantOccupation <= dureeRelance)
                     {
                         this.fI_FlagRelance_ch = 1;
-                        int index;
-                        if (num2 + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
+                        int semaineConsigne;
+                        if (heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
                         {
                             if (fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 0)
                             {
                                 this.fI_FlagRelance_ch = 0;
                             }
-                            index = Semaine.ValeurDirecte + 1;
+                            semaineConsigne = Semaine.ValeurDirecte + 1;
                         }
                         else
                         {
-                            index = Semaine.ValeurDirecte;
+                            semaineConsigne = Semaine.ValeurDirecte;
                         }
                         if (this.fI_FlagRelance_ch == 1)
                         {
-                            double a = this.fT_CONSIGNES_Tcc_semaine[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[index - 1];
+                            double a = this.fT_CONSIGNES_Tcc_semaine[heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[semaineConsigne - 1];
                             double b = this.fT_CONSIGNES_Tcc_reduit;
                             groupe.fI_Ticc = Math.Max(a, b);
                             groupe.fI_Tcc = groupe.fI_Ticc;
@@ -712,52 +712,52 @@ namespace ThCEx.Noyau
                 }
                 if (this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 1)
                 {
-                    double num1;
+                    double dureeRelance;
                     if (1 == this.JourDeLaSemaine.ValeurDirecte)
                     {
-                        num1 = this.fT_Relance_Lundi_fr;
+                        dureeRelance = this.fT_Relance_Lundi_fr;
                     }
                     else
                     {
-                        num1 = this.fT_Relance_Semaine_fr;
+                        dureeRelance = this.fT_Relance_Semaine_fr;
                     }
-                    int num2 = 0;
-                    bool flag = false;
-                    while (num2 + this.HeureLocaleSemaine.ValeurDirecte != 169 && !flag)
+                    int heuresAvantOccupation = 0;
+                    bool occupationTrouvee = false;
+                    while (heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte != 169 && !occupationTrouvee)
                     {
-                        if (fT_OCCUPATION_Fhocc[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
+                        if (fT_OCCUPATION_Fhocc[heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - 1] == 1)
                         {
-                            flag = true;
+                            occupationTrouvee = true;
                         }
                         else
                         {
-                            ++num2;
+                            ++heuresAvantOccupation;
                         }
                     }
-                    if (!flag)
+                    if (!occupationTrouvee)
                     {
-                        num2 = 168;
+                        heuresAvantOccupation = 168;
                     }
-                    if (num2 <= num1)
+                    if (heuresAvantOccupation <= dureeRelance)
                     {
                         this.fI_FlagRelance_fr = 1;
-                        int index;
-                        if (num2 + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
+                        int semaineConsigne;
+                        if (heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - this.JourDeLaSemaine.ValeurDirecte * 24 >= 23)
                         {
                             if (fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1] == 0)
                             {
                                 this.fI_FlagRelance_fr = 0;
                             }
-                            index = Semaine.ValeurDirecte + 1;
+                            semaineConsigne = Semaine.ValeurDirecte + 1;
                         }
                         else
                         {
-                            index = Semaine.ValeurDirecte;
+                            semaineConsigne = Semaine.ValeurDirecte;
                         }
                         if (this.fI_FlagRelance_fr == 1)
                         {
-                            double a = this.fT_CONSIGNES_Tcf_semaine[num2 + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[index - 1];
-                            double b = this.fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[index - 1]);
+                            double a = this.fT_CONSIGNES_Tcf_semaine[heuresAvantOccupation + this.HeureLocaleSemaine.ValeurDirecte - 1] * fT_OCCUPATION_Fwocc[semaineConsigne - 1];
+                            double b = this.fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[semaineConsigne - 1]);
                             groupe.fI_Ticf = a + b;
                             groupe.fI_Tcf = groupe.fI_Ticf;
                         }
@@ -769,34 +769,34 @@ namespace ThCEx.Noyau
 
         private void m_GESTION_GROUPES()
         {
-            foreach (var NoyauGroupe1 in _groupes)
+            foreach (var noyauGroupe in _groupes)
             {
                
-                NoyauGroupe1.fI_Iocc = fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1] *
+                noyauGroupe.fI_Iocc = fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1] *
                               fT_OCCUPATION_Fhocc[HeureLocaleSemaine.ValeurDirecte - 1];
-                fI_Iocc = NoyauGroupe1.fI_Iocc;
-                NoyauGroupe1.fI_IEcl = fT_ECLAIRAGE_FwEcl[Semaine.ValeurDirecte - 1] * fT_ECLAIRAGE_FhEcl[HeureLocaleSemaine.ValeurDirecte - 1];
+                fI_Iocc = noyauGroupe.fI_Iocc;
+                noyauGroupe.fI_IEcl = fT_ECLAIRAGE_FwEcl[Semaine.ValeurDirecte - 1] * fT_ECLAIRAGE_FhEcl[HeureLocaleSemaine.ValeurDirecte - 1];
 
 
-                    double num1 = fT_CONSIGNES_Tcc_semaine[HeureLocaleSemaine.ValeurDirecte - 1] *
+                    double consigneCh = fT_CONSIGNES_Tcc_semaine[HeureLocaleSemaine.ValeurDirecte - 1] *
                                   fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1];
-                    double num2 = fT_CONSIGNES_Tcc_reduit;
-                    NoyauGroupe1.fI_Ticc = Math.Max(num1, num2);
-                    NoyauGroupe1.fI_Tcc = NoyauGroupe1.fI_Ticc;
-                    fI_Tcc = NoyauGroupe1.fI_Tcc;
+                    double consigneChReduite = fT_CONSIGNES_Tcc_reduit;
+                    noyauGroupe.fI_Ticc = Math.Max(consigneCh, consigneChReduite);
+                    noyauGroupe.fI_Tcc = noyauGroupe.fI_Ticc;
+                    fI_Tcc = noyauGroupe.fI_Tcc;
 
-                double num1_2 = fT_CONSIGNES_Tcf_semaine[HeureLocaleSemaine.ValeurDirecte - 1] * 
+                double consigneFr = fT_CONSIGNES_Tcf_semaine[HeureLocaleSemaine.ValeurDirecte - 1] * 
                     fT_OCCUPATION_Fwocc[Semaine.ValeurDirecte - 1];
-                double num2_2 = fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1]);
-                NoyauGroupe1.fI_Ticf = num1_2 + num2_2;
-                NoyauGroupe1.fI_Tcf = NoyauGroupe1.fI_Ticf;
+                double consigneFrReduite = fT_CONSIGNES_Tcf_reduit * (1 - this.fT_OCCUPATION_Fwocc[this.Semaine.ValeurDirecte - 1]);
+                noyauGroupe.fI_Ticf = consigneFr + consigneFrReduite;
+                noyauGroupe.fI_Tcf = noyauGroupe.fI_Ticf;
 
 
 
-                m_Relance(NoyauGroupe1);
-                NoyauGroupe1.m_Consigne_equivalente();
-                NoyauGroupe1.fI_AppSens = fT_APPORTS_Fhappsens[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwappsens[Semaine.ValeurDirecte - 1] * fT_APPORTS_AppSensUnit * NoyauGroupe1.AGr;
-                NoyauGroupe1.fI_Applat = fT_APPORTS_Fhapplat[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwapplat[Semaine.ValeurDirecte - 1] * fT_APPORTS_ApplatUnit * NoyauGroupe1.AGr;
+                m_Relance(noyauGroupe);
+                noyauGroupe.m_Consigne_equivalente();
+                noyauGroupe.fI_AppSens = fT_APPORTS_Fhappsens[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwappsens[Semaine.ValeurDirecte - 1] * fT_APPORTS_AppSensUnit * noyauGroupe.AGr;
+                noyauGroupe.fI_Applat = fT_APPORTS_Fhapplat[HeureLocaleSemaine.ValeurDirecte - 1] * fT_APPORTS_Fwapplat[Semaine.ValeurDirecte - 1] * fT_APPORTS_ApplatUnit * noyauGroupe.AGr;
             }
         }
 
@@ -804,10 +804,10 @@ namespace ThCEx.Noyau
         {
             this.fI_Timoyenne = 0.0;
             this.fI_Wimoyenne = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                this.fI_Timoyenne += NoyauGroupe1.fI_Ti * NoyauGroupe1.fT_Vol;
-                this.fI_Wimoyenne += NoyauGroupe1.fI_Wi * NoyauGroupe1.fT_Vol;
+                this.fI_Timoyenne += noyauGroupe.fI_Ti * noyauGroupe.fT_Vol;
+                this.fI_Wimoyenne += noyauGroupe.fI_Wi * noyauGroupe.fT_Vol;
             }
             this.fI_Timoyenne /= this.fT_volume;
             this.fI_Wimoyenne /= this.fT_volume;
@@ -816,38 +816,38 @@ namespace ThCEx.Noyau
 
         public void m_init_repartition_permea_entree_air_façade()
         {
-            int num1 = 0;
-            int num2;
-            for (; num1 < 2; ++num1)
+            int iHauteur = 0;
+            int iFacade;
+            for (; iHauteur < 2; ++iHauteur)
             {
-                num2 = 0;
-                for (; num2 < 3; ++num2)
+                iFacade = 0;
+                for (; iFacade < 3; ++iFacade)
                 {
-                    fI_Q4pait[num1, num2] = 0.0;
-                    fI_Smea[num1, num2] = 0.0;
+                    fI_Q4pait[iHauteur, iFacade] = 0.0;
+                    fI_Smea[iHauteur, iFacade] = 0.0;
                 }
             }
             if (fT_It == 1)
             {
-                num1 = 0;
-                for (; num1 < 2; ++num1)
+                iHauteur = 0;
+                for (; iHauteur < 2; ++iHauteur)
                 {
-                    num2 = 0;
-                    for (; num2 < 2; ++num2)
+                    iFacade = 0;
+                    for (; iFacade < 2; ++iFacade)
                     {
-                        fI_Q4pait[num1, num2] = this.fT_Q4pa / 4.0;
+                        fI_Q4pait[iHauteur, iFacade] = this.fT_Q4pa / 4.0;
                     }
                 }
             }
             else
             {
-                num1 = 0;
-                for (; num1 < 2; ++num1)
+                iHauteur = 0;
+                for (; iHauteur < 2; ++iHauteur)
                 {
-                    num2 = 0;
-                    for (; num2 < 3; ++num2)
+                    iFacade = 0;
+                    for (; iFacade < 3; ++iFacade)
                     {
-                        fI_Q4pait[num1, num2] = this.fT_Q4pa / 6.0;
+                        fI_Q4pait[iHauteur, iFacade] = this.fT_Q4pa / 6.0;
                     }
                 }
             }
@@ -855,30 +855,30 @@ namespace ThCEx.Noyau
             {
                 if (this.fT_It == 1)
                 {
-                    num2 = 0;
-                    for (; num2 < 2; ++num2)
+                    iFacade = 0;
+                    for (; iFacade < 2; ++iFacade)
                     {
-                        fI_Smea[0, num2] = this.fI_SmeaTot / 2.0;
-                        fI_Smea[1, num2] = 0.0;
+                        fI_Smea[0, iFacade] = this.fI_SmeaTot / 2.0;
+                        fI_Smea[1, iFacade] = 0.0;
                     }
                 }
                 else
                 {
-                    num2 = 0;
-                    for (; num2 < 3; ++num2)
+                    iFacade = 0;
+                    for (; iFacade < 3; ++iFacade)
                     {
-                        fI_Smea[0, num2] = this.fI_SmeaTot / 3.0;
-                        fI_Smea[1, num2] = 0.0;
+                        fI_Smea[0, iFacade] = this.fI_SmeaTot / 3.0;
+                        fI_Smea[1, iFacade] = 0.0;
                     }
                 }
             }
             else
             {
-                num2 = 0;
-                for (; num2 < 3; ++num2)
+                iFacade = 0;
+                for (; iFacade < 3; ++iFacade)
                 {
-                    fI_Smea[0, num2] = this.fI_SmeaTot / 6.0;
-                    fI_Smea[1, num2] = this.fI_SmeaTot / 6.0;
+                    fI_Smea[0, iFacade] = this.fI_SmeaTot / 6.0;
+                    fI_Smea[1, iFacade] = this.fI_SmeaTot / 6.0;
                 }
             }
         }
@@ -898,12 +898,12 @@ namespace ThCEx.Noyau
 
         private void m_Repartition_Debits_Par_Groupe()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            foreach (NoyauGroupe noyauGroupe in _groupes)
             {
-                NoyauGroupe1.fI_Qmdefentr = this.fI_Qmdefentr * NoyauGroupe1.ft_p_Agr_permea;
-                NoyauGroupe1.fI_Qmdefextr = this.fI_Qmdefextr * NoyauGroupe1.ft_p_Agr_permea;
-                NoyauGroupe1.fI_Qmententr = this.fI_Qmententr * NoyauGroupe1.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
-                NoyauGroupe1.fI_Qmentextr = this.fI_Qmentextr * NoyauGroupe1.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
+                noyauGroupe.fI_Qmdefentr = this.fI_Qmdefentr * noyauGroupe.ft_p_Agr_permea;
+                noyauGroupe.fI_Qmdefextr = this.fI_Qmdefextr * noyauGroupe.ft_p_Agr_permea;
+                noyauGroupe.fI_Qmententr = this.fI_Qmententr * noyauGroupe.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
+                noyauGroupe.fI_Qmentextr = this.fI_Qmentextr * noyauGroupe.fT_Meagr / Math.Max(0.01, this.fI_SmeaTot);
             }
         }
 
@@ -911,41 +911,41 @@ namespace ThCEx.Noyau
         {
             this.fI_Timoy_Gr_entree = 0.0;
             this.fI_Wimoy_Gr_entree = 0.0;
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double[] numArray = new double[_groupes.Count];
-            int index1 = 0;
-            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            double debitTotal = 0.0;
+            double debitRecupereTotal = 0.0;
+            double debitPonderation = 0.0;
+            double[] debitsGroupes = new double[_groupes.Count];
+            int iGroupe = 0;
+            foreach (NoyauGroupe noyauGroupe in _groupes)
             {
-                NoyauGroupe1.fI_QmaParext = NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmententr;
-                NoyauGroupe1.fI_Qmarecu = 0.0;
-                NoyauGroupe1.fI_Tarecu = 20.0;
-                NoyauGroupe1.fI_Warecu = 0.01;
-                if (NoyauGroupe1.TypeGroupe == 1)
+                noyauGroupe.fI_QmaParext = noyauGroupe.fI_Qmdefentr + noyauGroupe.fI_Qmententr;
+                noyauGroupe.fI_Qmarecu = 0.0;
+                noyauGroupe.fI_Tarecu = 20.0;
+                noyauGroupe.fI_Warecu = 0.01;
+                if (noyauGroupe.TypeGroupe == 1)
                 {
-                    numArray[index1] = Math.Max(0.0, NoyauGroupe1.fI_QmaSou + NoyauGroupe1.fI_QmaRep + NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmdefextr + NoyauGroupe1.fI_Qmententr + NoyauGroupe1.fI_Qmentextr);
-                    this.fI_Timoy_Gr_entree += NoyauGroupe1.fI_Ti * numArray[index1];
-                    this.fI_Wimoy_Gr_entree += NoyauGroupe1.fI_Wi * numArray[index1];
-                    num3 += numArray[index1];
-                    num1 += numArray[index1];
+                    debitsGroupes[iGroupe] = Math.Max(0.0, noyauGroupe.fI_QmaSou + noyauGroupe.fI_QmaRep + noyauGroupe.fI_Qmdefentr + noyauGroupe.fI_Qmdefextr + noyauGroupe.fI_Qmententr + noyauGroupe.fI_Qmentextr);
+                    this.fI_Timoy_Gr_entree += noyauGroupe.fI_Ti * debitsGroupes[iGroupe];
+                    this.fI_Wimoy_Gr_entree += noyauGroupe.fI_Wi * debitsGroupes[iGroupe];
+                    debitPonderation += debitsGroupes[iGroupe];
+                    debitTotal += debitsGroupes[iGroupe];
                 }
-                else if (NoyauGroupe1.TypeGroupe == 2)
+                else if (noyauGroupe.TypeGroupe == 2)
                 {
                   
-                    NoyauGroupe1.fI_Qmarecu = Math.Max(0.0, -(NoyauGroupe1.fI_QmaRep + NoyauGroupe1.fI_Qmdefentr + NoyauGroupe1.fI_Qmdefextr + NoyauGroupe1.fI_Qmententr + NoyauGroupe1.fI_Qmentextr) + NoyauGroupe1.fI_QmaSou);
-                    num2 += NoyauGroupe1.fI_Qmarecu;
+                    noyauGroupe.fI_Qmarecu = Math.Max(0.0, -(noyauGroupe.fI_QmaRep + noyauGroupe.fI_Qmdefentr + noyauGroupe.fI_Qmdefextr + noyauGroupe.fI_Qmententr + noyauGroupe.fI_Qmentextr) + noyauGroupe.fI_QmaSou);
+                    debitRecupereTotal += noyauGroupe.fI_Qmarecu;
                 }
-                ++index1;
+                ++iGroupe;
             }
-            this.fI_Timoy_Gr_entree /= Math.Max(0.0001, num3);
-            this.fI_Wimoy_Gr_entree /= Math.Max(0.0001, num3);
-            foreach (NoyauGroupe NoyauGroupe1 in _groupes)
+            this.fI_Timoy_Gr_entree /= Math.Max(0.0001, debitPonderation);
+            this.fI_Wimoy_Gr_entree /= Math.Max(0.0001, debitPonderation);
+            foreach (NoyauGroupe noyauGroupe in _groupes)
             {
-                if (NoyauGroupe1.TypeGroupe == 2)
+                if (noyauGroupe.TypeGroupe == 2)
                 {
-                    NoyauGroupe1.fI_Tarecu = this.fI_Timoy_Gr_entree;
-                    NoyauGroupe1.fI_Warecu = this.fI_Wimoy_Gr_entree;
+                    noyauGroupe.fI_Tarecu = this.fI_Timoy_Gr_entree;
+                    noyauGroupe.fI_Warecu = this.fI_Wimoy_Gr_entree;
                 
                 }
             }
@@ -953,14 +953,14 @@ namespace ThCEx.Noyau
 
         private void m_Init_Pression_Exterieure_Equivalente()
         {
-            int num;
-            int index1 = 0;
-            for (; index1 < 3; ++index1)
+            int iHauteur;
+            int iFacade = 0;
+            for (; iFacade < 3; ++iFacade)
             {
-                num = 0;
-                for (; num < 2; ++num)
+                iHauteur = 0;
+                for (; iHauteur < 2; ++iHauteur)
                 {
-                    fI_Pe[num, index1] = 0.0;
+                    fI_Pe[iHauteur, iFacade] = 0.0;
                 }
             }
             if (this.fT_ihtt == 1)
@@ -991,27 +991,27 @@ namespace ThCEx.Noyau
             {
                 if (this.fT_It == 1)
                 {
-                    index1 = 0;
-                    for (; index1 < 2; ++index1)
+                    iFacade = 0;
+                    for (; iFacade < 2; ++iFacade)
                     {
-                        cp[Hbi, index1] = NoyauConstantes.Cplnt[Hbi, index1];
+                        cp[Hbi, iFacade] = NoyauConstantes.Cplnt[Hbi, iFacade];
                     }
                 }
                 else
                 {
-                    index1 = 0;
-                    for (; index1 < 3; ++index1)
+                    iFacade = 0;
+                    for (; iFacade < 3; ++iFacade)
                     {
-                        cp[Hbi, index1] = NoyauConstantes.Cplt[Hbi, index1];
+                        cp[Hbi, iFacade] = NoyauConstantes.Cplt[Hbi, iFacade];
                     }
                 }
             }
             else
             {
-                index1 = 0;
-                for (; index1 < 3; ++index1)
+                iFacade = 0;
+                for (; iFacade < 3; ++iFacade)
                 {
-                    cp[Hbi, index1] = NoyauConstantes.Cplt[Hbi, index1];
+                    cp[Hbi, iFacade] = NoyauConstantes.Cplt[Hbi, iFacade];
                 }
             }
         }
@@ -1021,28 +1021,28 @@ namespace ThCEx.Noyau
         /// </summary>
         private void m_Calcule_Pression_Exterieure_Equivalente()
         {
-            int num;
+            int iHauteur;
             if (this.fT_ihtt == 1 && this.fT_It == 1)
             {
-                int index1 = 0;
-                for (; index1 < 2; ++index1)
+                int iFacade = 0;
+                for (; iFacade < 2; ++iFacade)
                 {
-                    num = 0;
-                    for (; num < 2; ++num)
+                    iHauteur = 0;
+                    for (; iHauteur < 2; ++iHauteur)
                     {
-                        fI_Pe[num, index1] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, index1] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[num] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
+                        fI_Pe[iHauteur, iFacade] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, iFacade] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[iHauteur] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
                     }
                 }
             }
             else
             {
-                int index1 = 0;
-                for (; index1 < 3; ++index1)
+                int iFacade = 0;
+                for (; iFacade < 3; ++iFacade)
                 {
-                    num = 0;
-                    for (; num < 2; ++num)
+                    iHauteur = 0;
+                    for (; iHauteur < 2; ++iHauteur)
                     {
-                        fI_Pe[num, index1] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, index1] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[num] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
+                        fI_Pe[iHauteur, iFacade] = NoyauConstantes.Ro_Pe * (0.5 * cp[Hbi, iFacade] * Math.Pow(0.9 * this.VitesseVent.ValeurDirecte, 2.0) - ch[iHauteur] * (this.fI_Timoyenne - this.TemperatureExterieur.ValeurDirecte) * NoyauConstantes.g / NoyauConstantes.T_pe);
                     }
                 }
             }
@@ -1237,43 +1237,43 @@ namespace ThCEx.Noyau
         /// </summary>
         private double m_QMDEFALG(double fI_pib)
         {
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            double num5;
-            double[,] numArray = new double[2, 3];
-            double num6 = 0.0;
+            double qmDefTotal = 0.0;
+            double qmDef = 0.0;
+            double qmDefSortant = 0.0;
+            double qmDefEntrant = 0.0;
+            double deltaP;
+            double[,] debitsFacades = new double[2, 3];
+            double qvDef = 0.0;
             fI_Qmdefextr = 0.0;
             fI_Qmdefentr = 0.0;
-            for (int index1 = 0; index1 < 2; ++index1)
+            for (int iHauteur = 0; iHauteur < 2; ++iHauteur)
             {
-                for (int index2 = 0; index2 < 3; ++index2)
+                for (int iFacade = 0; iFacade < 3; ++iFacade)
                 {
-                    num5 = fI_Pe[index1, index2] - fI_pib;
-                    if (num5 < 0.0)
+                    deltaP = fI_Pe[iHauteur, iFacade] - fI_pib;
+                    if (deltaP < 0.0)
                     {
-                        num6 = -fI_Q4pait[index1, index2] * Math.Pow(Math.Abs(num5) / 4.0, 0.6666666666666666);
-                        num2 = num6 * Ro_i;
-                        numArray[index1, index2] = num2;
+                        qvDef = -fI_Q4pait[iHauteur, iFacade] * Math.Pow(Math.Abs(deltaP) / 4.0, 0.6666666666666666);
+                        qmDef = qvDef * Ro_i;
+                        debitsFacades[iHauteur, iFacade] = qmDef;
                     }
                     else
                     {
-                        num6 = fI_Q4pait[index1, index2] * Math.Pow(Math.Abs(num5) / 4.0, 0.6666666666666666);
-                        num2 = num6 * Ro_e;
-                        numArray[index1, index2] = num2;
+                        qvDef = fI_Q4pait[iHauteur, iFacade] * Math.Pow(Math.Abs(deltaP) / 4.0, 0.6666666666666666);
+                        qmDef = qvDef * Ro_e;
+                        debitsFacades[iHauteur, iFacade] = qmDef;
                     }
-                    num3 = Math.Min(0.0, num2);
-                    num4 = Math.Max(0.0, num2);
-                    num1 += num2;
-                    fI_Qmdefentr += num4;
-                    fI_Qmdefextr += num3;
+                    qmDefSortant = Math.Min(0.0, qmDef);
+                    qmDefEntrant = Math.Max(0.0, qmDef);
+                    qmDefTotal += qmDef;
+                    fI_Qmdefentr += qmDefEntrant;
+                    fI_Qmdefextr += qmDefSortant;
                 }
             }
-            num1 /= 3600.0;
+            qmDefTotal /= 3600.0;
             fI_Qmdefentr /= 3600.0;
             fI_Qmdefextr /= 3600.0;
-            return num1;
+            return qmDefTotal;
         }
 
         /// <summary>
@@ -1281,78 +1281,78 @@ namespace ThCEx.Noyau
         /// </summary>
         private double m_QMENTALG(double fI_pib)
         {
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            double num5 = 0.0;
-            double[,] numArray = new double[2, 3];
+            double qmEntTotal = 0.0;
+            double qvEnt = 0.0;
+            double qmEnt = 0.0;
+            double qmEntSortant = 0.0;
+            double qmEntEntrant = 0.0;
+            double[,] debitsFacades = new double[2, 3];
             fI_Qmentextr = 0.0;
             fI_Qmententr = 0.0;
-            double num6;
-            for (int index1 = 0; index1 < 2; ++index1)
+            double deltaP;
+            for (int iHauteur = 0; iHauteur < 2; ++iHauteur)
             {
-                for (int index2 = 0; index2 < 3; ++index2)
+                for (int iFacade = 0; iFacade < 3; ++iFacade)
                 {
-                    num6 = fI_Pe[index1, index2] - fI_pib;
-                    if (num6 < 0.0)
+                    deltaP = fI_Pe[iHauteur, iFacade] - fI_pib;
+                    if (deltaP < 0.0)
                     {
-                        num2 = -1.1 * fI_Smea[index1, index2] * (-num6 / Math.Abs(num6)) * Math.Pow(Math.Abs(num6) / 20.0, 0.5);
-                        num3 = num2 * Math.Pow(Ro_i, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
-                        numArray[index1, index2] = num3;
+                        qvEnt = -1.1 * fI_Smea[iHauteur, iFacade] * (-deltaP / Math.Abs(deltaP)) * Math.Pow(Math.Abs(deltaP) / 20.0, 0.5);
+                        qmEnt = qvEnt * Math.Pow(Ro_i, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        debitsFacades[iHauteur, iFacade] = qmEnt;
                     }
-                    else if (num6 >= 24.78)
+                    else if (deltaP >= 24.78)
                     {
-                        num2 = 0.6 * fI_Smea[index1, index2] * (num6 / 80.0) + 92.0 * fI_Smea[index1, index2] / 80.0;
-                        num3 = num2 * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
-                        numArray[index1, index2] = num3;
+                        qvEnt = 0.6 * fI_Smea[iHauteur, iFacade] * (deltaP / 80.0) + 92.0 * fI_Smea[iHauteur, iFacade] / 80.0;
+                        qmEnt = qvEnt * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        debitsFacades[iHauteur, iFacade] = qmEnt;
                     }
-                    else if (num6 == 0.0)
+                    else if (deltaP == 0.0)
                     {
-                        num2 = 0.0;
-                        num3 = 0.0;
-                        numArray[index1, index2] = num3;
+                        qvEnt = 0.0;
+                        qmEnt = 0.0;
+                        debitsFacades[iHauteur, iFacade] = qmEnt;
                     }
                     else
                     {
-                        num2 = 1.1 * fI_Smea[index1, index2] * (num6 / Math.Abs(num6)) * Math.Pow(Math.Abs(num6) / 20.0, 0.5);
-                        num3 = num2 * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
-                        numArray[index1, index2] = num3;
+                        qvEnt = 1.1 * fI_Smea[iHauteur, iFacade] * (deltaP / Math.Abs(deltaP)) * Math.Pow(Math.Abs(deltaP) / 20.0, 0.5);
+                        qmEnt = qvEnt * Math.Pow(Ro_e, 0.5) * Math.Pow(NoyauConstantes.Ro_ref, 0.5);
+                        debitsFacades[iHauteur, iFacade] = qmEnt;
                     }
-                    num4 = Math.Min(0.0, num3);
-                    num5 = Math.Max(0.0, num3);
-                    numArray[index1, index2] = num3;
-                    num1 += num3;
-                    fI_Qmententr += num5;
-                    fI_Qmentextr += num4; 
+                    qmEntSortant = Math.Min(0.0, qmEnt);
+                    qmEntEntrant = Math.Max(0.0, qmEnt);
+                    debitsFacades[iHauteur, iFacade] = qmEnt;
+                    qmEntTotal += qmEnt;
+                    fI_Qmententr += qmEntEntrant;
+                    fI_Qmentextr += qmEntSortant; 
                 }
             }
-            num1 /= 3600.0;
+            qmEntTotal /= 3600.0;
             fI_Qmententr /= 3600.0;
             fI_Qmentextr /= 3600.0;
             if (double.IsNaN(fI_Qmententr) || double.IsInfinity(fI_Qmententr))
                 Console.WriteLine("fI_Qmententr is NaN or Infinity");
 
-            return num1;
+            return qmEntTotal;
         }
 
         public void m_Affectation_CTA_Condition_Reprise()
         {
             double a, b;
-            foreach (var NoyauCTA1 in this._ctas)
+            foreach (var noyauCta in this._ctas)
             {
                 a = 0.0;
                 b = 0.0;
 
-                foreach (var NoyauGroupe1 in _groupes )
-                foreach (var ventilation in NoyauGroupe1.Ventilations)
+                foreach (var noyauGroupe in _groupes )
+                foreach (var ventilation in noyauGroupe.Ventilations)
                 {
-                    if (NoyauCTA1.id == ventilation.Id_CTA)
+                    if (noyauCta.id == ventilation.Id_CTA)
                     {
                         if (ventilation.fI_clerep != 0)
                         {
-                            a += NoyauGroupe1.fI_Ti * ventilation.fI_clerep;
-                            b += NoyauGroupe1.fI_Wi * ventilation.fI_clerep;
+                            a += noyauGroupe.fI_Ti * ventilation.fI_clerep;
+                            b += noyauGroupe.fI_Wi * ventilation.fI_clerep;
                         }
                         else
                         {
@@ -1362,8 +1362,8 @@ namespace ThCEx.Noyau
 
                     }
                 }
-                NoyauCTA1.fi_TaamontRep = a;
-                NoyauCTA1.fi_WaamontRep = b;
+                noyauCta.fi_TaamontRep = a;
+                noyauCta.fi_WaamontRep = b;
             }
 
 
@@ -1375,7 +1375,7 @@ namespace ThCEx.Noyau
         /// </summary>
         private void m_AFFECTATION_PROFILS()
         {
-            int[] numArray1;
+            int[] profilConsigne;
             switch (NoyauConstantes.Usage_type[2, _donnees.usage])
             {
                 case 3:
@@ -1407,16 +1407,16 @@ namespace ThCEx.Noyau
             switch (NoyauConstantes.Usage_type[2, _donnees.usage])
             {
                 case 3:
-                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_long;
+                    profilConsigne = NoyauConstantes.Fhocc_profil_consigne_long;
                     break;
                 case 2:
-                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_moyen;
+                    profilConsigne = NoyauConstantes.Fhocc_profil_consigne_moyen;
                     break;
                 case 1:
-                    numArray1 = NoyauConstantes.Fhocc_profil_consigne_court;
+                    profilConsigne = NoyauConstantes.Fhocc_profil_consigne_court;
                     break;
                 default:
-                    numArray1 = new int[169];
+                    profilConsigne = new int[169];
                     break;
             }
             int index;
@@ -1434,7 +1434,7 @@ namespace ThCEx.Noyau
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[numArray1[index] - 1];
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[profilConsigne[index] - 1];
                     }
                     this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[2];
                     break;
@@ -1450,7 +1450,7 @@ namespace ThCEx.Noyau
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[numArray1[index] - 1];
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[profilConsigne[index] - 1];
                     }
                     this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[2];
                     break;
@@ -1466,7 +1466,7 @@ namespace ThCEx.Noyau
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[numArray1[index] - 1];
+                        this.fT_CONSIGNES_Tcc_semaine[index] = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[profilConsigne[index] - 1];
                     }
                     this.fT_CONSIGNES_Tcc_reduit = NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[2];
                     break;
@@ -1487,9 +1487,9 @@ namespace ThCEx.Noyau
                 for (index = 0; index < 168; ++index)
                 {
                     if (_donnees.usage == 1 || _donnees.usage == 2)
-                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement[numArray1[index] - 1];
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement[profilConsigne[index] - 1];
                     else
-                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement_Autre[numArray1[index] - 1];
+                        this.fT_CONSIGNES_Tcf_semaine[index] = NoyauConstantes.Consigne_conventionnelle_refroidissement_Autre[profilConsigne[index] - 1];
                 }
                 this.fT_CONSIGNES_Tcf_reduit = NoyauConstantes.Consigne_conventionnelle_refroidissement[2];
             }
@@ -1516,66 +1516,66 @@ namespace ThCEx.Noyau
             }
             if (_donnees.usage == 32 || _donnees.usage == 33)
             {
-                foreach (NoyauCTA NoyauCta in this._ctas)
-                    NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen_cuisine;
+                foreach (NoyauCTA noyauCta in this._ctas)
+                    noyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen_cuisine;
             }
             else if (_donnees.usage == 32 || _donnees.usage == 33)
             {
-                foreach (NoyauCTA NoyauCta in this._ctas)
-                    NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court_cuisine;
+                foreach (NoyauCTA noyauCta in this._ctas)
+                    noyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court_cuisine;
             }
             else
             {
                 this.fT_Profil_ventilation = NoyauConstantes.Usage_type[2, _donnees.usage];
-                foreach (NoyauCTA NoyauCta in this._ctas)
+                foreach (NoyauCTA noyauCta in this._ctas)
                 {
                     switch (this.fT_Profil_ventilation)
                     {
                         case 3:
-                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_long;
+                            noyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_long;
                             break;
                         case 2:
-                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen;
+                            noyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_moyen;
                             break;
                         case 1:
-                            NoyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court;
+                            noyauCta.fT_PROFIL_FhsouCTA = NoyauConstantes.Fhocc_ventilation_court;
                             break;
                     }
-                    NoyauCta.fT_PROFIL_FwsouCTA = this.fT_OCCUPATION_Fwocc;
+                    noyauCta.fT_PROFIL_FwsouCTA = this.fT_OCCUPATION_Fwocc;
                 }
             }
             this.fT_Profil_Eclairage = NoyauConstantes.Usage_type[2, _donnees.usage] * NoyauConstantes.Usage_type[4, _donnees.usage];
-            int[] numArray2 = new int[168];
+            int[] profilEclairage = new int[168];
             switch (this.fT_Profil_Eclairage)
             {
                 case 3:
                     for (index = 0; index < 168; ++index)
                     {
-                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_long[index];
+                        profilEclairage[index] = NoyauConstantes.Fhocc_eclairage_long[index];
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                        this.fT_ECLAIRAGE_FhEcl[index] = profilEclairage[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
                     }
                     break;
                 case 2:
                     for (index = 0; index < 168; ++index)
                     {
-                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_moyen[index];
+                        profilEclairage[index] = NoyauConstantes.Fhocc_eclairage_moyen[index];
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                        this.fT_ECLAIRAGE_FhEcl[index] = profilEclairage[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
                     }
                     break;
                 case 1:
                     for (index = 0; index < 168; ++index)
                     {
-                        numArray2[index] = NoyauConstantes.Fhocc_eclairage_court[index];
+                        profilEclairage[index] = NoyauConstantes.Fhocc_eclairage_court[index];
                     }
                     for (index = 0; index < 168; ++index)
                     {
-                        this.fT_ECLAIRAGE_FhEcl[index] = numArray2[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
+                        this.fT_ECLAIRAGE_FhEcl[index] = profilEclairage[index] * NoyauConstantes.Usage_type[4, _donnees.usage];
                     }
                     break;
                 case 0:
@@ -1594,105 +1594,105 @@ namespace ThCEx.Noyau
         /// </summary>
         public void m_Calcule_duree_hebdo_ecs()
         {
-            int num1 = 0;
+            int nbHeuresEcs = 0;
             int index;
             for (index = 0; index < 168; ++index)
             {
                 if (fT_ECS_ah[index] > 0.0)
-                    ++num1;
+                    ++nbHeuresEcs;
             }
             foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
             {
-                reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z[this.fT_cle_bat, this.ft_NumeroZone] = num1;
-                reseauxEC.fi_generation_ecs.fI_durecs = Math.Max(num1 * 52, reseauxEC.fi_generation_ecs.fI_durecs);
+                reseauxEC.fi_generation_ecs.fT_Duree_Hebdo_ecs_z[this.fT_cle_bat, this.ft_NumeroZone] = nbHeuresEcs;
+                reseauxEC.fi_generation_ecs.fI_durecs = Math.Max(nbHeuresEcs * 52, reseauxEC.fi_generation_ecs.fI_durecs);
 
-                reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat] = Math.Max(reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat], num1 * 52);
+                reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat] = Math.Max(reseauxEC.fi_generation_ecs.fI_durecs_b_an[this.fT_cle_bat], nbHeuresEcs * 52);
             }
         }
 
         private void m_init_cta()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                 {
-                    foreach (NoyauCTA NoyauCta in this._ctas)
+                    foreach (NoyauCTA noyauCta in this._ctas)
                     {
-                        if (NoyauCta.id == noyauVentilation.Id_CTA)
-                            NoyauCta.ft_Pventilateur_conv += noyauVentilation.fT_P_ventil_conv;
+                        if (noyauCta.id == noyauVentilation.Id_CTA)
+                            noyauCta.ft_Pventilateur_conv += noyauVentilation.fT_P_ventil_conv;
                     }
                 }
             }
-            foreach (NoyauCTA NoyauCta in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
-                NoyauCta.m_init_cta(this.fT_cle_bat, this.ft_NumeroZone);
-                NoyauCta.m_Calcul_Cfres();
+                noyauCta.m_init_cta(this.fT_cle_bat, this.ft_NumeroZone);
+                noyauCta.m_Calcul_Cfres();
             }
         }
 
 
         private void m_Init_CTA_DEBIT_SPEC()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.fi_QvaSouffle_mini = 0.0;
-                NoyauGroupe1.fi_QvaRepris_mini = 0.0;
-                NoyauGroupe1.fi_QvaSouffle_mini_inoc = 0.0;
-                NoyauGroupe1.fi_QvaRepris_mini_inoc = 0.0;
+                noyauGroupe.fi_QvaSouffle_mini = 0.0;
+                noyauGroupe.fi_QvaRepris_mini = 0.0;
+                noyauGroupe.fi_QvaSouffle_mini_inoc = 0.0;
+                noyauGroupe.fi_QvaRepris_mini_inoc = 0.0;
 
-                NoyauGroupe1.fi_QvaSouffle_maxi = 0.0;
-                NoyauGroupe1.fi_QvaRepris_maxi = 0.0;
+                noyauGroupe.fi_QvaSouffle_maxi = 0.0;
+                noyauGroupe.fi_QvaRepris_maxi = 0.0;
             }
-            foreach (NoyauCTA NoyauCta1 in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
-                NoyauCta1.fi_QvaSouSpec = 0.0;
-                NoyauCta1.fi_QvaRepSpec = 0.0;
-                NoyauCta1.fi_QvaSouSpec_occ = 0.0;
-                NoyauCta1.fi_QvaRepSpec_occ = 0.0;
-                NoyauCta1.fi_QvaSouSpec_inoc = 0.0;
-                NoyauCta1.fi_QvaRepSpec_inoc = 0.0;
+                noyauCta.fi_QvaSouSpec = 0.0;
+                noyauCta.fi_QvaRepSpec = 0.0;
+                noyauCta.fi_QvaSouSpec_occ = 0.0;
+                noyauCta.fi_QvaRepSpec_occ = 0.0;
+                noyauCta.fi_QvaSouSpec_inoc = 0.0;
+                noyauCta.fi_QvaRepSpec_inoc = 0.0;
 
-                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                foreach (NoyauGroupe noyauGroupe in this._groupes)
                 {
-                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                     {
-                        if (noyauVentilation.Id_CTA == NoyauCta1.id)
+                        if (noyauVentilation.Id_CTA == noyauCta.id)
                         {
                             if (this._donnees.usage == 1 || this._donnees.usage == 2)
                             {
                                 if (noyauVentilation.Type_ventilation != 8)
                                 {
-                                    NoyauCta1.fi_QvaSouSpec += noyauVentilation.fT_QvaSouSpec;
-                                    NoyauCta1.ft_QvaRepSpec = NoyauCta1.fi_QvaRepSpec + noyauVentilation.ft_QvaRepSpec;
-                                    NoyauCta1.fi_QvaRepSpec = NoyauCta1.ft_QvaRepSpec;
+                                    noyauCta.fi_QvaSouSpec += noyauVentilation.fT_QvaSouSpec;
+                                    noyauCta.ft_QvaRepSpec = noyauCta.fi_QvaRepSpec + noyauVentilation.ft_QvaRepSpec;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.ft_QvaRepSpec;
                                 }
                             }
                             else
                             {
-                                switch (NoyauCta1.fT_TypeCta)
+                                switch (noyauCta.fT_TypeCta)
                                 {
                                     case 0:
                                     case 1:
                                     case 2:
-                                        NoyauCta1.fi_QvaSouSpec_occ += noyauVentilation.fT_QvaSouSpec_Occ;
-                                        NoyauCta1.fi_QvaRepSpec_occ += noyauVentilation.fT_QvaRepSpec_Occ;
-                                        NoyauCta1.fi_QvaSouSpec_inoc += noyauVentilation.fT_QvaSouSpec_Inoc;
-                                        NoyauCta1.fi_QvaRepSpec_inoc += noyauVentilation.fT_QvaRepSpec_Inoc;
+                                        noyauCta.fi_QvaSouSpec_occ += noyauVentilation.fT_QvaSouSpec_Occ;
+                                        noyauCta.fi_QvaRepSpec_occ += noyauVentilation.fT_QvaRepSpec_Occ;
+                                        noyauCta.fi_QvaSouSpec_inoc += noyauVentilation.fT_QvaSouSpec_Inoc;
+                                        noyauCta.fi_QvaRepSpec_inoc += noyauVentilation.fT_QvaRepSpec_Inoc;
 
                                         break;
                                     case 3:
-                                        NoyauCta1.fi_QvaSouSpec_mini += noyauVentilation.fT_QvasouSpec_mini;
-                                        NoyauCta1.fi_QvaRepSpec_mini += noyauVentilation.fT_QvaRepSpec_mini;
-                                        NoyauCta1.fi_QvaSouSpec_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
-                                        NoyauCta1.fi_QvaRepSpec_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
+                                        noyauCta.fi_QvaSouSpec_mini += noyauVentilation.fT_QvasouSpec_mini;
+                                        noyauCta.fi_QvaRepSpec_mini += noyauVentilation.fT_QvaRepSpec_mini;
+                                        noyauCta.fi_QvaSouSpec_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
+                                        noyauCta.fi_QvaRepSpec_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
 
-                                        NoyauGroupe1.fi_QvaSouffle_mini += noyauVentilation.fT_QvasouSpec_mini;
-                                        NoyauGroupe1.fi_QvaRepris_mini += noyauVentilation.fT_QvaRepSpec_mini;
-                                        NoyauGroupe1.fi_QvaSouffle_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
-                                        NoyauGroupe1.fi_QvaRepris_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
+                                        noyauGroupe.fi_QvaSouffle_mini += noyauVentilation.fT_QvasouSpec_mini;
+                                        noyauGroupe.fi_QvaRepris_mini += noyauVentilation.fT_QvaRepSpec_mini;
+                                        noyauGroupe.fi_QvaSouffle_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
+                                        noyauGroupe.fi_QvaRepris_mini_inoc += noyauVentilation.fT_QvaRepSpec_mini_inoc;
 
-                                        NoyauGroupe1.fi_QvaSouffle_maxi += noyauVentilation.fT_QvasouSpec_maxi;
-                                        NoyauGroupe1.fi_QvaRepris_maxi += noyauVentilation.fT_QvaRepSpec_maxi;
+                                        noyauGroupe.fi_QvaSouffle_maxi += noyauVentilation.fT_QvasouSpec_maxi;
+                                        noyauGroupe.fi_QvaRepris_maxi += noyauVentilation.fT_QvaRepSpec_maxi;
                                         break;
                                 }
                             }
@@ -1705,124 +1705,124 @@ namespace ThCEx.Noyau
         private void m_Calcule_DEBIT_SPEC_CTA()
         {
            
-            foreach (NoyauCTA NoyauCta in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
-                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                noyauCta.fi_Fcvrl_dac_dav = 0.0;
                 
                 if (this._donnees.usage == 1 || this._donnees.usage == 2)
-                    NoyauCta.fi_QvaRepSpec = NoyauCta.ft_QvaRepSpec;
+                    noyauCta.fi_QvaRepSpec = noyauCta.ft_QvaRepSpec;
                 else
                 {
-                    switch (NoyauCta.fT_TypeCta)
+                    switch (noyauCta.fT_TypeCta)
                     {
                         case 0:
                         case 1:
-                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
-                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_occ;
+                                noyauCta.fi_Fcvrl_dac_dav = 1.0;
                             }
                             else
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
-                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_inoc;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_inoc;
+                                noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
                             break;
                         case 2:
-                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_occ;
                                 this.fI_FlagDAC_DAV = 0;
-                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                                noyauCta.fi_Fcvrl_dac_dav = 1.0;
                             }
-                            else if (NoyauCta.Gestion_DAC_DAV == 1)
+                            else if (noyauCta.Gestion_DAC_DAV == 1)
                             {
                                 if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
                                 {
-                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
-                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                    noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_occ;
+                                    noyauCta.fi_Fcvrl_dac_dav = 2.0;
                                 }
                                 else
                                 {
-                                    NoyauCta.fi_QvaSouSpec = 0.0;
-                                    NoyauCta.fi_QvaRepSpec = 0.0;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                    noyauCta.fi_QvaSouSpec = 0.0;
+                                    noyauCta.fi_QvaRepSpec = 0.0;
+                                    noyauCta.fi_Fcvrl_dac_dav = 0.0;
                                 }
                             }
                             else if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
                             {
-                                if (NoyauCta.fi_profil_ventil_prev == 1)
+                                if (noyauCta.fi_profil_ventil_prev == 1)
                                 {
-                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
-                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
+                                    noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_inoc;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_inoc;
                                     this.fI_FlagDAC_DAV = 0;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                    noyauCta.fi_Fcvrl_dac_dav = 0.0;
                                 }
-                                else if (NoyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
+                                else if (noyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
                                 {
-                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_inoc;
-                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_inoc;
+                                    noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_inoc;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_inoc;
                                     this.fI_FlagDAC_DAV = 0;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                    noyauCta.fi_Fcvrl_dac_dav = 0.0;
                                 }
                                 else
                                 {
-                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_occ;
-                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_occ;
+                                    noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_occ;
                                     this.fI_FlagDAC_DAV = 1;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                    noyauCta.fi_Fcvrl_dac_dav = 2.0;
                                 }
                             }
                             else
                             {
-                                NoyauCta.fi_QvaSouSpec = 0.0;
-                                NoyauCta.fi_QvaRepSpec = 0.0;
-                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                noyauCta.fi_QvaSouSpec = 0.0;
+                                noyauCta.fi_QvaRepSpec = 0.0;
+                                noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
                             break;
                         case 3:
-                            if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                            if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini;
-                                NoyauCta.fi_Fcvrl_dac_dav = 1.0;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_mini;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_mini;
+                                noyauCta.fi_Fcvrl_dac_dav = 1.0;
                             }
-                            else if (NoyauCta.Gestion_DAC_DAV == 1)
+                            else if (noyauCta.Gestion_DAC_DAV == 1)
                             {
                                 if (FlagSaisonChauffe.ValeurAuPasDeTemps == 1 || FlagSaisonRefroidissement.ValeurAuPasDeTemps == 1)
                                 {
-                                    NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini_inoc;
-                                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini_inoc;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                    noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_mini_inoc;
+                                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_mini_inoc;
+                                    noyauCta.fi_Fcvrl_dac_dav = 2.0;
                                 }
                                 else
                                 {
-                                    NoyauCta.fi_QvaSouSpec = 0.0;
-                                    NoyauCta.fi_QvaRepSpec = 0.0;
-                                    NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                    noyauCta.fi_QvaSouSpec = 0.0;
+                                    noyauCta.fi_QvaRepSpec = 0.0;
+                                    noyauCta.fi_Fcvrl_dac_dav = 0.0;
                                 }
                             }
-                            else if (NoyauCta.fi_profil_ventil_prev == 1)
+                            else if (noyauCta.fi_profil_ventil_prev == 1)
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini_inoc;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini_inoc;
-                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_mini_inoc;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_mini_inoc;
+                                noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
-                            else if (NoyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
+                            else if (noyauCta.fi_besoin_groupe_DAC_DAV == 0.0 && this.fI_FlagDAC_DAV == 0)
                             {
-                                NoyauCta.fi_QvaSouSpec = 0.0;
-                                NoyauCta.fi_QvaRepSpec = 0.0;
-                                NoyauCta.fi_Fcvrl_dac_dav = 0.0;
+                                noyauCta.fi_QvaSouSpec = 0.0;
+                                noyauCta.fi_QvaRepSpec = 0.0;
+                                noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
                             else
                             {
-                                NoyauCta.fi_QvaSouSpec = NoyauCta.fi_QvaSouSpec_mini;
-                                NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaRepSpec_mini;
-                                NoyauCta.fi_Fcvrl_dac_dav = 2.0;
+                                noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_mini;
+                                noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaRepSpec_mini;
+                                noyauCta.fi_Fcvrl_dac_dav = 2.0;
                             }
                             break;
                     }
@@ -1835,107 +1835,107 @@ namespace ThCEx.Noyau
         /// </summary>
         private void m_CTA_CLE_Ventilation()
         {
-            foreach (NoyauCTA NoyauCta in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
-                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                foreach (NoyauGroupe noyauGroupe in this._groupes)
                 {
-                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                     {
-                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                        if (noyauVentilation.Id_CTA == noyauCta.id)
                         {
                             if (this._donnees.usage == 1 || this._donnees.usage == 2)
                             {
-                                if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                if (noyauCta.fi_QvaSouSpec == 0.0)
                                     noyauVentilation.fI_clesou = 0.0;
                                 else
-                                    noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec / NoyauCta.fi_QvaSouSpec;
-                                if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                    noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec / noyauCta.fi_QvaSouSpec;
+                                if (noyauCta.fi_QvaRepSpec == 0.0)
                                     noyauVentilation.fI_clerep = 0.0;
                                 else
-                                    noyauVentilation.fI_clerep = noyauVentilation.ft_QvaRepSpec / NoyauCta.fi_QvaRepSpec;
+                                    noyauVentilation.fI_clerep = noyauVentilation.ft_QvaRepSpec / noyauCta.fi_QvaRepSpec;
                             }
                             else
                             {
-                                switch (NoyauCta.fT_TypeCta)
+                                switch (noyauCta.fT_TypeCta)
                                 {
                                     case 0:
                                     case 1:
-                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
-                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                            if (noyauCta.fi_QvaSouSpec == 0.0)
                                                 noyauVentilation.fI_clesou = 0.0;
                                             else
-                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
-                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / noyauCta.fi_QvaSouSpec;
+                                            if (noyauCta.fi_QvaRepSpec == 0.0)
                                                 noyauVentilation.fI_clerep = 0.0;
                                             else
-                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / noyauCta.fi_QvaRepSpec;
                                             break;
                                         }
-                                        if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                        if (noyauCta.fi_QvaSouSpec == 0.0)
                                             noyauVentilation.fI_clesou = 0.0;
                                         else
-                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / NoyauCta.fi_QvaSouSpec;
-                                        if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / noyauCta.fi_QvaSouSpec;
+                                        if (noyauCta.fi_QvaRepSpec == 0.0)
                                             noyauVentilation.fI_clerep = 0.0;
                                         else
-                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / NoyauCta.fi_QvaRepSpec;
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / noyauCta.fi_QvaRepSpec;
                                         break;
                                     case 2:
-                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
-                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                            if (noyauCta.fi_QvaSouSpec == 0.0)
                                                 noyauVentilation.fI_clesou = 0.0;
                                             else
-                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
-                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / noyauCta.fi_QvaSouSpec;
+                                            if (noyauCta.fi_QvaRepSpec == 0.0)
                                                 noyauVentilation.fI_clerep = 0.0;
                                             else
-                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / noyauCta.fi_QvaRepSpec;
                                             break;
                                         }
-                                        if (NoyauCta.fi_QvaSouSpec == NoyauCta.fi_QvaSouSpec_inoc)
+                                        if (noyauCta.fi_QvaSouSpec == noyauCta.fi_QvaSouSpec_inoc)
                                         {
-                                            if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                            if (noyauCta.fi_QvaSouSpec == 0.0)
                                                 noyauVentilation.fI_clesou = 0.0;
                                             else
-                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / NoyauCta.fi_QvaSouSpec;
-                                            if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Inoc / noyauCta.fi_QvaSouSpec;
+                                            if (noyauCta.fi_QvaRepSpec == 0.0)
                                                 noyauVentilation.fI_clerep = 0.0;
                                             else
-                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / NoyauCta.fi_QvaRepSpec;
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / noyauCta.fi_QvaRepSpec;
                                             break;
                                         }
-                                        if (NoyauCta.fi_QvaSouSpec == 0.0)
+                                        if (noyauCta.fi_QvaSouSpec == 0.0)
                                             noyauVentilation.fI_clesou = 0.0;
                                         else
-                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / NoyauCta.fi_QvaSouSpec;
-                                        if (NoyauCta.fi_QvaRepSpec == 0.0)
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvaSouSpec_Occ / noyauCta.fi_QvaSouSpec;
+                                        if (noyauCta.fi_QvaRepSpec == 0.0)
                                             noyauVentilation.fI_clerep = 0.0;
                                         else
-                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / NoyauCta.fi_QvaRepSpec;
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / noyauCta.fi_QvaRepSpec;
                                         break;
                                     case 3:
-                                        if (NoyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * NoyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
+                                        if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
-                                            if (NoyauCta.fi_QvaSouSpec_mini == 0.0)
+                                            if (noyauCta.fi_QvaSouSpec_mini == 0.0)
                                                 noyauVentilation.fI_clesou = 0.0;
                                             else
-                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini / NoyauCta.fi_QvaSouSpec_mini;
-                                            if (NoyauCta.fi_QvaRepSpec_mini == 0.0)
+                                                noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini / noyauCta.fi_QvaSouSpec_mini;
+                                            if (noyauCta.fi_QvaRepSpec_mini == 0.0)
                                                 noyauVentilation.fI_clerep = 0.0;
                                             else
-                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini / NoyauCta.fi_QvaRepSpec_mini;
+                                                noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini / noyauCta.fi_QvaRepSpec_mini;
                                             break;
                                         }
-                                        if (NoyauCta.fi_QvaSouSpec_mini_inoc == 0.0)
+                                        if (noyauCta.fi_QvaSouSpec_mini_inoc == 0.0)
                                             noyauVentilation.fI_clesou = 0.0;
                                         else
-                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini_inoc / NoyauCta.fi_QvaSouSpec_mini_inoc;
-                                        if (NoyauCta.fi_QvaRepSpec_mini_inoc == 0.0)
+                                            noyauVentilation.fI_clesou = noyauVentilation.fT_QvasouSpec_mini_inoc / noyauCta.fi_QvaSouSpec_mini_inoc;
+                                        if (noyauCta.fi_QvaRepSpec_mini_inoc == 0.0)
                                             noyauVentilation.fI_clerep = 0.0;
                                         else
-                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini_inoc / NoyauCta.fi_QvaRepSpec_mini_inoc;
+                                            noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_mini_inoc / noyauCta.fi_QvaRepSpec_mini_inoc;
                                         break;
                                 }
                             }
@@ -1950,41 +1950,41 @@ namespace ThCEx.Noyau
         /// </summary>
         public void m_INIT_Emetteur()
         {
-            NoyauEmission noyauEmission1, noyauEmission2;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_INIT_Emetteur(this.ft_H);
-            double num1 = 0.0;
-            int num2 = 0;
-            int num3 = 0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            NoyauEmission emissionFroid, emissionChaud;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_INIT_Emetteur(this.ft_H);
+            double surfaceMax = 0.0;
+            int iGroupePrincipal = 0;
+            int iGroupe = 0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                if (NoyauGroupe1.TypeGroupe == 1 && NoyauGroupe1.AGr > num1)
+                if (noyauGroupe.TypeGroupe == 1 && noyauGroupe.AGr > surfaceMax)
                 {
-                    num1 = NoyauGroupe1.AGr;
-                    num2 = num3;
+                    surfaceMax = noyauGroupe.AGr;
+                    iGroupePrincipal = iGroupe;
                 }
-                ++num3;
+                ++iGroupe;
             }
             foreach (NoyauGroupe _group in this._groupes)
             {
                 if (_group.TypeGroupe == 2)
                 {
                     if (!_group.fT_Flag_Emetteur_froid)
-                        _group.Ind_CE1_CE2 = this._groupes[num2].Ind_CE1_CE2;
-                    if (!_group.fT_Flag_Emetteur_froid && this._groupes[num2].fT_Flag_Emetteur_froid)
+                        _group.Ind_CE1_CE2 = this._groupes[iGroupePrincipal].Ind_CE1_CE2;
+                    if (!_group.fT_Flag_Emetteur_froid && this._groupes[iGroupePrincipal].fT_Flag_Emetteur_froid)
                     {
                         foreach (NoyauEmission emission in _group.Emissions)
                             emission.ratio_emission_fr = 0.0;
                         _group.fT_Flag_Emetteur_froid = true;
-                        foreach (NoyauEmission emission in this._groupes[num2].Emissions)
+                        foreach (NoyauEmission emission in this._groupes[iGroupePrincipal].Emissions)
                         {
-                            noyauEmission1 = emission.Copy();
-                            _group.Emissions.Add(noyauEmission1);
-                            noyauEmission1.ReseauEauEmetteur.Id_Generation_ch = 0;
-                            noyauEmission1.fT_Dtvsch = 0.0;
-                            noyauEmission1.Dtvtch = 0.0;
-                            noyauEmission1.ratio_emission_ch = 0.0;
-                            noyauEmission1.Type_emetteur_ch = 0;
+                            emissionFroid = emission.Copy();
+                            _group.Emissions.Add(emissionFroid);
+                            emissionFroid.ReseauEauEmetteur.Id_Generation_ch = 0;
+                            emissionFroid.fT_Dtvsch = 0.0;
+                            emissionFroid.Dtvtch = 0.0;
+                            emissionFroid.ratio_emission_ch = 0.0;
+                            emissionFroid.Type_emetteur_ch = 0;
                         }
                     }
                     if (!_group.fT_Flag_Emetteur_chaud)
@@ -1992,15 +1992,15 @@ namespace ThCEx.Noyau
                         foreach (NoyauEmission emission in _group.Emissions)
                             emission.ratio_emission_ch = 0.0;
                         _group.fT_Flag_Emetteur_chaud = true;
-                        foreach (NoyauEmission emission in this._groupes[num2].Emissions)
+                        foreach (NoyauEmission emission in this._groupes[iGroupePrincipal].Emissions)
                         {
-                            noyauEmission2 = emission.Copy();
-                            _group.Emissions.Add(noyauEmission2);
-                            noyauEmission2.ReseauEauEmetteur.Id_Generation_fr = 0;
-                            noyauEmission2.fT_Dtvsfr = 0.0;
-                            noyauEmission2.fT_Dtvtfr = 0.0;
-                            noyauEmission2.ratio_emission_fr = 0.0;
-                            noyauEmission2.Type_emetteur_fr = 0;
+                            emissionChaud = emission.Copy();
+                            _group.Emissions.Add(emissionChaud);
+                            emissionChaud.ReseauEauEmetteur.Id_Generation_fr = 0;
+                            emissionChaud.fT_Dtvsfr = 0.0;
+                            emissionChaud.fT_Dtvtfr = 0.0;
+                            emissionChaud.ratio_emission_fr = 0.0;
+                            emissionChaud.Type_emetteur_fr = 0;
                         }
                     }
                 }
@@ -2013,67 +2013,67 @@ namespace ThCEx.Noyau
         /// </summary>
         private void m_DAV_DEBITS_REELS()
         {
-            foreach (NoyauCTA NoyauCta in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
                 double a = 0.0;
 
-                if (NoyauCta.fT_TypeCta == 3)
+                if (noyauCta.fT_TypeCta == 3)
                 {
-                    double num1 = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + NoyauCta.fI_Wasou) / (NoyauCta.fI_Tasou + 273.15);
-                    foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                    double roSoufflage = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauCta.fI_Wasou) / (noyauCta.fI_Tasou + 273.15);
+                    foreach (NoyauGroupe noyauGroupe in this._groupes)
                     {
-                        double num2 = 0.0;
-                        double num3 = 0.0;
-                        double num6 = 0.0;
-                        double num8 = 0.0;
-                        double num10 = 0.0;
-                        int num11 = 0;
-                        foreach (NoyauEmission emission in NoyauGroupe1.Emissions)
+                        double qmChauffage = 0.0;
+                        double qmRefroidissement = 0.0;
+                        double qmSansBesoin = 0.0;
+                        double qmBesoinFroid = 0.0;
+                        double qmGroupe = 0.0;
+                        int nbEmissionsDav = 0;
+                        foreach (NoyauEmission emission in noyauGroupe.Emissions)
                         {
-                            if (emission.id_DAV == NoyauCta.id)
+                            if (emission.id_DAV == noyauCta.id)
                               {
                                 emission.fI_QmarecircBatt = 0.0;
-                                ++num11;
+                                ++nbEmissionsDav;
                                 if (emission.fI_PsensCHAreq > 0.0)
                                 {
-                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                                     {
-                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
+                                        if (noyauVentilation.Id_CTA == noyauCta.id)
                                         {
-                                            num2 += (NoyauGroupe1.fi_QvaSouffle_maxi * noyauVentilation.fI_clesou * num1 / 3600.0);
+                                            qmChauffage += (noyauGroupe.fi_QvaSouffle_maxi * noyauVentilation.fI_clesou * roSoufflage / 3600.0);
                                         }
                                     }
                                 }
                                 else if (emission.fI_PsensREFreq > 0.0)
                                 {
-                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                                     {
-                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
-                                            num3 += NoyauGroupe1.fI_QmaSou * noyauVentilation.fI_clesou;
+                                        if (noyauVentilation.Id_CTA == noyauCta.id)
+                                            qmRefroidissement += noyauGroupe.fI_QmaSou * noyauVentilation.fI_clesou;
                                     }
-                                    num8 = emission.fI_PsensREFreq / 1.0 / NoyauConstantes.CpAir * (NoyauGroupe1.fI_Ti - NoyauCta.fI_Tasou) / 3600.0;
-                                    num3 += num8;
+                                    qmBesoinFroid = emission.fI_PsensREFreq / 1.0 / NoyauConstantes.CpAir * (noyauGroupe.fI_Ti - noyauCta.fI_Tasou) / 3600.0;
+                                    qmRefroidissement += qmBesoinFroid;
                                 }
                                 else
                                 {
-                                    foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                                    foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                                     {
-                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
-                                            num6 += NoyauGroupe1.fI_QmaSou * noyauVentilation.fI_clesou;
+                                        if (noyauVentilation.Id_CTA == noyauCta.id)
+                                            qmSansBesoin += noyauGroupe.fI_QmaSou * noyauVentilation.fI_clesou;
                                     }
                                 }
                             }
                         }
-                        num10 = num3 + num2 + num6;
-                        foreach (NoyauEmission emission in NoyauGroupe1.Emissions)
+                        qmGroupe = qmRefroidissement + qmChauffage + qmSansBesoin;
+                        foreach (NoyauEmission emission in noyauGroupe.Emissions)
                         {
-                            if (emission.id_DAV == NoyauCta.id)
-                            emission.fI_QmarecircBatt = (num10 - NoyauGroupe1.fI_QmaSou) / (double)num11;
+                            if (emission.id_DAV == noyauCta.id)
+                            emission.fI_QmarecircBatt = (qmGroupe - noyauGroupe.fI_QmaSou) / (double)nbEmissionsDav;
                         }
-                        a += num10;
+                        a += qmGroupe;
                     }
-                    NoyauCta.fi_QvaSouSpec = a * 3600.0 / num1;
-                    NoyauCta.fi_QvaRepSpec = NoyauCta.fi_QvaSouSpec;
+                    noyauCta.fi_QvaSouSpec = a * 3600.0 / roSoufflage;
+                    noyauCta.fi_QvaRepSpec = noyauCta.fi_QvaSouSpec;
                 }
             }
         }
@@ -2083,8 +2083,8 @@ namespace ThCEx.Noyau
         /// </summary>
         private void m_ventilation_fenetre()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_Calcul_debit_fenetre();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_Calcul_debit_fenetre();
         }
 
         /// <summary>
@@ -2096,14 +2096,14 @@ namespace ThCEx.Noyau
             this.fI_QmCondalg = 0.0;
             this.fI_QvcondExt = 0.0;
             this.fI_QvcondEnt = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
                 //Débits à 0 dans le groupe 
-                NoyauGroupe1.fI_QmCondalg = 0.0;
-                NoyauGroupe1.fI_Qvcondalg = 0.0;
-                NoyauGroupe1.fI_QvcondExt = 0.0;
-                NoyauGroupe1.fI_QvcondEnt = 0.0;
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                noyauGroupe.fI_QmCondalg = 0.0;
+                noyauGroupe.fI_Qvcondalg = 0.0;
+                noyauGroupe.fI_QvcondExt = 0.0;
+                noyauGroupe.fI_QvcondEnt = 0.0;
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                 {
                     noyauVentilation.fI_QmCondalg = 0.0;
                     noyauVentilation.fI_Qvcondalg = 0.0;
@@ -2114,20 +2114,20 @@ namespace ThCEx.Noyau
                         //Ventilation naturelle par conduit
                         case 7:
                             noyauVentilation.m_Debit_conduit_Qmcondalg();
-                            NoyauGroupe1.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
-                            NoyauGroupe1.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
+                            noyauGroupe.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                            noyauGroupe.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
                             this.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
-                            NoyauGroupe1.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                            noyauGroupe.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
                             this.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
-                            NoyauGroupe1.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                            noyauGroupe.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
                             this.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
                             break;
                         //Ventilation hybride
                         case 8:
-                            bool flag = false;
+                            bool repriseForcee = false;
                             if (noyauVentilation.QvRep_base == noyauVentilation.QvRep_pointe)
                             {
-                                flag = false;
+                                repriseForcee = false;
                             }
                             else
                             {
@@ -2136,33 +2136,33 @@ namespace ThCEx.Noyau
                                     //if horloge est entre 11h et 12h ou entre 18h 19h alors passe en rep forcée
                                     //Pointe ajustable pour logements
                                     if (HeureLocaleDuJour.ValeurDirecte >= 11 && HeureLocaleDuJour.ValeurDirecte <= 12)
-                                        flag = true;
+                                        repriseForcee = true;
                                     if (HeureLocaleDuJour.ValeurDirecte >= 18 && HeureLocaleDuJour.ValeurDirecte <= 19)
-                                        flag = true;
+                                        repriseForcee = true;
                                 }
                                 else
                                 {
                                     //if horloge est entre 11h et 13h ou entre 18h 20h alors passe en rep forcée
                                     if (HeureLocaleDuJour.ValeurDirecte >= 11 && HeureLocaleDuJour.ValeurDirecte <= 13)
-                                        flag = true;
+                                        repriseForcee = true;
                                     if (HeureLocaleDuJour.ValeurDirecte >= 18 && HeureLocaleDuJour.ValeurDirecte <= 20)
-                                        flag = true;
+                                        repriseForcee = true;
                                 }
                             }
 
-                            if (!flag)
+                            if (!repriseForcee)
                             {
 
                                 //Gestion Ventilation en rep base et ouvertures/Cumul ventilation par conduit
                                 if (noyauVentilation.m_Gestion_Ventilation_Hybride())
                                 {
                                     noyauVentilation.m_Debit_conduit_Qmcondalg();
-                                    NoyauGroupe1.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
-                                    NoyauGroupe1.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
+                                    noyauGroupe.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
+                                    noyauGroupe.fI_Qvcondalg += noyauVentilation.fI_Qvcondalg;
                                     this.fI_QmCondalg += noyauVentilation.fI_QmCondalg;
-                                    NoyauGroupe1.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
+                                    noyauGroupe.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
                                     this.fI_QvcondExt += noyauVentilation.fI_QvcondExt;
-                                    NoyauGroupe1.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
+                                    noyauGroupe.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
                                     this.fI_QvcondEnt += noyauVentilation.fI_QvcondEnt;
                                     //Affectation débit base rep à cta.sous-prog==NONE
                                     noyauVentilation.ft_QvaRepSpec = 0.0;
@@ -2172,10 +2172,10 @@ namespace ThCEx.Noyau
                                     //Affectation débit rep forcee à cta.sous-prog==NONE
                                     noyauVentilation.ft_QvaRepSpec = noyauVentilation.fT_QvaRepSpecHybride;
 
-                                    foreach (NoyauCTA NoyauCta in this._ctas)
+                                    foreach (NoyauCTA noyauCta in this._ctas)
                                     {
-                                        if (noyauVentilation.Id_CTA == NoyauCta.id)
-                                            NoyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
+                                        if (noyauVentilation.Id_CTA == noyauCta.id)
+                                            noyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
                                     }
 
                                 }
@@ -2184,10 +2184,10 @@ namespace ThCEx.Noyau
                             {
                                 //Affectation débit rep forcee à cta.sous-prog==NONE
                                 noyauVentilation.ft_QvaRepSpec = noyauVentilation.fT_QvaRepSpecHybride;
-                                foreach (NoyauCTA NoyauCta in this._ctas)
+                                foreach (NoyauCTA noyauCta in this._ctas)
                                 {
-                                    if (noyauVentilation.Id_CTA == NoyauCta.id)
-                                        NoyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
+                                    if (noyauVentilation.Id_CTA == noyauCta.id)
+                                        noyauCta.fi_QvaRepSpec += noyauVentilation.ft_QvaRepSpec;
                                 }
                             }
                             break;
@@ -2252,8 +2252,8 @@ namespace ThCEx.Noyau
             this.ft_Hv_total_moyen = 0.0;
             this.fI_Timoyenne = 1.0;
             this.fI_Wimoyenne = 0.01;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.Clear();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.Clear();
             foreach (NoyauReseauECS reseauxEC in this._reseauxECS)
                 reseauxEC.Clear();
             foreach (NoyauCTA noyauCta in this._ctas)
@@ -2269,26 +2269,26 @@ namespace ThCEx.Noyau
             this.fT_At_z = 0.0;
             this.fT_AtBat_z = 0.0;
             this.fT_AtBat_z_autre_cas = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                NoyauGroupe1.fT_Usage = this._donnees.usage;
-                this.fT_At_z += NoyauGroupe1.m_At_Groupe();
-                this.fT_AtBat_z += NoyauGroupe1.fT_ATbat_groupe;
+                noyauGroupe.fT_Usage = this._donnees.usage;
+                this.fT_At_z += noyauGroupe.m_At_Groupe();
+                this.fT_AtBat_z += noyauGroupe.fT_ATbat_groupe;
             }
-            double num = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            double atBatSystemeVentilation1 = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
                 {
                     switch (noyauVentilation.systeme_ventilation)
                     {
                         case 1:
-                            num += NoyauGroupe1.fT_ATbat_groupe * noyauVentilation.Agr_v / this.ft_Az;
+                            atBatSystemeVentilation1 += noyauGroupe.fT_ATbat_groupe * noyauVentilation.Agr_v / this.ft_Az;
                             break;
                     }
                 }
             }
-            this.fT_AtBat_z_autre_cas = this.fT_AtBat_z - num;
+            this.fT_AtBat_z_autre_cas = this.fT_AtBat_z - atBatSystemeVentilation1;
         }
 
         /// <summary>
@@ -2296,8 +2296,8 @@ namespace ThCEx.Noyau
         /// </summary>
         public void m_init_ubat()
         {
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                NoyauGroupe1.m_init_ubat();
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                noyauGroupe.m_init_ubat();
             this.m_Calcul_Ht_zone();
         }
 
@@ -2307,8 +2307,8 @@ namespace ThCEx.Noyau
         public void m_Calcul_Ht_zone()
         {
             this.ft_Ht = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
-                this.ft_Ht += NoyauGroupe1.ft_Ht_groupe;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
+                this.ft_Ht += noyauGroupe.ft_Ht_groupe;
             if (this.Parametres.CalculProjet == 1 || this.Parametres.CalculProjet == 2 || this.Parametres.Periode == 0)
                 this.ft_Ht_C_Cref = this.ft_Ht;
         }
@@ -2318,68 +2318,68 @@ namespace ThCEx.Noyau
         /// </summary>
         public void m_Init_PCC100()
         {
-            double num1 = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            double qvRepHygienique = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
-                    num1 += noyauVentilation.m_debit_Rep_hygienique();
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
+                    qvRepHygienique += noyauVentilation.m_debit_Rep_hygienique();
             }
-            double num2 = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            double qvSouHygienique = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
-                    num2 += noyauVentilation.m_debit_Sou_hygienique();
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
+                    qvSouHygienique += noyauVentilation.m_debit_Sou_hygienique();
             }
-            double num3 = num1 - num2;
-            double num4 = 0.34 * num1;
-            double num5 = 0.0;
-            foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+            double qvDesequilibre = qvRepHygienique - qvSouHygienique;
+            double hvHygienique = 0.34 * qvRepHygienique;
+            double meaTotal = 0.0;
+            foreach (NoyauGroupe noyauGroupe in this._groupes)
             {
-                foreach (NoyauVentilation noyauVentilation in NoyauGroupe1.Ventilations)
-                    num5 += noyauVentilation.fT_Meagr_v * noyauVentilation.Agr_v;
+                foreach (NoyauVentilation noyauVentilation in noyauGroupe.Ventilations)
+                    meaTotal += noyauVentilation.fT_Meagr_v * noyauVentilation.Agr_v;
             }
-            double num6 = 0.0;
+            double deltaT = 0.0;
             switch (NoyauConstantes.Usage_type[6, _donnees.usage])
             {
                 case 1:
-                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[1] - this.Parametres.TemperatureBaseChauffage);
+                    deltaT = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Reduit[1] - this.Parametres.TemperatureBaseChauffage);
                     break;
                 case 2:
-                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[1] - this.Parametres.TemperatureBaseChauffage);
+                    deltaT = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Moyen[1] - this.Parametres.TemperatureBaseChauffage);
                     break;
                 case 3:
-                    num6 = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[1] - this.Parametres.TemperatureBaseChauffage);
+                    deltaT = Math.Abs(NoyauConstantes.Consigne_conventionnelle_chauffage_Eleve[1] - this.Parametres.TemperatureBaseChauffage);
                     break;
             }
-            double num7 = fT_Q4pa + 0.45 * num5;
+            double q4paEquivalent = fT_Q4pa + 0.45 * meaTotal;
             double num8 = 1.0;
             double num9 = num8 * 3.0;
-            double num10 = 0.0146 * num7 * Math.Pow(num6 * this._donnees.hz, 0.667);
-            double num11 = 0.0769 * num7 * Math.Pow(0.75 * Math.Pow(num9 * num8, 2.0), 0.667);
-            double num12;
-            if (num7 > 0.0)
-                num12 = Math.Max(num10, num11) + 0.14 * num11 * num10 / num7;
+            double qvTirage = 0.0146 * q4paEquivalent * Math.Pow(deltaT * this._donnees.hz, 0.667);
+            double qvVent = 0.0769 * q4paEquivalent * Math.Pow(0.75 * Math.Pow(num9 * num8, 2.0), 0.667);
+            double qvInfiltration;
+            if (q4paEquivalent > 0.0)
+                qvInfiltration = Math.Max(qvTirage, qvVent) + 0.14 * qvVent * qvTirage / q4paEquivalent;
             else
-                num12 = Math.Max(num10, num11);
-            double num13;
-            if (num10 + num11 > 0.0)
-                num13 = -num3 * (num10 / 2.0 + 2.0 * num11 / 3.0) / (num10 + num11);
+                qvInfiltration = Math.Max(qvTirage, qvVent);
+            double qvCorrection;
+            if (qvTirage + qvVent > 0.0)
+                qvCorrection = -qvDesequilibre * (qvTirage / 2.0 + 2.0 * qvVent / 3.0) / (qvTirage + qvVent);
             else
-                num13 = 0.0;
-            double num14 = Math.Max(0.0, num12 + num13);
-            double num15 = 0.34 * num14;
-            this.fT_PCC100 = (this.ft_Ht + num4 + num15) * num6 / 1000.0;
+                qvCorrection = 0.0;
+            double qvPermea = Math.Max(0.0, qvInfiltration + qvCorrection);
+            double hvPermea = 0.34 * qvPermea;
+            this.fT_PCC100 = (this.ft_Ht + hvHygienique + hvPermea) * deltaT / 1000.0;
             double fI_PCC100g = fT_PCC100;
-            foreach (NoyauCTA NoyauCta in this._ctas)
+            foreach (NoyauCTA noyauCta in this._ctas)
             {
-                if (NoyauCta.TypeCTA == 1 || NoyauCta.TypeCTA == 2 )
+                if (noyauCta.TypeCTA == 1 || noyauCta.TypeCTA == 2 )
                 {
-                    if (NoyauCta.fT_Presence_Gaz_fioul_liquide)
+                    if (noyauCta.fT_Presence_Gaz_fioul_liquide)
                     {
                        
 
-                        NoyauCta.ft_PCC100_partiel = num4 * num6 / 1000.0;
-                        fI_PCC100g = (ft_Ht + num15) * num6 / 1000.0;
+                        noyauCta.ft_PCC100_partiel = hvHygienique * deltaT / 1000.0;
+                        fI_PCC100g = (ft_Ht + hvPermea) * deltaT / 1000.0;
                     }
                 }
             }
@@ -2388,14 +2388,14 @@ namespace ThCEx.Noyau
 
         private void m_Repartition_PCC100(double PCC100_GROUPE)
         {
-            double num1;
-            num1 = (this._groupes.Count);
+            double nbGroupes;
+            nbGroupes = (this._groupes.Count);
                 
-                foreach (NoyauGroupe NoyauGroupe1 in this._groupes)
+                foreach (NoyauGroupe noyauGroupe in this._groupes)
                 {
-                    foreach (NoyauEmission noyauEmission in NoyauGroupe1.Emissions)
+                    foreach (NoyauEmission noyauEmission in noyauGroupe.Emissions)
                     {
-                        noyauEmission.ReseauEauEmetteur.ft_PCC100_partiel = PCC100_GROUPE * noyauEmission.ratio_emission_ch / num1;
+                        noyauEmission.ReseauEauEmetteur.ft_PCC100_partiel = PCC100_GROUPE * noyauEmission.ratio_emission_ch / nbGroupes;
                     }
                 }
         }
