@@ -155,7 +155,7 @@ namespace ThCEx.Moteur
                         {
                             foreach (var cta in zone.CTAs)
                             {
-                                if ((cta.TypeCTA == 1) || (cta.TypeCTA == 2))
+                                if ((cta.TypeCTA == Constantes.c_CTA_DFH) || (cta.TypeCTA == Constantes.c_CTA_DAC))
                                 {
                                     if (cta.Id_reseau_Antigel == generation.id)
                                     {

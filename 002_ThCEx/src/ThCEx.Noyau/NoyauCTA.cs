@@ -199,7 +199,7 @@ namespace ThCEx.Noyau
                     _donnees.Echangeur_PEchNom = 0.0;
                 }
 
-                if (fT_TypeCta == 0)
+                if (fT_TypeCta == Constantes.c_CTA_SIMPLE_FLUX)
                 {
                     ft_Pventilateur_rep_occ = ft_Pventilateur_conv;
                     ft_Pventilateur_rep_inoc = ft_Pventilateur_conv;

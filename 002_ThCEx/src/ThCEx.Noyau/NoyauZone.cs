@@ -245,12 +245,12 @@ namespace ThCEx.Noyau
             {
                 switch (noyauCta.fT_TypeCta)
                 {
-                    case 0:
-                    case 1:
-                    case 2:
+                    case Constantes.c_CTA_SIMPLE_FLUX:
+                    case Constantes.c_CTA_DFH:
+                    case Constantes.c_CTA_DAC:
                         noyauCta.m_CTA_DFH_ou_DAC();
                         break;
-                    case 3:
+                    case Constantes.c_CTA_DAV:
                         noyauCta.m_DAV_Calcul_Mode1();
                         break;
                 }
@@ -268,7 +268,7 @@ namespace ThCEx.Noyau
             }
             foreach (NoyauCTA noyauCta in this._ctas)
             {
-                if (noyauCta.fT_TypeCta == 3)
+                if (noyauCta.fT_TypeCta == Constantes.c_CTA_DAV)
                     this.m_DAV_DEBITS_REELS();
             }
             this.m_Calcule_ECS();
@@ -281,7 +281,7 @@ namespace ThCEx.Noyau
                 bool presenceDav = false;
                 foreach (NoyauCTA noyauCta in this._ctas)
                 {
-                    if (noyauCta.fT_TypeCta == 3)
+                    if (noyauCta.fT_TypeCta == Constantes.c_CTA_DAV)
                     {
                         noyauCta.m_DAV_Calcul_Mode2();
                         presenceDav = true;
@@ -313,9 +313,8 @@ namespace ThCEx.Noyau
         {
             double debitSoufflageCtas, debitFenetres;
             double debitAirNeufCtas = 0.0;
-            double roAir = 1.22;
-            double debitEntreesAir = this.fI_Qmententr * 3600.0 / roAir;
-            double debitPermea = this.fI_Qmdefentr * 3600.0 / roAir;
+            double debitEntreesAir = this.fI_Qmententr * 3600.0 / NoyauConstantes.Ro_ref;
+            double debitPermea = this.fI_Qmdefentr * 3600.0 / NoyauConstantes.Ro_ref;
             debitSoufflageCtas = 0.0;
             foreach (NoyauCTA noyauCta in this._ctas)
                 debitSoufflageCtas += noyauCta.fI_Qvasou;
@@ -1671,16 +1670,16 @@ namespace ThCEx.Noyau
                             {
                                 switch (noyauCta.fT_TypeCta)
                                 {
-                                    case 0:
-                                    case 1:
-                                    case 2:
+                                    case Constantes.c_CTA_SIMPLE_FLUX:
+                                    case Constantes.c_CTA_DFH:
+                                    case Constantes.c_CTA_DAC:
                                         noyauCta.fi_QvaSouSpec_occ += noyauVentilation.fT_QvaSouSpec_Occ;
                                         noyauCta.fi_QvaRepSpec_occ += noyauVentilation.fT_QvaRepSpec_Occ;
                                         noyauCta.fi_QvaSouSpec_inoc += noyauVentilation.fT_QvaSouSpec_Inoc;
                                         noyauCta.fi_QvaRepSpec_inoc += noyauVentilation.fT_QvaRepSpec_Inoc;
 
                                         break;
-                                    case 3:
+                                    case Constantes.c_CTA_DAV:
                                         noyauCta.fi_QvaSouSpec_mini += noyauVentilation.fT_QvasouSpec_mini;
                                         noyauCta.fi_QvaRepSpec_mini += noyauVentilation.fT_QvaRepSpec_mini;
                                         noyauCta.fi_QvaSouSpec_mini_inoc += noyauVentilation.fT_QvasouSpec_mini_inoc;
@@ -1715,8 +1714,8 @@ namespace ThCEx.Noyau
                 {
                     switch (noyauCta.fT_TypeCta)
                     {
-                        case 0:
-                        case 1:
+                        case Constantes.c_CTA_SIMPLE_FLUX:
+                        case Constantes.c_CTA_DFH:
                             if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
                                 noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
@@ -1730,7 +1729,7 @@ namespace ThCEx.Noyau
                                 noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
                             break;
-                        case 2:
+                        case Constantes.c_CTA_DAC:
                             if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
                                 noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_occ;
@@ -1784,7 +1783,7 @@ namespace ThCEx.Noyau
                                 noyauCta.fi_Fcvrl_dac_dav = 0.0;
                             }
                             break;
-                        case 3:
+                        case Constantes.c_CTA_DAV:
                             if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                             {
                                 noyauCta.fi_QvaSouSpec = noyauCta.fi_QvaSouSpec_mini;
@@ -1858,8 +1857,8 @@ namespace ThCEx.Noyau
                             {
                                 switch (noyauCta.fT_TypeCta)
                                 {
-                                    case 0:
-                                    case 1:
+                                    case Constantes.c_CTA_SIMPLE_FLUX:
+                                    case Constantes.c_CTA_DFH:
                                         if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
                                             if (noyauCta.fi_QvaSouSpec == 0.0)
@@ -1881,7 +1880,7 @@ namespace ThCEx.Noyau
                                         else
                                             noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Inoc / noyauCta.fi_QvaRepSpec;
                                         break;
-                                    case 2:
+                                    case Constantes.c_CTA_DAC:
                                         if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
                                             if (noyauCta.fi_QvaSouSpec == 0.0)
@@ -1915,7 +1914,7 @@ namespace ThCEx.Noyau
                                         else
                                             noyauVentilation.fI_clerep = noyauVentilation.fT_QvaRepSpec_Occ / noyauCta.fi_QvaRepSpec;
                                         break;
-                                    case 3:
+                                    case Constantes.c_CTA_DAV:
                                         if (noyauCta.fT_PROFIL_FhsouCTA[this.HeureLocaleSemaine.ValeurDirecte - 1] * noyauCta.fT_PROFIL_FwsouCTA[this.Semaine.ValeurDirecte - 1] == 1)
                                         {
                                             if (noyauCta.fi_QvaSouSpec_mini == 0.0)
@@ -2017,7 +2016,7 @@ namespace ThCEx.Noyau
             {
                 double a = 0.0;
 
-                if (noyauCta.fT_TypeCta == 3)
+                if (noyauCta.fT_TypeCta == Constantes.c_CTA_DAV)
                 {
                     double roSoufflage = NoyauConstantes.Patm / NoyauConstantes.Rv / (NoyauConstantes.DeltaG + noyauCta.fI_Wasou) / (noyauCta.fI_Tasou + 273.15);
                     foreach (NoyauGroupe noyauGroupe in this._groupes)
@@ -2068,7 +2067,7 @@ namespace ThCEx.Noyau
                         foreach (NoyauEmission emission in noyauGroupe.Emissions)
                         {
                             if (emission.id_DAV == noyauCta.id)
-                            emission.fI_QmarecircBatt = (qmGroupe - noyauGroupe.fI_QmaSou) / (double)nbEmissionsDav;
+                            emission.fI_QmarecircBatt = (qmGroupe - noyauGroupe.fI_QmaSou) / nbEmissionsDav;
                         }
                         a += qmGroupe;
                     }
@@ -2372,7 +2371,7 @@ namespace ThCEx.Noyau
             double fI_PCC100g = fT_PCC100;
             foreach (NoyauCTA noyauCta in this._ctas)
             {
-                if (noyauCta.TypeCTA == 1 || noyauCta.TypeCTA == 2 )
+                if (noyauCta.TypeCTA == Constantes.c_CTA_DFH || noyauCta.TypeCTA == Constantes.c_CTA_DAC )
                 {
                     if (noyauCta.fT_Presence_Gaz_fioul_liquide)
                     {
