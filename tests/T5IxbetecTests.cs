@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using RT2012.Extensions;
@@ -119,6 +120,46 @@ namespace Tests
 
             Assert.True(Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree.Valeur_Justifiee) > lQ_cons_Certifie);
             Assert.True(Q_cons_avec_un_taux_d_auxiliaires(E_Valeur_Certifie_Justifiee_Declaree.Valeur_Declaree) > lQ_cons_Certifie);
+        }
+
+        // Générateur de froid de l'hôte, relié à la même source amont que la PAC.
+        private class Generateur_Froid : IMoteur_Generateur_Thermodynamique, IMoteur_Service_Refroidissement
+        {
+            public ICOMETH_Data_Generateur Data { get; set; }
+            public IMoteur_Source_Amont Source_Amont { get; set; }
+            public double Theta_amb { get; set; }
+            public double Theta_amont { get; set; }
+            public double Waux_Am { get; set; }
+            public RT_Types_Fonctionnements_Generateur Id_Fou_Gen => RT_Types_Fonctionnements_Generateur.Refroidissement;
+            public double Taux_Charge => 1.0;
+            public double Phi_Rejet { get; set; }
+            public double Q_fou => 0.0;
+            public double Q_cons => 0.0;
+            public double Eta_eff => 0.0;
+            public double Qrest => 0.0;
+            public double Pn_Gen_Fr => 20000.0;
+            public RT_Consommations_Energies Q_Cef_Fr { get; } = new RT_Consommations_Energies();
+        }
+
+        [Theory]
+        [InlineData(false, 0.0)]    // aucun rejet : partage au prorata des puissances nominales
+        [InlineData(true, -3000.0)] // partage au prorata des rejets
+        public void Les_auxiliaires_amont_partages_avec_un_generateur_de_froid_ne_depassent_pas_Pvent_Gaine(bool aPAC_en_marche, double aPhi_Rejet_Froid)
+        {
+            Assembler(3.5, 1.2);
+            Generateur_Froid lFroid = new Generateur_Froid { Phi_Rejet = aPhi_Rejet_Froid };
+            m_Source.Generateurs_Thermodynamiques_connectes.Add(lFroid);
+            Nouvelle_Heure(0.0);
+            if (aPAC_en_marche)
+            {
+                m_Gen.Run_Ch(3000.0, 40.0, 1.0);
+                m_Gen.Run_Ecs(1500.0, 50.0, 1.0);
+            }
+
+            m_Source.Run_Conso_Aux(1, 1, 1, new List<IMoteur_Generateur>());
+
+            Assert.InRange(m_Source.Generateurs_Thermodynamiques_connectes.Sum(g => g.Waux_Am), 0.0, 60.0);
+            Assert.True(lFroid.Q_Cef_Fr[RT_Types_Energies.Auxiliaire] > 0.0);
         }
 
         [Theory]

@@ -220,9 +220,9 @@ namespace T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur
             foreach (IMoteur_Generateur_Thermodynamique aGen in m_Generateurs_Thermodynamiques_connectes)
             {
                 if (aGen is IMoteur_Service_Chauffage)
-                    Puissance_fournie = (aGen as IMoteur_Service_Chauffage).Pn_Gen_Ch;
+                    Puissance_fournie = aAut_gen_ch == 1 ? (aGen as IMoteur_Service_Chauffage).Pn_Gen_Ch : 0.0;
                 else if (aGen is IMoteur_Service_Refroidissement)
-                    Puissance_fournie = (aGen as IMoteur_Service_Refroidissement).Pn_Gen_Fr;
+                    Puissance_fournie = aAut_gen_fr == 1 ? (aGen as IMoteur_Service_Refroidissement).Pn_Gen_Fr : 0.0;
                 else
                     Puissance_fournie = (aGen as IMoteur_Service_ECS).Pn_Gen_Ecs;
 
@@ -327,6 +327,10 @@ namespace T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur
                 {
                     m_Pn_Gen_Tot += (aGen as IMoteur_Service_ECS).Pn_Gen_Ecs;
                 }
+                else if (aGen is IMoteur_Service_Refroidissement && aAut_gen_fr == 1)
+                {
+                    m_Pn_Gen_Tot += (aGen as IMoteur_Service_Refroidissement).Pn_Gen_Fr;
+                }
             }
 
             foreach (var aGen in m_Generateurs_Thermodynamiques_connectes)
@@ -345,6 +349,10 @@ namespace T5_Ixbetec_Source_Amont_Melange_AirExtraitExterieur
                 else if (aGen is IMoteur_Service_ECS)
                 {
                     m_Rat_Pn_gen[aGen] = (aGen as IMoteur_Service_ECS).Pn_Gen_Ecs / m_Pn_Gen_Tot;
+                }
+                else if (aGen is IMoteur_Service_Refroidissement)
+                {
+                    m_Rat_Pn_gen[aGen] = aAut_gen_fr == 1 ? (aGen as IMoteur_Service_Refroidissement).Pn_Gen_Fr / m_Pn_Gen_Tot : 0.0;
                 }
             }
         }
