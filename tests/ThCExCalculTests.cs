@@ -111,6 +111,33 @@ namespace Tests
             Assert.True(batiment.Generation_Conso_chauffage > 0);
         }
 
+        // Chauffe-eau solaire individuel : 6 m2 de capteurs plans vitres, ballon solaire de 300 l en prechauffage de la chaudiere
+        static readonly XElement CESI = XElement.Parse(@"
+<SOLAIRE_SYSTEME>
+  <name>CESI</name><Systeme>2</Systeme><Installation>1</Installation><Reseau_solaire>0</Reseau_solaire><Pax>0</Pax><PaxAuto>1</PaxAuto>
+  <SOLAIRE_CAPTEUR><name>Capteurs plans</name><Capteur_A>6</Capteur_A><Capteur_a1>3.5</Capteur_a1><Capteur_Eta0>0.75</Capteur_Eta0><TypeCapteur>1</TypeCapteur><Orientation>0</Orientation><certifie>1</certifie></SOLAIRE_CAPTEUR>
+  <SOLAIRE_STOCKAGE><name>Ballon solaire</name><Vn>300</Vn><UA_ou_Cr>2</UA_ou_Cr><Cr>0.2</Cr><Type_stockage>1</Type_stockage><Nb_identique>1</Nb_identique><Appoint_integre>0</Appoint_integre><Usage>0</Usage><Ind_VC_HVC>0</Ind_VC_HVC><Lsatot>-1</Lsatot></SOLAIRE_STOCKAGE>
+</SOLAIRE_SYSTEME>");
+
+        static double TauxSolaireECS(int departement)
+        {
+            return Calcule(p =>
+            {
+                p.Element("Departement").Value = departement.ToString();
+                p.Element("GENERATION").Add(new XElement(CESI));
+            }).Sorties.Batiments.Item(0).TauxSolaireThermiqueECS;
+        }
+
+        [Fact]
+        public void ChauffeEauSolaire_CouvertureEnH2A_EntreH1AEtH2B()
+        {
+            double h1a = TauxSolaireECS(78), h2a = TauxSolaireECS(35), h2b = TauxSolaireECS(44);
+
+            // NoyauSolaireSystem.m_Init : l'ensoleillement de H2A (Rennes) est compris entre ceux de H1A et de H2B
+            Assert.True(h2a > 0);
+            Assert.InRange(h2a, h1a, h2b);
+        }
+
         [Fact]
         public void DateDuProjet_ChoisitLaTableDesCepMax()
         {

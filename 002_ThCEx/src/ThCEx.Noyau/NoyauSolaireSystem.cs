@@ -735,7 +735,7 @@ namespace ThCEx.Noyau
                     break;
                 case "H2A":
                     this.fT_Solaire_D = new int[] { 89, 76, 205, 162, 188, 248, 231, 217, 146, 111, 84, 81 };
-                    this.fT_Solaire_V = new int[] { 559, 85, 119, 153, 184, 193, 190, 185, 159, 110, 75, 52 };
+                    this.fT_Solaire_V = new int[] { 59, 85, 119, 153, 184, 193, 190, 185, 159, 110, 75, 52 };
                     break;
                 case "H2B":
                     this.fT_Solaire_D = new int[] { 78, 118, 188, 205, 244, 290, 340, 251, 234, 145, 119, 119 };
